@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using Qualatec.Base;
+using Qualatec.CMS.Config;
+using Qualatec.CMS.DALFactory;
+using Qualatec.CMS.Model;
+
+namespace Qualatec.CMS.Business
+{
+    /// <summary>
+    /// 栏目发布管理类（业务层)
+    /// </summary>
+    public class NodeAddionalPubManage
+    {
+        INodeAddionalPubDAL Idal; //接口对象
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public NodeAddionalPubManage()
+        {
+            Idal = DataAccess.CreateNodeAddionalPubDAL();
+        }
+
+        #region 增加、删除、修改操作 
+        /// <summary>
+        /// 保存
+        /// </summary>
+        /// <param name="info">信息类</param>
+        /// <returns>操作状态</returns>
+        public EnumSubmitResult Save(NodeAddionalPubInfo info)
+        {
+            return Idal.Save(info);
+        }
+
+        /// <summary>
+        /// 根据ID获取信息
+        /// </summary>
+        /// <param name="id">编号</param>
+        /// <returns></returns>
+        public NodeAddionalPubInfo GetInfoById(int id)
+        {
+            return Idal.GetInfoById(id);
+        }
+        /// <summary>
+        /// 删除信息
+        /// </summary>
+        /// <param name="id">编号</param>
+        /// <returns>操作状态</returns>
+        public EnumSubmitResult DeleteInfoById(int id)
+        {
+            return Idal.DeleteInfoByIds(id.ToString());
+        }
+
+        /// <summary>
+        /// 删除多个信息
+        /// </summary>
+        /// <param name="ids">编号，多个用半角逗号隔开</param>
+        /// <returns>操作状态</returns>
+        public EnumSubmitResult DeleteInfoByIds(string ids)
+        {
+            return Idal.DeleteInfoByIds(ids);
+        }
+
+        #endregion
+
+        #region 取集合的操作
+        /// <summary>
+        /// 根据参数条件获取集合
+        /// </summary>
+        /// <param name="topn">取记录数量</param>
+        /// <param name="condition">条件</param>
+        /// <param name="orderby">排序</param>
+        /// <returns>集合</returns>
+        public List<NodeAddionalPubInfo> GetListByCondition(int topn, string condition, string orderby)
+        {
+            return Idal.GetListByCondition(topn, condition, orderby);
+        }
+
+
+        /// <summary>
+        /// 根据参数条件分页获取集合
+        /// </summary>
+        /// <param name="pageNumber">当前页码</param>
+        /// <param name="pageSize">每页记录数</param>
+        /// <param name="condition">条件</param>
+        /// <param name="orderby">排序</param>
+        /// <param name="recordCount">总数</param>
+        /// <returns>集合</returns>
+        public List<NodeAddionalPubInfo> GetListByPager(int pageNumber, int pageSize, string condition, string orderby, out int recordCount)
+        {
+            return Idal.GetListByPager(pageNumber, pageSize, condition, orderby, out recordCount);
+        }
+        #endregion
+
+        #region 其它操作
+        /// <summary>
+        /// 取最大编号
+        /// </summary>
+        /// <returns></returns> 
+        public int GetMaxId()
+        {
+            return Idal.GetMaxId();
+        }
+
+        #endregion
+
+
+        #region 附发布
+        /// <summary>
+        /// 取发布信息的PSN完整路径
+        /// </summary>
+        /// <param name="info"></param>
+        /// <returns></returns>
+        public string GetPubInfoPSNPath(NodeAddionalPubInfo info)
+        {
+            string strSavePath = "";
+            NodeInfo oNodeInfo = new NodeInfo();
+            NodeManage cNodeM = new NodeManage();
+            PSNManage cPSNM = new PSNManage();
+
+            if (info != null)
+            {
+                oNodeInfo = cNodeM.GetInfoById(info.NodeId);
+
+                if (info.SelfPSN != "")
+                {
+                    strSavePath = cPSNM.GetPSNPathByPSN(info.SelfPSN);
+                }
+                else if (oNodeInfo != null && oNodeInfo.ContentPubTypeId == 1 && oNodeInfo.HtmlPSN != "")
+                {
+                    strSavePath = cPSNM.GetPSNPathByPSN(oNodeInfo.HtmlPSN);
+                }
+                else if (SYSConfig.DefaultContentPSN != "")
+                {
+                    strSavePath = cPSNM.GetPSNPathByPSN(SYSConfig.DefaultContentPSN);
+                }
+            }
+
+            strSavePath = strSavePath.Replace("//", "/");
+            return strSavePath;
+        }
+
+        public string GetPubInfoPSNPath(int id)
+        {
+            string strSavePath = "";
+            NodeAddionalPubInfo info = GetInfoById(id);
+            NodeInfo oNodeInfo = new NodeInfo();
+            NodeManage cNodeM = new NodeManage();
+            PSNManage cPSNM = new PSNManage();
+
+            if (info != null)
+            {
+                oNodeInfo = cNodeM.GetInfoById(info.NodeId);
+
+                if (info.SelfPSN != "")
+                {
+                    strSavePath = cPSNM.GetPSNPathByPSN(info.SelfPSN);
+                }
+                else if (oNodeInfo != null && oNodeInfo.ContentPubTypeId == 1 && oNodeInfo.HtmlPSN != "")
+                {
+                    strSavePath = cPSNM.GetPSNPathByPSN(oNodeInfo.HtmlPSN);
+                }
+                else if (SYSConfig.DefaultContentPSN != "")
+                {
+                    strSavePath = cPSNM.GetPSNPathByPSN(SYSConfig.DefaultContentPSN);
+                }
+            }
+
+            strSavePath = strSavePath.Replace("//", "/");
+            return strSavePath;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,89 @@
+using System.Text;
+using Qualatec.CMS.Plugin;
+using System.Data;
+using Qualatec.Base.Common;
+using Qualatec.CMS.Common;
+
+namespace Qualatec.CMS.Template
+{
+    /// <summary>
+    /// Paging setup for search pages.
+    /// </summary>
+    class OperSearchPage
+    {
+        /// <summary>
+        /// Seeds a PageInfo row with zeros so that templates read defined values before
+        /// OperSearchPage_End fills them in.
+        /// </summary>
+        public static void OperSearchPage_Pre(PageInfo oCurrentPageInfo, IDAL m_IDAL)
+        {
+            DataTable objPageInfo = new DataTable();
+            objPageInfo.Columns.Add("TotalNum");
+            objPageInfo.Columns.Add("TotalPage");
+            objPageInfo.Columns.Add("CurrentPage");
+            objPageInfo.Columns.Add("PageNum");
+            objPageInfo.Columns.Add("URL");
+            objPageInfo.Columns.Add("PageList");
+
+            DataRow objRow = objPageInfo.NewRow();
+            objRow["TotalNum"] = 0;
+            objRow["TotalPage"] = 0;
+            objRow["CurrentPage"] = 0;
+            objRow["PageNum"] = 0;
+            objRow["URL"] = 0;
+            objRow["PageList"] = 0;
+
+            TagUtil.SavemHashtable("PageInfo", objRow, oCurrentPageInfo);
+        }
+        /// <summary>
+        /// A false return means this page index should not be rendered.
+        /// </summary>
+        public static bool OperSearchPage_End(StringBuilder strBuilderHtml, PageInfo oCurrentPageInfo)
+        {
+            if (oCurrentPageInfo.FindPageListTagInner && !TypeHelper.IsEmpty(oCurrentPageInfo.PageListTagInner) && oCurrentPageInfo.PageListSizeInner > 0)
+            {
+                if (!oCurrentPageInfo.dbHashtable.ContainsKey(oCurrentPageInfo.PageListTagInner))
+                {
+                    oCurrentPageInfo.dbHashtable.Add(oCurrentPageInfo.PageListTagInner, new DataTable());
+                }
+                // A missing list entry is stored as an empty table so that Copy and the save below
+                // always have a table to work with.
+                DataTable objPage = (oCurrentPageInfo.dbHashtable[oCurrentPageInfo.PageListTagInner] as DataTable).Copy();
+                int intPageSize = oCurrentPageInfo.PageListSizeInner;
+                int intRowCount = oCurrentPageInfo.ListPageContentRealCount;
+                // Ceiling division, for example 23 rows at 10 per page gives 3 pages. With zero
+                // rows the page count is 0 and no index is rejected.
+                int intPageCount = (intRowCount % intPageSize == 0) ? intRowCount / intPageSize : intRowCount / intPageSize + 1;
+                // Unlike the list and recommendation versions, this clamps the index to the last
+                // page before returning false.
+                if (oCurrentPageInfo.ListPagePubIndex > intPageCount && intPageCount > 0)
+                {
+                    oCurrentPageInfo.ListPagePubIndex = intPageCount;
+                    return false;
+                }
+                TagUtil.SavemHashtable(oCurrentPageInfo.PageListTagInner, objPage, oCurrentPageInfo);
+
+                //分页页面变量
+                DataRow drPageInfo = (DataRow)oCurrentPageInfo.dbROWHashtable["PageInfo"];
+                drPageInfo["TotalNum"] = intRowCount;
+                drPageInfo["TotalPage"] = intPageCount;
+                drPageInfo["CurrentPage"] = oCurrentPageInfo.ListPagePubIndex;
+                drPageInfo["PageNum"] = oCurrentPageInfo.PageListSizeInner;
+                string strReturnURL = oCurrentPageInfo.PageNameOut + ContentPage.GetPageNameNum(oCurrentPageInfo.ListPagePubIndex) + oCurrentPageInfo.PageExtNameOut;
+                drPageInfo["URL"] = strReturnURL;
+                drPageInfo["PageList"] = "";
+                oCurrentPageInfo.PageListTagOperedOut = true;
+
+                return true;
+            }
+            else if (oCurrentPageInfo.ListPagePubIndex == 1)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+    }
+}

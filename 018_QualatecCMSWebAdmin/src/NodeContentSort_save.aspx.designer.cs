@@ -1,0 +1,12 @@
+namespace Qualatec.CMS.Web.Admin
+{
+    public partial class NodeContentSort_save
+    {
+        protected System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected System.Web.UI.HtmlControls.HtmlForm form1;
+        protected Qualatec.Base.Control.TextBox txtName;
+        protected Qualatec.Base.Control.TextBox txtKeyWord;
+        protected Qualatec.Base.Control.TextBox txtDescription;
+        protected Qualatec.Base.Control.Button btnSubmit;
+    }
+}

@@ -1,0 +1,19 @@
+namespace Qualatec.CMS.Web.Admin
+{
+    public partial class Recomment_list
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form2;
+
+        protected global::Qualatec.Base.Control.TextBox txtContentid;
+
+        protected global::Qualatec.Base.Control.TextBox txtAddTimeBegin;
+
+        protected global::Qualatec.Base.Control.TextBox txtAddTimeEnd;
+
+        protected global::Qualatec.Base.Control.Button btSearch;
+
+        protected global::Qualatec.Base.Control.Repeater rptList;
+
+        protected global::Qualatec.CMS.Web.Controls.UC_Pager Pager;
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Text.RegularExpressions;
+using Qualatec.CMS.Model;
+using Qualatec.CMS.Business;
+using System.Data;
+using Qualatec.Base.Common;
+using Qualatec.CMS.Plugin;
+using Qualatec.CMS.Config;
+using Qualatec.CMS.Common;
+using Newtonsoft.Json;
+
+namespace Qualatec.CMS.Web.ExtraBus
+{   
+    public class GetBaseInfoJSON : IHttpHandler
+    {
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/plain";
+
+            context.Response.Write(RequestHelper.RequestString("jsoncallback") + "(" + GetJSON(context) + ")");
+        }
+        public string GetJSON(HttpContext context)
+        {
+            string strNodeID = RequestHelper.RequestString("nodeid").SQLFilter();
+            int intTopNum = RequestHelper.RequestInt("topnum");
+            string strOrderby = RequestHelper.RequestString("orderby").SQLFilter();
+            string strWhere = RequestHelper.RequestString("where").SQLFilter();
+            string strColumns = RequestHelper.RequestString("columns").SQLFilter();
+            if (string.IsNullOrEmpty(strNodeID) || string.IsNullOrEmpty(strColumns))
+                return string.Empty;
+            if (!Regex.IsMatch(strNodeID, @"^\s*\d+(\s*,\s*\d+)*\s*$"))
+                return string.Empty;
+            string strSQL =string.Format(" SELECT {0} {1} FROM  {2}  ",intTopNum>0?" TOP  "+intTopNum.ToString():" ",strColumns,CMSConfig.prefixDB + "_content_Content");
+            strSQL=strSQL+" WHERE 1=1 AND PubStatus=1  AND NodeID in ("+strNodeID +") ";
+            if(!string.IsNullOrEmpty(strWhere))
+            {
+                strSQL=strSQL+" AND  "+strWhere;
+            }
+            if(!string.IsNullOrEmpty(strOrderby))
+            {
+                strSQL=strSQL+" ORDER BY  "+strOrderby;
+            }
+            JavaScriptObject js = new JavaScriptObject();
+            try
+            {
+                DataSet ds = ICommonDALAccess.GetInstance().GetDataSet( strSQL);
+                if (ds == null || ds.Tables.Count <= 0 || ds.Tables[0].Rows.Count<=0)
+                {
+                    js.Add("Status", "error");
+                    js.Add("ErrorInfo", "没有数据");
+                }
+                else
+                {
+                    JavaScriptObject infoList = new JavaScriptObject();
+                    int index = 1;
+                    foreach (DataRow dr in ds.Tables[0].Rows)
+                    {
+                        JavaScriptObject infoItem = new JavaScriptObject();
+                        for (int i = 0; i < dr.Table.Columns.Count;i++ )
+                        {
+                            infoItem.Add(dr.Table.Columns[i].ColumnName, dr[i].ToString());
+                        }
+                        infoList.Add(index.ToString(), infoItem);
+                        index++;
+                    }
+                    js.Add("InfoList", infoList);
+                }
+            }
+            catch (Exception ex)
+            {
+                js.Add("Status", "error");
+                js.Add("ErrorInfo", ex.Message);
+            }
+            return JavaScriptConvert.SerializeObject(js);
+        }
+        public bool IsReusable
+        {
+            get
+            {
+                return true;
+            }
+        }
+    }
+}
