@@ -24,7 +24,7 @@ namespace Qualatec.CMS.Common
         /// <summary>
         /// 文本框
         /// </summary>
-        public static string Addtext(string name,string id, string value, JavaScriptObject objTemp)
+        public static string Addtext(string name,string id, string value, JavaScriptObject objTemp = null)
         {
             StringBuilder stb = new StringBuilder();
             stb.Append(string.Format("<input ")); ;
@@ -283,7 +283,7 @@ namespace Qualatec.CMS.Common
         /// <summary>
         /// textarea
         /// </summary>
-        public static string Addtextarea(string name, string id,int rows, int cols, string value, JavaScriptObject objTemp)
+        public static string Addtextarea(string name, string id,int rows, int cols, string value, JavaScriptObject objTemp = null)
         {
             StringBuilder stb = new StringBuilder();
             stb.Append(string.Format("<textarea "));

@@ -117,7 +117,7 @@ namespace Qualatec.CMS.Log
         /// <param name="ex"></param>
         /// <param name="oObjArray">发送参数数组</param>
         /// <returns></returns>
-       public string SysLog(Exception ex, Object[] oObjArray)
+       public string SysLog(Exception ex, params Object[] oObjArray)
         {
             //日志类型固定为1，只返回信息
             int i_SysLogType = 1;

@@ -120,7 +120,7 @@ namespace Qualatec.CMS.Plugin
                 case "empty":
                     if (olistParams.Count == 1)
                     {
-                        ReturnValue = mIFunc.empty(olistParams[0]);
+                        ReturnValue = mIFunc.empty((string)olistParams[0]);
                         isSucess = true;
                     }
                     break;
@@ -130,7 +130,7 @@ namespace Qualatec.CMS.Plugin
                 case "!empty":
                     if (olistParams.Count == 1)
                     {
-                        ReturnValue = !mIFunc.empty(olistParams[0]);
+                        ReturnValue = !mIFunc.empty((string)olistParams[0]);
                         isSucess = true;
                     }
                     break;

@@ -15,7 +15,7 @@ namespace Qualatec.CMS.Plugin {
         /// <param name="ex">捕获的系统错误</param>
         /// <param name="oObjArray">日志内容中用到的动态内容</param>
         /// <returns>按配置格式返回处理后的最终日志，返回null为不记录日志</returns>
-        string SysLog(Exception ex, object[] oObjArray);
+        string SysLog(Exception ex, params object[] oObjArray);
         
         /// <summary>
         /// 用户操作日志

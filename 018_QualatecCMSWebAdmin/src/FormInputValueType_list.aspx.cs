@@ -64,7 +64,7 @@ namespace Qualatec.CMS.Web.Admin
 
         protected void lbtnDelete_Click(object sender, EventArgs e)
         {
-            LinkButton lb = (LinkButton)sender;
+            System.Web.UI.WebControls.LinkButton lb = (System.Web.UI.WebControls.LinkButton)sender;
             int TemInt = 0;
             int.TryParse(lb.CommandArgument, out TemInt);
 

@@ -74,7 +74,7 @@ namespace Qualatec.CMS.Web.Admin
 			typeInfo.KeyWord = txtKeyWords.Text.Trim();
 			typeInfo.Name = txtName.Text.Trim();
 
-			int i = oParamTypeManage.Save(typeInfo);
+			Qualatec.Base.EnumSubmitResult i = oParamTypeManage.Save(typeInfo);
 
 			SubmitAlert(i);
 

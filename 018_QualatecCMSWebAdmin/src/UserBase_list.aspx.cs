@@ -47,7 +47,7 @@ namespace Qualatec.CMS.Web.Admin
 
         protected void lbtnDelete_Click(object sender, EventArgs e)
         {
-            LinkButton lb = (LinkButton)sender;
+            System.Web.UI.WebControls.LinkButton lb = (System.Web.UI.WebControls.LinkButton)sender;
             int id = 0;
             // If the argument does not parse, the id stays 0, and the delete is still logged and
             // attempted with 0.
