@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Qualatec.CMS.Plugin;
 using System.Web;
 using Discuz.Toolkit;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 
 namespace Qualatec.CMS.UserManage
 {

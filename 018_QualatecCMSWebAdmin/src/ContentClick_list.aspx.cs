@@ -4,7 +4,7 @@ using Qualatec.Base.Common;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.Web.Controls;
 using Qualatec.CMS.Web.UI;
 

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Qualatec.Base.Common;
-using Qualatec.CMS.Business.admin;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Web.UI;

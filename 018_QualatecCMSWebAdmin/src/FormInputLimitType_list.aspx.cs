@@ -12,7 +12,7 @@ using Qualatec.CMS.Business;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Model;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.Web.UI;
 
 namespace Qualatec.CMS.Web.Admin

@@ -8,13 +8,12 @@ using System.Web.UI.WebControls.WebParts;
 using Qualatec.Base;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Config;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Plugin;
 using Qualatec.CMS.Web.UI;
-using Qualatec.CMS.Web.UI.Page;
 
 namespace Qualatec.CMS.Web.Admin
 {

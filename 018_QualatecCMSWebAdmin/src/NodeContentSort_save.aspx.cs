@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Qualatec.CMS.Web.UI;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;

@@ -12,7 +12,6 @@ using Qualatec.CMS.Business;
 using Qualatec.Base.Control;
 using Qualatec.CMS.Plugin;
 using Qualatec.Base.Common;
-using Qualatec.CMS.Dal;
 using Qualatec.CMS.Model;
 
 namespace Qualatec.CMS.Web.Admin

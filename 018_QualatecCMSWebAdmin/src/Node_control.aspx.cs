@@ -16,9 +16,8 @@ using Qualatec.CMS.Model;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.LogKeys;
-using Qualatec.CMS.Plugin.Advertisement;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.LogKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.Web.UI;
 namespace Qualatec.CMS.Web.Admin
 {

@@ -12,7 +12,7 @@ using Qualatec.CMS.Config;
 using Qualatec.CMS.Publish;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 
 namespace Qualatec.CMS.Web.Admin
 {

@@ -10,7 +10,6 @@ using Qualatec.CMS.Config;
 using Qualatec.CMS.Web.UI;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
-using Qualatec.CMS.Dal;
 using Qualatec.CMS.Plugin;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Common;

@@ -18,7 +18,7 @@ using System.Text;
 using Qualatec.Base;
 using Newtonsoft.Json;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 
 namespace Qualatec.CMS.Web.Admin
 {

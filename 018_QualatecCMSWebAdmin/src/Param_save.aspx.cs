@@ -7,14 +7,12 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Business;
-using Qualatec.CMS.UserManage.Business;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Plugin;
 using Qualatec.CMS.Config;
 using Qualatec.Base.Common;
 using Qualatec.Base;
-using Qualatec.Base.Extensions;
 using Qualatec.Base.Control;
 using Qualatec.CMS.Web.UI;
 

@@ -9,16 +9,12 @@ using System.Web.UI.HtmlControls;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Config;
-using Qualatec.CMS.Dal;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Plugin;
 using Qualatec.CMS.Publish;
 using Qualatec.CMS.Web.UI;
-using Qualatec.Base.ORM;
 using Qualatec.Base.Common;
-using Qualatec.CMS.Controls.NodeProperty;
 using System.Web.Hosting;
-using Qualatec.CMS.Plugin.Models;
 using Newtonsoft.Json;
 namespace Qualatec.CMS.Web.Admin
 {

@@ -12,7 +12,6 @@ using Qualatec.CMS.Common;
 using Qualatec.CMS.Web.UI;
 using Qualatec.Base.Common;
 using Qualatec.Base.Control;
-using Qualatec.CMS.Common.PageConfig;
 using Qualatec.CMS.Config;
 
 

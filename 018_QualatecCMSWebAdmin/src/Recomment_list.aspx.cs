@@ -6,7 +6,7 @@ using Qualatec.CMS.Model;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Plugin;
 using Qualatec.CMS.Config;
-using Qualatec.CMS.Plugin.LogKeys;
+using static Qualatec.CMS.Plugin.LogKeys;
 namespace Qualatec.CMS.Web.Admin
 {
     public partial class Recomment_list : Web.UI.BaseAdmin

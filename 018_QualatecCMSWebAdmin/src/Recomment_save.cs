@@ -8,7 +8,6 @@ using Qualatec.CMS.Common;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
 using Qualatec.Base;
-using Qualatec.CMS.Common.Utilities.Validator;
 using Qualatec.Base.Common;
 namespace Qualatec.CMS.Web.Admin {
     /// <summary>

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 
 namespace Qualatec.CMS.Web.Admin
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Qualatec.Base.Common;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.UserManage;
 using Qualatec.CMS.Web.UI;
 

@@ -9,16 +9,11 @@ using Qualatec.CMS.Config;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
-using Qualatec.CMS.Plugin.PermissionKeys;
-using Qualatec.CMS.Plugin.LogKeys;
-using Qualatec.CMS.Common.Caches;
+using static Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.LogKeys;
 using Qualatec.Base.Control;
 using Qualatec.CMS.Web.UI;
-using Qualatec.CMS.Model.Field;
-using Qualatec.CMS.UserManage.Factory;
-using Qualatec.CMS.Controls.DataInput;
 using Qualatec.Base.Common;
-using Qualatec.CMS.UserManage.Site;
 
 namespace Qualatec.CMS.Web.Admin
 {

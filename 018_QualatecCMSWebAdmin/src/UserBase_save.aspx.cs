@@ -2,7 +2,7 @@ using System;
 using Qualatec.Base;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Common;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.UserManage;
 using Qualatec.CMS.Web.UI;
 

@@ -9,7 +9,7 @@ using Qualatec.Base.Common;
 using Qualatec.CMS.Publish;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using System.Collections.Generic;
 
 namespace Qualatec.CMS.Web.Admin

@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using Qualatec.Base;
 using Qualatec.Base.Common;
 using Qualatec.Base.Control;
-using Qualatec.Base.Collection;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Business;

@@ -1,5 +1,4 @@
 using Qualatec.Base.Common;
-using Qualatec.CMS.JsonClass.NodeJson;
 using System;
 using System.Web;
 using System.Web.Security;

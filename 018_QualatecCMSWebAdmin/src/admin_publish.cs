@@ -13,7 +13,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Qualatec.CMS.Controls;
-using Qualatec.CMS.Common.PubStatus;
+using static Qualatec.CMS.Common.PubStatus;
 using System.Web.UI;
 
 namespace Qualatec.CMS.Web.Admin

@@ -11,14 +11,11 @@ using System.Text;
 using Newtonsoft.Json;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Business;
-using Qualatec.CMS.Enum;
-using Qualatec.CMS.UserManage.Business;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Plugin;
 using Qualatec.Base.Common;
 using Qualatec.Base;
-using Qualatec.Base.Extensions;
 using Qualatec.Base.Control;
 using Qualatec.CMS.Web.UI;
 

@@ -14,8 +14,7 @@ using Qualatec.CMS.Common;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.Advertisement;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Qualatec.CMS.Web.UI;
 
 namespace Qualatec.CMS.Web.Admin

@@ -13,7 +13,7 @@ using Qualatec.CMS.Common;
 using Qualatec.CMS.Web.UI;
 using Qualatec.CMS.Plugin;
 using Newtonsoft.Json;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 
 namespace Qualatec.CMS.Web.Admin
 {

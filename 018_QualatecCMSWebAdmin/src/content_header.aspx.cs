@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Qualatec.Base;
 using Qualatec.Base.Common;
-using Qualatec.Base.Collection;
 using Qualatec.CMS.Model;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.Business;

@@ -10,10 +10,9 @@ using Qualatec.CMS.Common;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
 using Qualatec.Base;
-using Qualatec.CMS.UserManage.Site;
 using Qualatec.Base.Common;
-using Qualatec.CMS.Plugin.PermissionKeys;
-using Qualatec.CMS.Plugin.LogKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.LogKeys;
 using Qualatec.Base.Control;
 using Qualatec.CMS.Publish;
 namespace Qualatec.CMS.Web.Admin {

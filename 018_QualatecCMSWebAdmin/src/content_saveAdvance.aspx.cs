@@ -15,16 +15,12 @@ using Qualatec.CMS.Model;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Common;
 using Qualatec.CMS.UserManage;
-using Qualatec.CMS.UserManage.PermissionKeys;
-using Qualatec.CMS.Plugin.LogKeys;
-using Qualatec.CMS.Plugin.PermissionKeys;
-using Qualatec.CMS.Plugin.ResultHandle;
+using static Qualatec.CMS.Plugin.LogKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Qualatec.CMS.Web.UI;
-using Qualatec.CMS.Publish.Static;
 using Qualatec.CMS.Publish;
-using Qualatec.CMS.Publish.PublishEvent;
 
 namespace Qualatec.CMS.Web.Admin
 {

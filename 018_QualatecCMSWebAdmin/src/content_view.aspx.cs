@@ -8,7 +8,7 @@ using Qualatec.CMS.Model;
 using System.Data;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Plugin;
-using Qualatec.CMS.Plugin.PermissionKeys;
+using static Qualatec.CMS.Plugin.PermissionKeys;
 namespace Qualatec.CMS.Web.Admin
 {
     public partial class content_view : Web.UI.BaseAdmin

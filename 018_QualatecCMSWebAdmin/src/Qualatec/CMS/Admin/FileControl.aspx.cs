@@ -1,7 +1,6 @@
 using System;
 using Qualatec.CMS.Common;
 using Qualatec.Base.Common;
-using Qualatec.CMS.Dal;
 using Qualatec.CMS.Plugin;
 using Qualatec.CMS.Web.UI;
 namespace Qualatec.CMS.Admin
