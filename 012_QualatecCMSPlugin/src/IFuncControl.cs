@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Qualatec.Base.Common;  
+using Qualatec.CMS.Config;
 
 namespace Qualatec.CMS.Plugin
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Plugin;
+using Qualatec.CMS.Config;
 
 namespace Qualatec.CMS.Template
 {
