@@ -1,4 +1,5 @@
 using System;
+using Qualatec.Base;
 namespace Qualatec.CMS.Model
 {
 	/// <summary>
