@@ -104,7 +104,49 @@ namespace Qualatec.CMS.Plugin
             /// <summary>
             /// 插件权限
             /// </summary>
-            Plugin_All = 22
+            Plugin_All = 22,
+            // Keys of the admin pages (the page that asks for each is named after it). Each value
+            // is distinct, so GetPermissionKey gives back the name that is stored as KeyWord.
+            Edit = 23, // NodeType_list, NodeType_save, ContentPubType_list, FormInputLimitType_save, Model_field, CacheSetting
+            Add = 24, // ContentWorkFlow_save, FormInputLimitType_save, Model_field, NodeAddionalPub_list, NodeContentSort_list/_save
+            ModifyContent = 25, // ConfirmDestroyContent, editContentLink_list, sitePublish
+            Catalog = 26, // ContentWorkFlow_list, NodeGroup_list, Sort_Node
+            MCategoryAdd = 27, // FormInputValue_save, Model_list
+            CanContentChange = 28, // admin_editContentLink, content_header
+            ChangePublishStatus = 29, // admin_publish_list, content_search_result
+            维护栏目发布类型 = 30, // ContentPubType_save
+            CanSysConfig = 31, // FieldSetting
+            FormInputLimitType_List = 32, // FormInputLimitType_list
+            ModelFieldType = 33, // FormInputType_list
+            ModifyFormInputType = 34, // FormInputType_save
+            录入可选值管理 = 35, // FormInputValueType_list, FormInputValueType_save
+            Seting = 36, // FormInputValue_save_sort
+            ModelFieldSort = 37, // Model_field_sort
+            AddChangeDeleteContentCategory = 38, // Model_save
+            SaveNodeAddionalPub = 39, // NodeAddionalPub_save
+            CanNodeChange = 40, // NodeGroup_save
+            Modify = 41, // Node_Save
+            Node_List = 42, // Node_control
+            NodeAdd = 43, // Node_syncContent
+            PSN_List_View = 44, // PSNPlan
+            AddChangeDeletePSN = 45, // PSN_save
+            参数类型管理 = 46, // ParamType_save
+            Del = 47, // Param_list
+            Param_Manage_View = 48, // Param_manage
+            SiteAdd = 49, // PublishFileFormat
+            TimeZone_List_View = 50, // TimeZone_list
+            SiteManage = 51, // TimeZone_save
+            AdminMemberModel = 52, // UserBase_list
+            WordReplace_List_View = 53, // WordReplace_list
+            ModifyWordReplace = 54, // WordReplace_save
+            生成页面 = 55, // admin_publish
+            Publish = 56, // admin_publish_eidt
+            NodeContentModel = 57, // content_list
+            AddContent = 58, // content_save
+            NodesPubStatusCtl = 59, // content_saveAdvance
+            EditInfoData = 60, // content_view
+            Query = 61, // content_viewLinkState
+            CanOpenLog = 62 // syserrorlog
         }
         /// <summary>
         /// 获取权限命令的名称

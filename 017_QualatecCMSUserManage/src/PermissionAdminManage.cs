@@ -135,7 +135,7 @@ namespace Qualatec.CMS.UserManage
             AdminUserInfo mAdminUserInfo = this.GetCurrentInfo() as AdminUserInfo;
             if (mAdminUserInfo == null)
                 mAdminUserInfo = new AdminUserInfo();
-            if (oPermissionKeys == PermissionKeys.PermissionEnum.None || mAdminUserInfo.PermissionIds.Trim().ToLower() == "all")
+            if (oPermissionKeys == PermissionKeys.PermissionEnum.NullKey || mAdminUserInfo.PermissionIds.Trim().ToLower() == "all")
             {
                 return true;
             }
@@ -208,7 +208,7 @@ namespace Qualatec.CMS.UserManage
                         {
                             return true;
                         }
-                        mCurrentUserPermissionInfo = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.SystemManageAll); });
+                        mCurrentUserPermissionInfo = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.SystemManage_All); });
                         if (mCurrentUserPermissionInfo != null && oAdminUserInfo.PermissionIds.Contains("|" + mCurrentUserPermissionInfo.UserRightCodeId + "|"))
                         {
                             return true;
@@ -217,8 +217,8 @@ namespace Qualatec.CMS.UserManage
                     }
                     else
                     {
-                        string strAllKey = PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.SystemManageAll);
-                        string strOtherKey = PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.SystemManageOther);
+                        string strAllKey = PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.SystemManage_All);
+                        string strOtherKey = PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.SystemManage_Other);
                         foreach (UserPermissionInfo mUserPermissionInfo in oList.FindAll(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == strAllKey || TempObj.KeyWord == strOtherKey; }))
                         {
                             if (oAdminUserInfo.PermissionIds.Contains("|" + mUserPermissionInfo.UserRightCodeId + "|"))
@@ -232,7 +232,7 @@ namespace Qualatec.CMS.UserManage
                 case "Plugin":
                     if (mCurrentUserPermissionInfo == null)
                     {
-                        UserPermissionInfo mAllPermissionPlugin = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.PluginAll); });
+                        UserPermissionInfo mAllPermissionPlugin = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.Plugin_All); });
                         if (mAllPermissionPlugin != null && oAdminUserInfo.PermissionIds.Contains("|" + mAllPermissionPlugin.UserRightCodeId + "|"))
                         {
                             return true;
@@ -244,7 +244,7 @@ namespace Qualatec.CMS.UserManage
                         return true;
 
                     }
-                    mCurrentUserPermissionInfo = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.PluginAll); });
+                    mCurrentUserPermissionInfo = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == PermissionKeys.GetPermissionKey(PermissionKeys.PermissionEnum.Plugin_All); });
                     if (mCurrentUserPermissionInfo != null && oAdminUserInfo.PermissionIds.Contains("|" + mCurrentUserPermissionInfo.UserRightCodeId + "|"))
                     {
                         return true;

@@ -26,7 +26,7 @@ namespace Qualatec.CMS.Web.Admin
         /// </summary>
         protected override void SubPageInit()
         {
-            m_SubPagePermission = DefaultPermission.SystemSetting_SelectionPermission;
+            m_SubPagePermission = PermissionKeys.PermissionEnum.录入可选值管理;
         }
         #endregion
         //frminputvalue  的可选值

@@ -26,7 +26,7 @@ namespace Qualatec.CMS.Web.Admin
         /// </summary>
         protected override void SubPageInit()
         {
-            m_SubPagePermission = DefaultPermission.SystemSetting_SettingPermission;
+            m_SubPagePermission = PermissionKeys.PermissionEnum.SystemManage_SysParam;
         }
         #endregion
 

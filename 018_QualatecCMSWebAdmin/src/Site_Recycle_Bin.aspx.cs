@@ -24,7 +24,7 @@ namespace Qualatec.CMS.Web.Admin
         /// </summary>
         protected override void SubPageInit()
         {
-            m_SubPagePermission = DefaultPermission.Content_SitePublishPermission;
+            m_SubPagePermission = PermissionKeys.PermissionEnum.Node_Del;
         }
         #endregion
 

@@ -15,7 +15,7 @@ namespace Qualatec.CMS.Web.Admin
 
         protected override void SubPageInit()
         {
-            m_SubPagePermission = SysManage.UserInfoManage;
+            m_SubPagePermission = PermissionEnum.SystemManage_User;
         }
 
         protected System.Web.UI.HtmlControls.HtmlForm form1;

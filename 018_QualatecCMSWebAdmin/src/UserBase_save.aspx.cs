@@ -17,7 +17,7 @@ namespace Qualatec.CMS.Web.Admin
 
         protected override void SubPageInit()
         {
-            m_SubPagePermission = SysManage.UserInfoManage;
+            m_SubPagePermission = PermissionEnum.SystemManage_User;
         }
 
 

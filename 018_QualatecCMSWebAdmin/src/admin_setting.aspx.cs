@@ -31,7 +31,7 @@ namespace Qualatec.CMS.Web.Admin
         /// </summary>
         protected override void SubPageInit()
         {
-            m_SubPagePermission = DefaultPermission.SystemSetting_SettingPermission;
+            m_SubPagePermission = PermissionKeys.PermissionEnum.SystemManage_SysParam;
         }
         #endregion
 

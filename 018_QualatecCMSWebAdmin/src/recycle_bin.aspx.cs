@@ -25,7 +25,7 @@ namespace Qualatec.CMS.Web.Admin
         /// </summary>
         protected override void SubPageInit()
         {
-            m_SubPagePermission = DefaultPermission.Content_RecycleBinPermission;
+            m_SubPagePermission = PermissionKeys.PermissionEnum.Content_Del;
         } 
         #endregion
 
