@@ -96,7 +96,55 @@ namespace Qualatec.CMS.Plugin
             /// <summary>
             /// 插件操作
             /// </summary>
-            PluginOper = 11
+            PluginOper = 11,
+            /// <summary>内容管理</summary>
+            CmsManage = 12,
+            /// <summary>栏目</summary>
+            Node = 13,
+            /// <summary>参数</summary>
+            Param = 14,
+            /// <summary>用户信息管理</summary>
+            UserInfoManage = 15,
+            /// <summary>缓存</summary>
+            Cache = 16,
+            /// <summary>登录</summary>
+            Login = 17,
+            /// <summary>模型字段</summary>
+            Model = 18,
+            /// <summary>模板管理</summary>
+            TemplateManage = 19,
+            /// <summary>模型管理</summary>
+            ModelManage = 20,
+            /// <summary>内容栏目</summary>
+            ContentNode = 21,
+            /// <summary>PSN发布点</summary>
+            CMSPSN = 22,
+            /// <summary>系统参数</summary>
+            SysteParam = 23,
+            /// <summary>系统配置文件</summary>
+            SystemFile = 24,
+            /// <summary>任务</summary>
+            Task = 25,
+            /// <summary>内容</summary>
+            ContentLog = 26,
+            /// <summary>模型字段排序</summary>
+            ModelField = 27,
+            /// <summary>PSN管理</summary>
+            PSN = 28,
+            /// <summary>评论管理</summary>
+            RecomManage = 29,
+            /// <summary>插件</summary>
+            Plugins = 30,
+            /// <summary>用户管理</summary>
+            UserManage = 31,
+            /// <summary>系统</summary>
+            System = 32,
+            /// <summary>广告</summary>
+            ADV = 33,
+            /// <summary>广告内容</summary>
+            AdsContent = 34,
+            /// <summary>插件设置</summary>
+            Plugin = 35
         }
 
         /// <summary>
@@ -125,6 +173,18 @@ namespace Qualatec.CMS.Plugin
             /// 删除
             /// </summary>
             DelSubmit = 13,
+            /// <summary>新增</summary>
+            Add = 14,
+            /// <summary>编辑</summary>
+            Edit = 15,
+            /// <summary>删除</summary>
+            Delete = 16,
+            /// <summary>更新</summary>
+            Update = 17,
+            /// <summary>修改</summary>
+            Modify = 18,
+            /// <summary>更新数据</summary>
+            UpData = 19,
             #endregion 公用结果
 
             #region 【系统操作用例2位】
@@ -136,6 +196,18 @@ namespace Qualatec.CMS.Plugin
             /// 增加参数
             /// </summary>
             AddParam = 22,
+            /// <summary>登录成功</summary>
+            Succeed = 23,
+            /// <summary>登录失败</summary>
+            FAILED = 24,
+            /// <summary>删除参数</summary>
+            Del = 25,
+            /// <summary>保存或更新</summary>
+            SaveOrUpdate = 26,
+            /// <summary>插件设置</summary>
+            Plugin_SetConfig = 27,
+            /// <summary>关联数据</summary>
+            AssociatedData = 28,
             #endregion
             
             #region 【栏目操作用例2位】
@@ -160,6 +232,14 @@ namespace Qualatec.CMS.Plugin
             /// 栏目排序
             /// </summary>
             NodeSort = 35,
+            /// <summary>栏目编辑成功</summary>
+            Edit_Success = 36,
+            /// <summary>栏目新增成功</summary>
+            Add_Success = 37,
+            /// <summary>栏目删除</summary>
+            Node_Delete = 38,
+            /// <summary>栏目彻底删除</summary>
+            Node_DestroyNode = 39,
             #endregion
 
             #region 【信息操作用例2位】
@@ -211,6 +291,20 @@ namespace Qualatec.CMS.Plugin
             /// 信息更新计划
             /// </summary>
             InfoUpDatePlan = 52,
+            /// <summary>内容编辑</summary>
+            ContentEdited = 53,
+            /// <summary>内容新增</summary>
+            ContentNewAdded = 54,
+            /// <summary>设置头条</summary>
+            SetDocTopWeight = 55,
+            /// <summary>设置推荐</summary>
+            SetDocEliteWeight = 56,
+            /// <summary>设置排序</summary>
+            SetDocDisplayOrder = 57,
+            /// <summary>剪切文档</summary>
+            CutDoc = 58,
+            /// <summary>复制文档</summary>
+            CopyDoc = 59,
             #endregion
 
             #region 【内容模型操作用例2位】
@@ -229,7 +323,41 @@ namespace Qualatec.CMS.Plugin
             /// <summary>
             /// 内容模型字段存储
             /// </summary>
-            ModelFieldStor=64
+            ModelFieldStor=64,
+            /// <summary>模型新增</summary>
+            ModelAdd = 65,
+            /// <summary>模型删除</summary>
+            DataSourceDelete = 66,
+            /// <summary>模型设置</summary>
+            Set = 67,
+            /// <summary>模型字段排序</summary>
+            Sort = 68,
+            #endregion
+
+            #region 【栏目操作用例2位，续】
+            /// <summary>栏目还原</summary>
+            Node_Restore = 71,
+            /// <summary>清空栏目回收站</summary>
+            Node_EmptyRecycleBin = 72,
+            /// <summary>栏目排序值</summary>
+            Node_SetSortvalue = 73,
+            #endregion
+
+            #region 【信息操作用例2位，续】
+            /// <summary>删除文档</summary>
+            DeleteDoc = 81,
+            /// <summary>还原文档</summary>
+            DeleteDocRestore = 82,
+            /// <summary>彻底删除文档</summary>
+            DeleteDocDestroy = 83,
+            /// <summary>清空文档回收站</summary>
+            DeleteDocEmptyRecycle = 84,
+            /// <summary>创建文档链接</summary>
+            CreateDocLink = 85,
+            /// <summary>创建栏目链接</summary>
+            CreateNodeLink = 86,
+            /// <summary>定时发布</summary>
+            ScheduledTaskPub = 87
             #endregion
 
            
