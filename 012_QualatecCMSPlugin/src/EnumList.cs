@@ -30,6 +30,32 @@ namespace Qualatec.CMS.Plugin
             /// 自定义模板文件类型
             /// </summary>
             NormalPage = 5,
+            // Names the publisher (013), the tag engine (014) and the template functions (015)
+            // use for the same five page types.
+            /// <summary>内容页</summary>
+            PageDetail_3 = ContentPage,
+            acPage = ContentPage,
+            列表 = ContentPage,
+            /// <summary>推荐(评论)页</summary>
+            PageRecomment_2 = RecPage,
+            eePage = RecPage,
+            ChoiceContent = RecPage,
+            RecPageList = RecPage,
+            Inquiry = RecPage,
+            /// <summary>栏目列表页及附加页</summary>
+            PageAutoList_5 = IndexPage,
+            dePage = IndexPage,
+            PageList = IndexPage,
+            ListPage = IndexPage,
+            View = IndexPage,
+            /// <summary>搜索页</summary>
+            PageSearch_4 = SearchPage,
+            fePage = SearchPage,
+            SearchContent = SearchPage,
+            Search = SearchPage,
+            /// <summary>提示页等自定义模板页</summary>
+            PagePrompt_5 = NormalPage,
+            gePage = NormalPage,
         }
     }
 }
