@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Qualatec.CMS.Web.ExtraBus.Page_Load_GetVersion" %>

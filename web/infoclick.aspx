@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.ExtraBus.Page_Load_InfoClickSubmit" %>
