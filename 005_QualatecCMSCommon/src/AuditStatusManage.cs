@@ -190,8 +190,17 @@ namespace Qualatec.CMS.Common
             /// <summary>
             /// 不对外发布
             /// </summary>
-            NotOutPub = 3
+            NotOutPub = 3,
+            /// <summary>
+            /// 内容推荐结点：不对外发布，发布任务跳过它
+            /// </summary>
+            内容推荐 = NotOutPub
         }
+
+        /// <summary>
+        /// 手动发布：不对外发布的结点，移入的内容不自动发布
+        /// </summary>
+        public const int ManualPub = (int)EnumElement.NotOutPub;
 
         public static Dictionary<int, string> GetAll()
         {
@@ -296,7 +305,39 @@ namespace Qualatec.CMS.Common
             /// <summary>
             /// 广告
             /// </summary>
-            Ads =3
+            Ads =3,
+            /// <summary>
+            /// 广告插件上传的文件
+            /// </summary>
+            Plugin_Advertisement = Ads
+        }
+
+        /// <summary>
+        /// 内容发布状态（PubStatus 列）
+        /// </summary>
+        public enum EnumPublishStatus
+        {
+            Not_published = 0,
+            Published = 1
+        }
+
+        /// <summary>
+        /// 内容类型（[Type] 列）
+        /// </summary>
+        public enum EnumContentType
+        {
+            /// <summary>
+            /// 实链接：内容本身
+            /// </summary>
+            Content = 1
+        }
+
+        /// <summary>
+        /// 上传文件属性（AttributeID 列）
+        /// </summary>
+        public enum EnumContentUpFileAttribute
+        {
+            Image = EnumElement.Pic
         }
         public static Dictionary<int, string> GetAll()
         {
@@ -415,7 +456,17 @@ namespace Qualatec.CMS.Common
             /// <summary>
             /// 删除
             /// </summary>
-            Delete = -1
+            Delete = -1,
+            /// <summary>
+            /// 已发布
+            /// </summary>
+            发布 = Publish,
+            已 = Publish,
+            /// <summary>
+            /// 未发布（发布任务中"1:发布，0:拒绝"）
+            /// </summary>
+            拒绝 = UnPublish,
+            未 = UnPublish
         }
 
         public static Dictionary<int, string> GetAll()

@@ -284,6 +284,8 @@ namespace Qualatec.CMS.Common
             BottomLeft,
             BottomRight,
             BottomCenter,
+            Bottom_right = BottomRight,
+            center = BottomCenter,
         }
 
         public static bool DrawWaterImage(Stream imageStream, string strSavePath, string WaterImage, WaterPicLocation enumLoaction)
