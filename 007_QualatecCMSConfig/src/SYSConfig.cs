@@ -135,6 +135,14 @@ namespace Qualatec.CMS.Config
         }
 
         /// <summary>
+        /// 按键名获取系统参数的值（同 GetVarValueForCMSVar）
+        /// </summary>
+        public static string GetSettingP(string strKey)
+        {
+            return GetVarValueForCMSVar(strKey);
+        }
+
+        /// <summary>
         /// 上传图片大小
         /// </summary>
         public static int UpImageSize

@@ -71,7 +71,23 @@ namespace Qualatec.CMS.Config
             arr.Add("AdvertisementTypeDefault");
             arr.Add("AdvertisementUpLoadRoot");
             arr.Add("AdvertisementSkipURL");
+            arr.Add("AdvertisementUpLoadRootUrl");
             return arr;
+        }
+
+        /// <summary>
+        /// Positions in GetAdvertisementAttribute. The upload root is kept as a PSN at position 6
+        /// (SYSConfig.AdvertisementUpLoadRoot); its URL is position 8.
+        /// </summary>
+        public enum AdvertisementConfig
+        {
+            AdvertisementDynamicAccessUrl = 2,
+            AdvertisementRoot = 3,
+            AdvertisementDel = 4,
+            AdvertisementTypeDefault = 5,
+            AdvertisementUpLoadRootPSN = 6,
+            AdvertisementSkipURL = 7,
+            AdvertisementUpLoadRootUrl = 8
         }
 
         public static ArrayList GetFieldSettingAttribute()
