@@ -411,5 +411,23 @@ namespace Qualatec.CMS.Model
 			set { m_strExtcredits5 = value; }
 			get { return m_strExtcredits5; }
 		}
+
+		/// <summary>
+		/// 链接类型（Type 列）
+		/// </summary>
+		public enum LinkTypeEnum
+		{
+			VirtualLink = EnumContentType.VirtualContentLink,
+			RealLink = EnumContentType.CommonContent,
+			IndexLink = EnumContentType.VirtualContent
+		}
+
+		/// <summary>
+		/// 发布状态（PubStatus 列）
+		/// </summary>
+		public enum ContentPubStatus
+		{
+			已删除 = -1
+		}
 	}
 }

@@ -439,7 +439,7 @@ namespace Qualatec.CMS.Web.Admin
                                 contentInfoTemp.TopWeight = 0;
                                 contentInfoTemp.EliteWeight = 0;
                                 contentInfoTemp.ExtendId = 0;
-                                contentInfoTemp.Type = (int)ContentType.NewsDoc;
+                                contentInfoTemp.Type = (int)Qualatec.CMS.Model.ContentType.NewsDoc;
                                 contentInfoTemp.PubStatus = 0;
                                 contentManage.SaveNewDoc(contentInfoTemp,fieldsList);
                                 #endregion
@@ -491,7 +491,7 @@ namespace Qualatec.CMS.Web.Admin
                             ContentInfo contentInfoTemp = info;
                             // The static file is removed only for published non-link documents
                             // that have a URL. Link documents own no generated page.
-                            if (contentInfoTemp.PubStatus == 1 && contentInfoTemp.Type != (int)ContentType.LinkDoc && contentInfoTemp.Url != "")
+                            if (contentInfoTemp.PubStatus == 1 && contentInfoTemp.Type != (int)Qualatec.CMS.Model.ContentType.LinkDoc && contentInfoTemp.Url != "")
                             {
                                 FileUtil.DeleteFile(m_ContentManage.GetContentInfoPSNPath(contentInfoTemp), true, "_");
 
@@ -827,7 +827,7 @@ namespace Qualatec.CMS.Web.Admin
                             List<ContentInfo> contentInfos =
                                 m_ContentManage.GetListByCondition(0,
                                     " AND PubStatus>=0 " +
-                                    " AND Type<>" + (int)ContentType.LinkDoc +
+                                    " AND Type<>" + (int)Qualatec.CMS.Model.ContentType.LinkDoc +
                                     "  AND NodeId= " + m_intNodeId, " ContentId desc ");
                             foreach (ContentInfo info in contentInfos)
                             {
