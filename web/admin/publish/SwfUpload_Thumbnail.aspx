@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.UI.SwfUpload_Thumbnail" %>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_attach" %>
+<head id="Head1" runat="server"><title>上传附件</title></head>
+<script type="text/javascript">
+function returnInfo(f) { if (window.opener && opener.pickedFile) opener.pickedFile(f); document.getElementById('bar').innerHTML = f; }
+function loadBarUnDisplay() { document.getElementById('bar').innerHTML = ''; }
+</script>
+<form method="post" enctype="multipart/form-data" target="upframe" action="admin_attach.aspx?ac=upload&nodeid=<%=m_intNodeId%>" onsubmit="document.getElementById('bar').innerHTML='...'">
+附件 <input type="file" name="file" /> <input type="submit" value="上传" /> <span id="bar"></span>
+</form>
+<iframe name="upframe" style="display:none"></iframe>
