@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.FormInputValueType_save" %>
+<%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
+<html>
+<head id="Head1" runat="server"><title>可选值类型</title><script src="../js/admin.js"></script></head>
+<body>
+<form id="form1" runat="server">
+<table>
+<tr><td colspan="2"><%= m_title %></td></tr>
+<tr><td>名称</td><td><q:TextBox ID="txtName" runat="server" /></td></tr>
+<tr><td>Key</td><td><q:TextBox ID="txtKeyWord" runat="server" /></td></tr>
+<tr><td>级数</td><td><q:TextBox ID="txtStep" runat="server" /></td></tr>
+<tr><td>描述</td><td><q:TextBox ID="txtDescription" runat="server" /></td></tr>
+</table>
+<q:Button ID="btnSubmit" runat="server" Text="保存" OnClick="btnSubmit_Click" />
+</form>
+</body>
+</html>
