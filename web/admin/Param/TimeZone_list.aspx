@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.TimeZone_list" %>
+<%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
+<%@ Register TagPrefix="uc" TagName="UC_Page_Post" Src="../controls/UC_Page_Post.ascx" %>
+<html>
+<head id="Head1" runat="server"><title>时区</title><script src="../js/admin.js"></script></head>
+<body>
+<form id="form1" runat="server">
+<p><%= m_strTitle %> | <a href="javascript:show_dialog('TimeZone_save.aspx',400,150,'添加')">添加</a></p>
+<table border="1">
+<tr><th></th><th>ID</th><th>名称</th><th>时差</th><th>操作</th></tr>
+<q:Repeater ID="rptList" runat="server"><ItemTemplate>
+<tr><td><input type="checkbox" name="delid" value="<%# Eval("TimeZoneId") %>" /></td><td><%# Eval("TimeZoneId") %></td><td><%# Eval("Name") %></td><td><%# Eval("TimeLag") %></td>
+<td><a href="javascript:show_dialog('TimeZone_save.aspx?id=<%# Eval("TimeZoneId") %>',400,150,'修改')">修改</a>
+<q:LinkButton ID="lbtnDelete" runat="server" CommandArgument='<%# Eval("TimeZoneId") %>' OnClick="lbtnDelete_Click" OnClientClick="return confirm('确定删除吗？')">删除</q:LinkButton></td></tr>
+</ItemTemplate></q:Repeater>
+</table>
+<q:Button ID="btnSubmit" runat="server" Text="删除选中" OnClick="btnSubmit_Click" OnClientClick="return confirm('确定删除选中的信息吗？')" />
+<uc:UC_Page_Post ID="UC_Pager" runat="server" OnPageChanged="PageChanged" />
+</form>
+</body>
+</html>
