@@ -84,7 +84,7 @@ namespace Qualatec.CMS.Web.Admin
                     {
                         NodeInfo node = oinfo;
                         
-                        Response.Write("\t<li  class=\"directory collapsed\"><a name=\"node_children\"  postname=\"node_list\" menu=\"true\" nodeid=\"" + node.NodeId + "\" param=\"&pid="+node.NodeId+"\"  href=\"node/node_save.aspx?id=" + node.NodeId + "\"  target=\"right\" >" + node.Name + "</a></li>\n");
+                        Response.Write("\t<li  class=\"directory collapsed\"><a name=\"node_children\"  postname=\"node_list\" menu=\"true\" nodeid=\"" + node.NodeId + "\" param=\"&pid="+node.NodeId+"\"  href=\"node/node_save.aspx?nodeid=" + node.NodeId + "\"  target=\"right\" >" + node.Name + "</a></li>\n");
 
                     }
                     break;
@@ -99,7 +99,7 @@ namespace Qualatec.CMS.Web.Admin
                     {
                         NodeInfo node = pubnode;
 
-                        Response.Write("\t<li  class=\"directory collapsed\"><a name=\"pubnode_children\"  postname=\"pubnode_list\" menu=\"true\" nodeid=\"" + node.NodeId + "\" param=\"&nid=" + node.NodeId + "\"  href=\"publish/content_list.aspx?nid=" + node.NodeId + "\"  target=\"right\" >" + node.Name + "</a></li>\n");
+                        Response.Write("\t<li  class=\"directory collapsed\"><a name=\"pubnode_children\"  postname=\"pubnode_list\" menu=\"true\" nodeid=\"" + node.NodeId + "\" param=\"&nid=" + node.NodeId + "\"  href=\"publish/content_list.aspx?nodeid=" + node.NodeId + "\"  target=\"right\" >" + node.Name + "</a></li>\n");
 
                     }
                     break;
