@@ -15,6 +15,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         internal static object Run(string connectionString, DbCommand command, Result result)
         {
             // PostgreSQL route: see PgRoute.cs
+            if (PgRoute.IsPostgres(connectionString)) return PgRoute.Run(connectionString, command, result);
             SqlConnection connection = new SqlConnection(connectionString);
             command.Connection = connection;
             connection.Open();
