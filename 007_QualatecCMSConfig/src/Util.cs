@@ -26,14 +26,14 @@ namespace Qualatec.CMS.Config
             {
                 // Outside a request, e.g. in background threads, the virtual path becomes relative
                 // to the app base folder: "~/admin/config/DB.config" gives
-                // BaseDirectory\admin\config\DB.config.
+                // BaseDirectory/admin/config/DB.config, with the system's separator.
                 strPath = strPath.Replace("~", "");
                 strPath = strPath.Replace("//", "/");
                 if (strPath.StartsWith(@"/"))
                 {
                     strPath = strPath.TrimStart('/');
                 }
-                strPath = strPath.Replace("/", "\\");
+                strPath = strPath.Replace('/', Path.DirectorySeparatorChar);
                 return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strPath);
             }
         }
