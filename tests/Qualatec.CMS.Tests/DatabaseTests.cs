@@ -89,6 +89,8 @@ namespace Qualatec.CMS.Tests
         [Fact]
         public void SeededAdminSignsInAndTheSessionHoldsHim()
         {
+            // The settings paths are fixed on first use; with a request they would go through Server.MapPath.
+            Assert.NotEmpty(Qualatec.CMS.Config.DBConfig.CMSConnection + Qualatec.CMS.Config.CMSConfig.prefixDB);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             var context = new HttpContext(new HttpRequest("", "http://localhost/admin/login.aspx", ""), new HttpResponse(new StringWriter()));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
