@@ -255,7 +255,7 @@ namespace Qualatec.CMS.DALSQLServer
                          "SELECT TOP 1 @teble= ExtendTableName  FROM " + DBConfig.BaseDBOwner + ".cms_content_Content WHERE  PubStatus=-1 and NodeId=" + NodeId + "  AND [Type]=1;" +
                          " if(@teble IS NOT NULL) BEGIN  " +
                          "EXECUTE('DELETE  FROM '+  @teble+' where  '+@teble+'id in (SELECT   ExtendId FROM  " +
-                         CMSConfig.prefixDB + "_content_Content  WHERE  PubStatus=-1 and NodeId=" + NodeId + "  AND [Type] in (1,3))'); END" + strSQL;
+                         CMSConfig.prefixDB + "_content_Content  WHERE  PubStatus=-1 and NodeId=" + NodeId + "  AND [Type] in (1,3))'); END " + strSQL;
 
 
                 SqlDatabase db = new SqlDatabase(DBConfig.CMSConnection);
