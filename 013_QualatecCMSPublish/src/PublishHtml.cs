@@ -254,7 +254,7 @@ namespace Qualatec.CMS.Publish
             if (oHtmlTemplate != null)
             {
                 PubBase.WordReplaceForPub(ref oHtmlTemplate, PubBase.GetReplaceList(oNodeInfo));
-                PubBase.PubPages(oHtmlTemplate, strPageRoot, strFileName, strExtName, 1);
+                PubBase.PubPages(oHtmlTemplate, strRootName, strFileName, strExtName, 1);
             }
             // The item is marked published whether or not the engine returned output.
             oContentInfo.PubStatus = 1;
