@@ -33,7 +33,6 @@ namespace Qualatec.CMS.Web.ExtraBus
             testCookie.Value = validateCode;
             string strDomain = System.Web.HttpContext.Current.Request.Url.Authority;
             strDomain = strDomain.Substring(strDomain.IndexOf('.') + 1);
-            testCookie.Domain = strDomain;
             System.Web.HttpContext.Current.Response.AppendCookie(testCookie);
 
             // 创建MemoryStream实例
