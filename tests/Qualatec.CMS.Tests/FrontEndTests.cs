@@ -1,0 +1,398 @@
+// Front-end jobs F1-F13 (019) and static publishing (A11), asked of the running site (./start; base URL
+// from CMS_SITE_URL, default http://127.0.0.1:8080). SiteData enters, once, what an editor enters in the
+// admin: a publishing point, a news model, a static node with its templates, two news items and an ad,
+// through the program's Business classes; then the admin's publish runner (taskexec) publishes them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Qualatec.CMS.Business;
+using Qualatec.CMS.Model;
+using Xunit;
+
+namespace Qualatec.CMS.Tests
+{
+    public class FrontEndTests : IClassFixture<FrontEndTests.SiteData>
+    {
+        public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+        readonly SiteData site;
+
+        public FrontEndTests(SiteData site) { this.site = site; }
+
+        [Fact]
+        public void ContentPageShowsTheItem()
+        {
+            Reply r = Http("/content.aspx?id=" + site.First + "&page=1");
+
+            Assert.Contains("<h1>" + SiteData.FirstTitle + "</h1>", r.Body);
+            Assert.Contains(SiteData.FirstBody, r.Body);
+            Assert.Contains("/infoclick.aspx?id=" + site.First, r.Body);
+            AssertPoweredBy(r.Body);
+        }
+
+        [Fact]
+        public void NodeListPagesOneItemPerPage()
+        {
+            Reply page1 = Http("/list.aspx?nodeid=" + site.NodeId + "&page=1");
+            Reply page2 = Http("/list.aspx?nodeid=" + site.NodeId + "&page=2");
+            Reply page3 = Http("/list.aspx?nodeid=" + site.NodeId + "&page=3");
+
+            Assert.Contains(SiteData.SecondTitle, page1.Body);
+            Assert.DoesNotContain(SiteData.FirstTitle, page1.Body);
+            Assert.Contains("/list.aspx?nodeid=" + site.NodeId + "&page=2", page1.Body);
+            Assert.Contains(SiteData.FirstTitle, page2.Body);
+            AssertPoweredBy(page2.Body);
+            Assert.StartsWith("/prompt.aspx", page3.Location);
+        }
+
+        [Fact]
+        public void SearchFindsTheItemWithTheWordAndNothingElse()
+        {
+            Reply hit = Http("/search.aspx?nodeid=" + site.NodeId + "&keyword=Apples");
+            Reply miss = Http("/search.aspx?nodeid=" + site.NodeId + "&keyword=Cherries");
+
+            Assert.Contains("找到 1 条", hit.Body);
+            Assert.Contains(SiteData.FirstTitle, hit.Body);
+            Assert.DoesNotContain(SiteData.SecondTitle, hit.Body);
+            Assert.Contains("找到 0 条", miss.Body);
+            AssertPoweredBy(miss.Body);
+        }
+
+        [Fact]
+        public void PromptShowsTheMessageAndBadAddressesLeadToIt()
+        {
+            Reply prompt = Http("/prompt.aspx?errorInfo=" + Uri.EscapeDataString("没有这一页"));
+            Reply noContent = Http("/content.aspx?id=0");
+
+            Assert.Contains("<p class=\"prompt\">没有这一页</p>", prompt.Body);
+            AssertPoweredBy(prompt.Body);
+            Assert.StartsWith("/prompt.aspx?errorInfo=", noContent.Location);
+        }
+
+        [Fact]
+        public void CommentIsCountedAfterTheCaptchaAndListedOnceApproved()
+        {
+            string detail = "comment " + Guid.NewGuid().ToString("N");
+            int before = Count(Http("/reccount.aspx?id=" + site.First).Body);
+
+            // The browser keeps the captcha cookie; the code is read from it as a visitor reads the image.
+            CookieContainer browser = new CookieContainer();
+            Reply image = Http("/reccheckcode.aspx", null, browser);
+            string code = browser.GetCookies(new Uri(BaseUrl))["RecommentCookie"].Value;
+            Assert.StartsWith("image/", image.ContentType);
+            Reply refused = Http("/recsubmit.aspx", Form(detail, "x" + code), browser);
+            Reply accepted = Http("/recsubmit.aspx", Form(detail, code.ToLower()), browser);
+
+            Assert.Contains("验证码不正确", refused.Body);
+            Assert.Equal("/reclist.aspx?indexid=" + site.First + "&page=1", accepted.Location);
+            Assert.Equal(before + 1, Count(Http("/reccount.aspx?id=" + site.First).Body));
+            Assert.DoesNotContain(detail, Http(accepted.Location).Body);
+
+            site.Approve(detail);
+            Reply list = Http(accepted.Location);
+            Assert.Contains("tester: " + detail, list.Body);
+            AssertPoweredBy(list.Body);
+        }
+
+        [Fact]
+        public void AdScriptWritesTheAdAndItsClickIsLoggedBeforeTheRedirect()
+        {
+            int hits = site.AdHits();
+
+            Reply script = Http("/adcontent.aspx?id=" + site.AdId);
+            Reply click = Http("/adclick.aspx?id=" + site.AdId);
+
+            Assert.StartsWith("document.write(", script.Body);
+            Assert.Contains("\\/adclick.aspx?id=" + site.AdId, script.Body);
+            Assert.Equal(SiteData.AdTarget, click.Location);
+            Assert.Equal(hits + 1, site.AdHits());
+        }
+
+        [Fact]
+        public void ClickCounterCountsEachCall()
+        {
+            int first = Count(Http("/infoclick.aspx?id=" + site.Second).Body);
+            int second = Count(Http("/infoclick.aspx?id=" + site.Second).Body);
+            string hidden = Http("/infoclick.aspx?id=" + site.Second + "&show=false").Body;
+
+            Assert.Equal(first + 1, second);
+            Assert.Equal("document.writeln(\"\");", hidden);
+        }
+
+        [Fact]
+        public void JsonpFeedListsThePublishedItemsOfTheNode()
+        {
+            string body = Http("/GetBaseInfoJSON.ashx?jsoncallback=cb&nodeid=" + site.NodeId + "&columns=ContentId,Name&orderby=ContentId&topnum=5").Body;
+            string none = Http("/GetBaseInfoJSON.ashx?jsoncallback=cb&nodeid=" + site.NodeId + "&columns=ContentId&where=ContentId%3D0").Body;
+
+            // Column names come back as the database spells them (lower case on the PostgreSQL stand-in).
+            Assert.StartsWith("cb({\"InfoList\":{\"1\":{\"ContentId\":\"" + site.First + "\",\"Name\":\"" + SiteData.FirstTitle + "\"},\"2\":{\"ContentId\":\"" + site.Second + "\"", body, StringComparison.OrdinalIgnoreCase);
+            Assert.Equal("cb({\"Status\":\"error\",\"ErrorInfo\":\"没有数据\"})", none);
+        }
+
+        [Fact]
+        public void VersionQueryAnswersAsJsonp()
+        {
+            Assert.Equal("v1({\"VersionLevel\":\"ExampleCMS V1.1 Released \"})", Http("/GetVersion.ashx?jsoncallback=v1").Body);
+        }
+
+        [Fact]
+        public void ContactFormNeedsItsFieldsAndSavesNothingWithoutModelFive()
+        {
+            // The form saves into model 5, node 37 (fixed in the code), which a trial install (3 models,
+            // 5 nodes) cannot have.
+            Assert.Equal("", Http("/enterprecord.aspx?EnterpriseName=Acme&LinkMan=Li").Body);
+            Assert.NotEqual("OK", Http("/enterprecord.aspx?EnterpriseName=Acme&LinkMan=Li&linkTel=123").Body);
+        }
+
+        [Fact]
+        public void ManageSendsVisitorsToTheAdmin()
+        {
+            Assert.Equal("/admin/Default.aspx", Http("/manage.aspx").Location);
+        }
+
+        [Fact]
+        public void InstallCheckAnswersTheTestCallAndChecksFolders()
+        {
+            Assert.Equal("OK", Http("/install.aspx?test=1").Body);
+            Assert.Contains("/App_Data : 可写", Http("/install.aspx").Body);
+        }
+
+        [Fact]
+        public void NodeResaveWritesTheNodeNameOrError()
+        {
+            Assert.Equal(SiteData.NodeName, Http("/set.aspx?type=nodeset&nodeid=" + site.NodeId).Body);
+            Assert.Equal("error", Http("/set.aspx?type=nodeset&nodeid=0").Body);
+        }
+
+        [Fact]
+        public void PublishingWritesTheNodeAndContentPages()
+        {
+            string[] files = { "index.html", "index_1.html", site.First + ".html", site.Second + ".html" };
+            foreach (string f in files) File.Delete(Path.Combine(site.NodeFolder, f));
+
+            site.Publish();
+
+            Reply index = Http(site.NodePath + "index.html");
+            Assert.Contains(SiteData.SecondTitle, index.Body);
+            Assert.Contains(SiteData.FirstTitle, Http(site.NodePath + "index_1.html").Body);
+            Reply page = Http(site.NodePath + site.First + ".html");
+            Assert.Contains(SiteData.FirstBody, page.Body);
+            AssertPoweredBy(page.Body);
+            Assert.True(files.All(f => File.Exists(Path.Combine(site.NodeFolder, f))));
+        }
+
+        static void AssertPoweredBy(string html)
+        {
+            Assert.Matches(new Regex("Powered by[\\s\\S]*ExampleCMS V1.1 Released[\\s\\S]*</body>"), html);
+        }
+
+        static int Count(string script)
+        {
+            return int.Parse(Regex.Match(script, "^document\\.writeln\\(\"(\\d+)\"\\);$").Groups[1].Value);
+        }
+
+        string Form(string detail, string code)
+        {
+            return "indexid=" + site.First + "&recName=tester&recDetail=" + Uri.EscapeDataString(detail) + "&recvalidCode=" + code;
+        }
+
+        public class Reply
+        {
+            public int Status;
+            public string Body = "", Location = "", ContentType = "";
+        }
+
+        /// <summary>One request, redirects not followed; a form body makes it a POST.</summary>
+        public static Reply Http(string path, string form = null, CookieContainer cookies = null)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
+            request.AllowAutoRedirect = false;
+            request.Timeout = 300000;
+            request.CookieContainer = cookies ?? new CookieContainer();
+            if (form != null)
+            {
+                byte[] data = Encoding.UTF8.GetBytes(form);
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
+            }
+            HttpWebResponse response;
+            try { response = (HttpWebResponse)request.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+            using (response)
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return new Reply
+                {
+                    Status = (int)response.StatusCode,
+                    Body = reader.ReadToEnd(),
+                    Location = WebUtility.UrlDecode(response.Headers["Location"] ?? ""),
+                    ContentType = response.ContentType ?? ""
+                };
+            }
+        }
+
+        /// <summary>
+        /// The entered data. Found again by name on later runs, so a run adds no second node, model or ad.
+        /// </summary>
+        public class SiteData
+        {
+            public const string NodeName = "FrontEnd News", ModelTable = "cms_content_news", AdName = "FrontEnd Ad";
+            public const string FirstTitle = "Apples ripen early", FirstBody = "The orchard picked its first apples today.";
+            public const string SecondTitle = "Bananas arrive late", SecondBody = "The banana ship is a week behind.";
+            public const string AdTarget = "http://127.0.0.1:8080/prompt.aspx?errorInfo=ad";
+            public readonly int NodeId, First, Second, AdId;
+            public readonly string WebRoot, NodePath, NodeFolder;
+
+            public SiteData()
+            {
+                WebRoot = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(WebRoot, "web", "CMSConfig.config"))) WebRoot = Path.GetDirectoryName(WebRoot.TrimEnd('/'));
+                WebRoot = Path.Combine(WebRoot, "web");
+
+                NodeInfo node = null;
+                int first = 0, second = 0, ad = 0;
+                InProgram(() =>
+                {
+                    int psn = Psn();
+                    int model = Model();
+                    node = Node(psn, model);
+                    first = Item(node, FirstTitle, FirstBody);
+                    second = Item(node, SecondTitle, SecondBody);
+                    ad = Ad();
+                });
+                NodeId = node.NodeId;
+                First = first;
+                Second = second;
+                AdId = ad;
+                NodePath = new Uri(node.Url).AbsolutePath.Replace("index.html", "");
+                NodeFolder = WebRoot + NodePath;
+                Publish();
+            }
+
+            /// <summary>Publishes the node's list pages and both items through the admin's publish runner.</summary>
+            public void Publish()
+            {
+                Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=content&contentid=" + First + "," + Second).Body);
+                Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=node&nodeid=" + NodeId + "&index=1&countNum=5").Body);
+            }
+
+            public void Approve(string detail)
+            {
+                InProgram(() =>
+                {
+                    RecomInfo comment = new RecomManage().GetListByCondition(0, " and Detail='" + detail + "'", "").Single();
+                    RecomContentManage manage = new RecomContentManage();
+                    RecomContentInfo link = manage.GetInfoById(comment.RecommendId);
+                    link.IsAudit = true;
+                    manage.Save(link);
+                });
+            }
+
+            public int AdHits()
+            {
+                int hits = 0;
+                InProgram(() => hits = new AdvshitManage().GetListByCondition(0, " and AdID=" + AdId, "").Count);
+                return hits;
+            }
+
+            /// <summary>Runs code of the program as inside the site: paths map into web/.</summary>
+            public void InProgram(Action action)
+            {
+                AppDomain.CurrentDomain.SetData(".appPath", WebRoot + "/");
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
+                HttpContext.Current = new HttpContext(new SiteRequest(WebRoot + "/"));
+                try { action(); }
+                finally { HttpContext.Current = null; }
+            }
+
+            /// <summary>A request of the site, outside it: site paths map under web/.</summary>
+            class SiteRequest : System.Web.Hosting.SimpleWorkerRequest
+            {
+                readonly string root;
+                public SiteRequest(string root) : base("/", root, "", "", new StringWriter()) { this.root = root; }
+                public override string MapPath(string path) { return Path.Combine(root, path.TrimStart('/')); }
+            }
+
+            static int Psn()
+            {
+                PSNManage manage = new PSNManage();
+                PSNInfo psn = manage.GetListByCondition(0, "", " psnid ").FirstOrDefault();
+                if (psn != null) return psn.psnid;
+                manage.Save(new PSNInfo { Name = "本地站点", Type = 0, Root = "/", Url = BaseUrl, Description = "", Xml = "", AddTime = DateTime.Now, TimeZoneId = 1 });
+                return manage.GetListByCondition(0, "", " psnid ").First().psnid;
+            }
+
+            static int Model()
+            {
+                ModelManage manage = new ModelManage();
+                ModelInfo model = manage.GetListByCondition(0, " and TableName='" + ModelTable + "'", "").FirstOrDefault();
+                if (model != null) return model.ModelId;
+                manage.Save(new ModelInfo { Name = "新闻", TableName = ModelTable, Description = "", AddTime = DateTime.Now, UpdateTime = DateTime.Now });
+                int id = manage.GetListByCondition(0, " and TableName='" + ModelTable + "'", "").First().ModelId;
+                ModelFieldManage fields = new ModelFieldManage();
+                fields.Save(new ModelFieldInfo { ModelId = id, Name = "标题", FieldName = "Title", FieldTypeStr = "varchar", FieldLength = 250, DefaultValue = "", FieldInputPicker = "", IsTitleField = true, IsSearch = true, FieldListDisplay = true, FormInputTypeId = 1 });
+                fields.Save(new ModelFieldInfo { ModelId = id, Name = "正文", FieldName = "Body", FieldTypeStr = "text", DefaultValue = "", FieldInputPicker = "", IsMainField = true, FormInputTypeId = 1, DisplayOrder = 1 });
+                return id;
+            }
+
+            static NodeInfo Node(int psn, int model)
+            {
+                NodeManage manage = new NodeManage();
+                NodeInfo node = manage.GetNodeListTree(0, 1, " and Name='" + NodeName + "'", true).FirstOrDefault();
+                if (node == null)
+                {
+                    node = new NodeInfo
+                    {
+                        Name = NodeName, ModelId = model, NodeTypeId = 1, ContentPubTypeId = 1, ContentWorkFlowId = 0,
+                        IndexName = "index.html", IndexTemplate = "/templates/list.html", DetailTemplate = "/templates/content.html",
+                        HtmlPSN = "{PSN:" + psn + "}/html/news", HtmlUrl = "{PSN-URL:" + psn + "}/html/news", HtmlNameReg = "{contentid}.html",
+                        SourcePSN = "{PSN:" + psn + "}/upload", SourceUrl = "{PSN-URL:" + psn + "}/upload",
+                        IndexPortalURL = Qualatec.CMS.Config.SYSConfig.listAutoPage, ContentPortalURL = Qualatec.CMS.Config.SYSConfig.ContentAutoPage,
+                        AddTime = DateTime.Now, UpdateTime = DateTime.Now
+                    };
+                    node.Url = new PSNManage().GetPSNURLByPSNUrl(node.HtmlUrl) + "/" + node.IndexName;
+                    manage.Save(node);
+                }
+                RecomTemplateManage comments = new RecomTemplateManage();
+                if (comments.GetInfoById(node.NodeId) == null)
+                    comments.Save(new RecomTemplateInfo { NodeId = node.NodeId, TemplateRoot = "/templates/rec.html", AddTime = DateTime.Now, UpdateTime = DateTime.Now });
+                return node;
+            }
+
+            static int Item(NodeInfo node, string title, string body)
+            {
+                ContentManage manage = new ContentManage();
+                ContentInfo item = manage.GetListByCondition(0, " and NodeId=" + node.NodeId + " and Name='" + title + "'", "").FirstOrDefault();
+                if (item != null) return item.ContentId;
+                List<ModelFieldInfoWithTableName> fields = new ModelFieldManage().GetWithTableNameListByModelId(node.ModelId)
+                    .Select(f => (ModelFieldInfoWithTableName)f.Clone()).ToList();
+                fields.Single(f => f.FieldName == "Title").DefaultValue = title;
+                fields.Single(f => f.FieldName == "Body").DefaultValue = body;
+                item = new ContentInfo { Name = title, NodeId = node.NodeId, ExtendTableName = ModelTable, Type = 1, AddTime = DateTime.Now, UpdateTime = DateTime.Now, PubTime = DateTime.Now };
+                manage.SaveNewDoc(item, fields);
+                manage.CreateURL(node, item);
+                return item.ContentId;
+            }
+
+            static int Ad()
+            {
+                AdvscontentManage manage = new AdvscontentManage();
+                AdvscontentInfo ad = manage.GetListByCondition(0, " and Name='" + AdName + "'", "").FirstOrDefault();
+                if (ad != null) return ad.AdID;
+                ad = new AdvscontentInfo
+                {
+                    Name = AdName, ShowModel = 1, IsValid = true, AddTime = DateTime.Now, UpdateTime = DateTime.Now, MaturityTime = DateTime.Now.AddYears(10),
+                    Detial = "<a href=\"[$AdvertisementSkip]\">Fresh fruit</a>", PageName = "frontend_ad", Redirect = AdTarget
+                };
+                manage.Save(ad);
+                return ad.AdID;
+            }
+        }
+    }
+}
