@@ -174,8 +174,14 @@ namespace Qualatec.CMS.Tests
         {
             string[] files = { "index.html", "index_1.html", site.First + ".html", site.Second + ".html" };
             foreach (string f in files) File.Delete(Path.Combine(site.NodeFolder, f));
+            File.Delete(Path.Combine(site.WebRoot, "index.html"));
 
             site.Publish();
+
+            Reply home = Http("/index.html");
+            Assert.Contains(SiteData.FirstTitle, home.Body);
+            Assert.Contains(SiteData.SecondTitle, home.Body);
+            AssertPoweredBy(home.Body);
 
             Reply index = Http(site.NodePath + "index.html");
             Assert.Contains(SiteData.SecondTitle, index.Body);
@@ -246,7 +252,7 @@ namespace Qualatec.CMS.Tests
             public const string FirstTitle = "Apples ripen early", FirstBody = "The orchard picked its first apples today.";
             public const string SecondTitle = "Bananas arrive late", SecondBody = "The banana ship is a week behind.";
             public const string AdTarget = "http://127.0.0.1:8080/prompt.aspx?errorInfo=ad";
-            public readonly int NodeId, First, Second, AdId;
+            public readonly int NodeId, First, Second, AdId, SiteIndex;
             public readonly string WebRoot, NodePath, NodeFolder;
 
             public SiteData()
@@ -256,7 +262,7 @@ namespace Qualatec.CMS.Tests
                 WebRoot = Path.Combine(WebRoot, "web");
 
                 NodeInfo node = null;
-                int first = 0, second = 0, ad = 0;
+                int first = 0, second = 0, ad = 0, index = 0;
                 InProgram(() =>
                 {
                     int psn = Psn();
@@ -265,21 +271,25 @@ namespace Qualatec.CMS.Tests
                     first = Item(node, FirstTitle, FirstBody);
                     second = Item(node, SecondTitle, SecondBody);
                     ad = Ad();
+                    index = Index(node, psn);
                 });
                 NodeId = node.NodeId;
                 First = first;
                 Second = second;
                 AdId = ad;
+                SiteIndex = index;
                 NodePath = new Uri(node.Url).AbsolutePath.Replace("index.html", "");
                 NodeFolder = WebRoot + NodePath;
                 Publish();
             }
 
-            /// <summary>Publishes the node's list pages and both items through the admin's publish runner.</summary>
+            /// <summary>Publishes both items, the node's list pages and the site index (an extra page of the node)
+            /// through the admin's publish runner.</summary>
             public void Publish()
             {
                 Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=content&contentid=" + First + "," + Second).Body);
                 Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=node&nodeid=" + NodeId + "&index=1&countNum=5").Body);
+                Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=Extra&Extras=" + SiteIndex + "&index=1&countNum=1").Body);
             }
 
             public void Approve(string detail)
@@ -378,6 +388,22 @@ namespace Qualatec.CMS.Tests
                 manage.SaveNewDoc(item, fields);
                 manage.CreateURL(node, item);
                 return item.ContentId;
+            }
+
+            /// <summary>The site index: an extra page of the node, published as index.html at the site root.</summary>
+            static int Index(NodeInfo node, int psn)
+            {
+                NodeAddionalPubManage manage = new NodeAddionalPubManage();
+                NodeAddionalPubInfo page = manage.GetListByCondition(0, " and NodeId=" + node.NodeId + " and PageName='index.html'", "").FirstOrDefault();
+                if (page != null) return page.NodeAddionalPubId;
+                page = new NodeAddionalPubInfo
+                {
+                    NodeId = node.NodeId, PubName = "首页", Template = "/templates/index.html", PageName = "index.html",
+                    SelfPSN = "{PSN:" + psn + "}", SelfPSNURL = "{PSN-URL:" + psn + "}", AddTime = DateTime.Now, UpdateTime = DateTime.Now
+                };
+                page.Url = new PSNManage().GetPSNURLByPSNUrl(page.SelfPSNURL) + "/" + page.PageName;
+                manage.Save(page);
+                return page.NodeAddionalPubId;
             }
 
             static int Ad()
