@@ -55,7 +55,7 @@ namespace Qualatec.CMS.Admin
 
                 if (IsInRootPath(Server.MapPath(strFilePath)) && IsInRootPath(Server.MapPath(strDeleteFilePath)) && FileUtil.IsExist(Server.MapPath(strFilePath)))
                 {
-                    if (Server.MapPath(strFilePath).Replace("\\" + hideSelectName.Value, "").EndsWith("\\" + strDeletePath))
+                    if (Server.MapPath(strFilePath).Replace(System.IO.Path.DirectorySeparatorChar + hideSelectName.Value, "").EndsWith(System.IO.Path.DirectorySeparatorChar + strDeletePath))
                     {
                         Qualatec.Base.Common.FileHelper.DeleteFile(Server.MapPath(strFilePath));
                         Alert("文件已删除!");
@@ -101,7 +101,7 @@ namespace Qualatec.CMS.Admin
                         string strTypeList = "text/html|text/css|text/plain|application/x-javascript|image/|text/xml|application/xml";
                         if ((strTypeList.IndexOf(FileUpLoad.PostedFile.ContentType)) >= 0 || FileUpLoad.PostedFile.ContentType.IndexOf("image/") >= 0 || (FileUpLoad.PostedFile.ContentType == "application/octet-stream" && FileUpLoad.PostedFile.FileName.EndsWith(".js")))
                         {
-                            FileUpLoad.SaveAs(Server.MapPath(strPath) + "\\" + System.IO.Path.GetFileName(FileUpLoad.FileName));
+                            FileUpLoad.SaveAs(Server.MapPath(strPath) + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(FileUpLoad.FileName));
                         }
                         else
                         {
@@ -117,9 +117,9 @@ namespace Qualatec.CMS.Admin
         }
         private bool IsInRootPath(string strPhysicalPath)
         {
-            string strRoot = System.IO.Path.GetFullPath(Server.MapPath(("/" + ddlRoot.SelectedValue).Replace("//", "/"))).TrimEnd('\\');
-            string strFull = System.IO.Path.GetFullPath(strPhysicalPath).TrimEnd('\\');
-            return strFull.Equals(strRoot, StringComparison.OrdinalIgnoreCase) || strFull.StartsWith(strRoot + "\\", StringComparison.OrdinalIgnoreCase);
+            string strRoot = System.IO.Path.GetFullPath(Server.MapPath(("/" + ddlRoot.SelectedValue).Replace("//", "/"))).TrimEnd(System.IO.Path.DirectorySeparatorChar);
+            string strFull = System.IO.Path.GetFullPath(strPhysicalPath).TrimEnd(System.IO.Path.DirectorySeparatorChar);
+            return strFull.Equals(strRoot, StringComparison.OrdinalIgnoreCase) || strFull.StartsWith(strRoot + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
         }
         public void LoadBase()
         {
