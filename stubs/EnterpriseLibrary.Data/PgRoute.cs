@@ -42,7 +42,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                     {
                         if (p.Direction == ParameterDirection.Output) continue;
                         string name = p.ParameterName.TrimStart('@');
-                        object value = sqlPieces && p.Value is string ? TSqlRewrite.Fragment((string)p.Value) : p.Value;
+                        object value = sqlPieces && p.Value is string ? TSqlRewrite.Fragment((string)p.Value) : p.Value is float ? (double)(decimal)(float)p.Value : p.Value; // float (TimeLag) as the DbType.Double it is sent as
                         pg.Parameters.Add(new NpgsqlParameter(name, value ?? DBNull.Value) { DbType = p.DbType });
                         arguments.Add(name + " => @" + name);
                     }
