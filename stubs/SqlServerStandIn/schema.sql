@@ -193,7 +193,7 @@ insert into cms_user_UserPermission (ParentId, KeyWord, Description) values
   -- and the three that PermissionAdminManage.CheckIsHavePermission grants Node_* and Content_* rights by
   (0, 'NodeContent_all', '结点和内容所有权限'), (0, 'NodeContent_Node', '结点权限'), (0, 'NodeContent_Content', '内容权限');
 -- The plugin rights that the plugin and template pages check by name (m_strPagePermissionExtraKey), under Plugin_All.
-insert into cms_user_UserPermission (ParentId, KeyWord, Description) values (22, 'Plugin_comment', '评论插件'), (22, 'Plugin_Advertisement', '广告插件'), (22, 'Plugin_contentclick', '点击统计插件'), (22, 'plugin_TemplateControl', '模板管理');
+insert into cms_user_UserPermission (ParentId, KeyWord, Description) values (22, 'Plugin_comment', '评论插件'), (22, 'Plugin_Advertisement', '广告插件'), (22, 'Plugin_contentclick', '点击统计插件'), (22, 'plugin_TemplateControl', '模板管理'), (22, 'Plugin_List', '插件管理');
 insert into cms_node_ContentPubType (Name, IsStatic, DisposeNum) values ('静态发布', true, 0), ('动态发布', false, 0), ('不对外发布', false, 0);
 insert into cms_node_NodeType (Name, KeyWord) values ('真实节点', 'TrueNode'), ('虚拟节点', 'VirualNode');
 -- One row per settings file {AdminRoot}/config/<KeyWord>.config that SYSConfig reads.
