@@ -180,8 +180,8 @@ namespace Qualatec.CMS.Web.Admin
                     IndexPath = Server.MapPath(SYSConfig.NodeIndexPage);
                 //获取绝对路径转换后的发布点路径
                 absolutePSNPath = Server.MapPath(new PSNManage().GetPSNPathByPSN(this.txtHtmlPSN.TextFilterSQL));
-                string indexfileName = IndexPath.Substring(IndexPath.LastIndexOf("\\") + 1, IndexPath.Length - IndexPath.LastIndexOf("\\") - 1);
-                FileUtil.CopyFile(IndexPath, absolutePSNPath + "\\" + indexfileName, true);
+                string indexfileName = System.IO.Path.GetFileName(IndexPath);
+                FileUtil.CopyFile(IndexPath, System.IO.Path.Combine(absolutePSNPath, indexfileName), true);
                 m_NodeInfo.HtmlPSN = this.txtHtmlPSN.TextFilterSQL;
             }
             m_NodeInfo.HtmlRootReg = this.txtHtmlRootReg.TextFilterSQL;
