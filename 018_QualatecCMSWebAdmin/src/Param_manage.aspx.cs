@@ -133,6 +133,7 @@ namespace Qualatec.CMS.Web.Admin
                     Al.Add(txtVarName.Text);
                     Al.Add(txtVarValue.Text);
                     Al.Add(rbtValType.SelectedValue);
+                    Al.Add("true"); // VarDelType, the fifth of VarAray.GetVarAttribute(): an added parameter can be deleted
 
                     SubmitAlertAndThisNewLocation(SYSConfig.SaveVarValue(VarAray.GetVarAttribute(), Al, opt.KeyWord), "Param_manage.aspx?cid=" + opt.ParamTypeId.ToString());
                 }
