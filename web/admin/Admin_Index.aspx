@@ -44,7 +44,7 @@ document.oncontextmenu = function (e) {
 <a href="javascript:menu('node','LeftTree.aspx?menu=tree_panel&view=site')">结点</a> |
 <a href="javascript:menu('publish','LeftTree.aspx?menu=tree_panel&view=publish')">发布</a> |
 <a href="javascript:menu('model')">模型</a> |
-<q:Literal ID="ltPlugin" runat="server" Text='<a href="{0}" target="leftwin">{1}</a> | ' />
+<q:Literal ID="ltPlugin" runat="server" Text='<a href="LeftTree.aspx?menu={0}" target="leftwin">{1}</a> | ' />
 <a href="Admin_Main.aspx" target="mainwin">首页</a> | <a href="logout.aspx">退出</a>
 </div>
 <table style="width:100%;height:92%"><tr>

@@ -9,7 +9,7 @@
 <table>
 <tr><td>发布名</td><td><q:TextBox ID="txtPubName" runat="server" /></td></tr>
 <tr><td>发布文件名</td><td><q:TextBox ID="txtPageName" runat="server" /></td></tr>
-<tr><td>套用模板</td><td><c:HiddenField ID="txtTemplateRoot" runat="server" /><q:TextBox ID="txtTemplate" runat="server" />
+<tr><td>套用模板</td><td><c:HiddenField ID="txtTemplateRoot" runat="server" Value="templates" /><q:TextBox ID="txtTemplate" runat="server" />(模板目录下)
 <span id="span_edit_content" runat="server" visible="false">(修改后请重新发布)</span></td></tr>
 <tr><td>自定义发布点</td><td><q:TextBox ID="txtSelfPSN" runat="server" /> URL <q:TextBox ID="txtSelfUrl" runat="server" /></td></tr>
 <tr><td>说明</td><td><q:TextBox ID="txtIntro" runat="server" TextMode="MultiLine" /></td></tr>
