@@ -152,7 +152,7 @@ namespace Qualatec.CMS.Web.Admin
                     End();
                     break;
                 case "Up":
-                    // id is never assigned on this path, so UpdateJSFile always receives 0.
+                    int.TryParse(ids, out id);
                     mAdvscontentManage.UpdateJSFile(id);
                     Response.Write("OK");
                     End();

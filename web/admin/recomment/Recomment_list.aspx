@@ -9,7 +9,7 @@
 内容ID <q:TextBox ID="txtContentid" runat="server" Width="60" /> 时间 <q:TextBox ID="txtAddTimeBegin" runat="server" Width="90" /> - <q:TextBox ID="txtAddTimeEnd" runat="server" Width="90" />
 <q:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
 <table border="1" cellspacing="0">
-<tr><th>ID</th><th>内容</th><th>评论</th><th>用户</th><th>IP</th><th>时间</th><th>已审核</th><th>操作</th></tr>
+<tr><th>ID</th><th>内容</th><th>名称</th><th>用户</th><th>IP</th><th>时间</th><th>已审核</th><th>操作</th></tr>
 <q:Repeater ID="rptList" runat="server"><ItemTemplate>
 <tr><td><%# Eval("RecomId") %></td><td><a href="<%# Eval("contentURL") %>" target="_blank"><%# Server.HtmlEncode(Convert.ToString(Eval("contentName"))) %></a></td>
 <td><%# Server.HtmlEncode(Convert.ToString(Eval("recName"))) %></td><td><%# Server.HtmlEncode(Convert.ToString(Eval("UserName"))) %></td><td><%# Eval("IP") %></td><td><%# Eval("AddTime") %></td><td><%# Eval("IsAudit") %></td>
