@@ -194,6 +194,10 @@ insert into cms_user_UserPermission (ParentId, KeyWord, Description) values
   (0, 'NodeContent_all', '结点和内容所有权限'), (0, 'NodeContent_Node', '结点权限'), (0, 'NodeContent_Content', '内容权限');
 -- The plugin rights that the plugin and template pages check by name (m_strPagePermissionExtraKey), under Plugin_All.
 insert into cms_user_UserPermission (ParentId, KeyWord, Description) values (22, 'Plugin_comment', '评论插件'), (22, 'Plugin_Advertisement', '广告插件'), (22, 'Plugin_contentclick', '点击统计插件'), (22, 'plugin_TemplateControl', '模板管理'), (22, 'Plugin_List', '插件管理');
+-- The form input kinds that FormAssist.AddFormElement renders (content_save builds a model's form from them).
+insert into cms_model_FormInputType (Name, FormItem, Description, AddTime, AddUserId) values ('文本框', 'text', '', localtimestamp, 1),
+  ('多行文本', 'textarea', '', localtimestamp, 1), ('单选', 'radio', '', localtimestamp, 1), ('下拉列表', 'select', '', localtimestamp, 1),
+  ('编辑器', 'ckeditor', '', localtimestamp, 1), ('内容链接', 'contentlink', '', localtimestamp, 1);
 insert into cms_node_ContentPubType (Name, IsStatic, DisposeNum) values ('静态发布', true, 0), ('动态发布', false, 0), ('不对外发布', false, 0);
 insert into cms_node_NodeType (Name, KeyWord) values ('真实节点', 'TrueNode'), ('虚拟节点', 'VirualNode');
 -- One row per settings file {AdminRoot}/config/<KeyWord>.config that SYSConfig reads.
