@@ -65,9 +65,9 @@ namespace Qualatec.CMS.Web.Admin
                     {
                         Redirect(SYSConfig.AdminIndexPage);
                     }
+                    return;
                 }
-                // Reached only when the redirect above does not end the request, that is, when
-                // login failed.
+                // Reached only when login failed.
                 AlertDialog("用户名或密码错误！");
                 SaveLog(Plugin.LogKeys.OperObject.Login, Plugin.LogKeys.OperResult.FAILED);//记录操作
 
