@@ -35,8 +35,8 @@ namespace Qualatec.CMS.Tests
             string form = Text(Send(LoginPage, cookies, null));
 
             HttpWebResponse image = Send("/admin/GetCheckCode.aspx", cookies, null);
-            byte[] bytes = Bytes(image);
             Assert.StartsWith("image/", image.ContentType);
+            byte[] bytes = Bytes(image);
             Assert.True(IsJpegPngOrGif(bytes), "the captcha is not a JPEG, PNG or GIF image");
 
             // The session now holds a code, so the page answers with its captcha check rather than
