@@ -1,0 +1,373 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Qualatec.Base.Common;
+using Qualatec.CMS.Business;
+using Qualatec.CMS.Model;
+using Xunit;
+
+namespace Qualatec.CMS.Tests
+{
+    /// <summary>
+    /// Admin jobs A8-A11 and A15-A18, driven through the running site (./start; CMS_SITE_URL, default
+    /// http://127.0.0.1:8080) signed in with the cookie that 017 PermissionAdminManage writes. The content
+    /// model "cms_content_part2" and the node "Admin Part2" are made once in the program and found again by name.
+    /// </summary>
+    public class AdminJobsPart2Tests : IClassFixture<AdminJobsPart2Tests.Data>
+    {
+        static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/') + "/admin/";
+        static readonly string Cookie = MD5.MD5Normal("SiteCMSUserID") + "=1&" + MD5.MD5Normal("SiteCMSUserPassword") + "="
+            + Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(MD5.MD5Normal("admin123"), "YOUR_DES_KEY"));
+        const string Field = Data.Table + "_";
+        readonly Data site;
+        readonly int node;
+        readonly CookieContainer session = new CookieContainer();
+
+        public AdminJobsPart2Tests(Data site)
+        {
+            this.site = site;
+            node = site.NodeId;
+            session.Add(new Uri(BaseUrl), new Cookie("SiteCMS", Cookie));
+        }
+
+        /// <summary>The model and node the tests write into; web/ is the site of this checkout.</summary>
+        public class Data
+        {
+            public const string Table = "cms_content_part2";
+            public readonly string WebRoot;
+            public readonly int NodeId;
+
+            public Data()
+            {
+                WebRoot = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(WebRoot, "web", "CMSConfig.config"))) WebRoot = Path.GetDirectoryName(WebRoot.TrimEnd('/'));
+                WebRoot = Path.Combine(WebRoot, "web");
+                int id = 0;
+                InProgram(() =>
+                {
+                    ModelManage models = new ModelManage();
+                    ModelInfo model = models.GetListByCondition(0, " and TableName='" + Table + "'", "").FirstOrDefault();
+                    if (model == null)
+                    {
+                        model = new ModelInfo { Name = "Part2", TableName = Table, Description = "", AddTime = DateTime.Now, UpdateTime = DateTime.Now };
+                        models.Save(model);
+                        int text = new FormInputTypeManage().GetListByCondition(0, " and FormItem='text'", "").First().FormInputTypeId;
+                        ModelFieldManage fields = new ModelFieldManage();
+                        fields.Save(new ModelFieldInfo { ModelId = model.ModelId, Name = "标题", FieldName = "Title", FieldTypeStr = "varchar", FieldLength = 200, DefaultValue = "", FieldInputPicker = "", IsTitleField = true, IsSearch = true, FieldListDisplay = true, FormInputTypeId = text });
+                        fields.Save(new ModelFieldInfo { ModelId = model.ModelId, Name = "正文", FieldName = "Body", FieldTypeStr = "text", DefaultValue = "", FieldInputPicker = "", IsMainField = true, FormInputTypeId = text, DisplayOrder = 1 });
+                    }
+                    NodeManage nodes = new NodeManage();
+                    NodeInfo n = nodes.GetNodeListTree(0, 1, " and Name='Admin Part2'", true).FirstOrDefault();
+                    if (n == null)
+                    {
+                        PSNManage psns = new PSNManage();
+                        if (psns.GetListByCondition(0, "", "").Count == 0)
+                            psns.Save(new PSNInfo { Name = "本地站点", Type = 0, Root = "/", Url = BaseUrl.Replace("/admin/", ""), Description = "", Xml = "", AddTime = DateTime.Now, TimeZoneId = 1 });
+                        int psn = psns.GetListByCondition(0, "", " psnid ").First().psnid;
+                        n = new NodeInfo
+                        {
+                            Name = "Admin Part2", ModelId = model.ModelId, NodeTypeId = 1, ContentPubTypeId = 1, IndexName = "index.html",
+                            IndexTemplate = "/templates/list.html", DetailTemplate = "/templates/content.html", HtmlNameReg = "{contentid}.html",
+                            HtmlPSN = "{PSN:" + psn + "}/html/part2", HtmlUrl = "{PSN-URL:" + psn + "}/html/part2",
+                            SourcePSN = "{PSN:" + psn + "}/upload/part2", SourceUrl = "{PSN-URL:" + psn + "}/upload/part2", AddTime = DateTime.Now, UpdateTime = DateTime.Now
+                        };
+                        n.Url = new PSNManage().GetPSNURLByPSNUrl(n.HtmlUrl) + "/index.html";
+                        nodes.Save(n);
+                    }
+                    id = n.NodeId;
+                });
+                NodeId = id;
+            }
+
+            /// <summary>Runs code of the program as inside the site: paths map into web/.</summary>
+            public void InProgram(Action action)
+            {
+                AppDomain.CurrentDomain.SetData(".appPath", WebRoot + "/");
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
+                HttpContext.Current = new HttpContext(new SiteRequest(WebRoot + "/"));
+                try { action(); }
+                finally { HttpContext.Current = null; }
+            }
+
+            class SiteRequest : System.Web.Hosting.SimpleWorkerRequest
+            {
+                readonly string root;
+                public SiteRequest(string root) : base("/", root, "", "", new StringWriter()) { this.root = root; }
+                public override string MapPath(string path) { return Path.Combine(root, path.TrimStart('/')); }
+            }
+        }
+
+        [Fact]
+        public void A8_ContentIsSavedListedViewedEditedBinnedAndRestored()
+        {
+            string title = Unique("内容");
+            Assert.Contains("name=\"" + Field + "Title\"", Get("publish/content_save.aspx?nodeid=" + node));
+            int id = NewItem(title, "first body");
+            try
+            {
+                Assert.Contains(title, Row(Get("publish/content_list.aspx?nodeid=" + node), "value=\"" + id + "\""));
+                Assert.Contains("first body", Get("publish/content_view.aspx?nodeid=" + node + "&id=" + id));
+
+                string edit = "publish/content_save.aspx?nodeid=" + node + "&id=" + id;
+                Assert.Contains("发布文档添加成功", Post(edit, "btnSubmit", Field + "Title", title, Field + "Body", "second body"));
+                Assert.Contains("second body", Get("publish/content_view.aspx?nodeid=" + node + "&id=" + id));
+
+                Assert.Contains("\"result\":\"1\"", Get("publish/content_saveAdvance.aspx?ac=ajax_delete_doc&id=" + id));
+                Assert.Contains(title, Get("publish/recycle_bin.aspx?nodeid=" + node));
+                Assert.DoesNotContain(title, Get("publish/content_list.aspx?nodeid=" + node));
+                Assert.Contains("\"result\":\"1\"", Get("publish/content_saveAdvance.aspx?ac=ajax_delete_restore&id=" + id));
+                Assert.Contains(title, Get("publish/content_list.aspx?nodeid=" + node));
+                Assert.DoesNotContain(title, Get("publish/recycle_bin.aspx?nodeid=" + node));
+            }
+            finally { Destroy(id); }
+        }
+
+        [Fact]
+        public void A9_UploadedImagesAreStoredAndResizedWhenAsked()
+        {
+            byte[] png = Png(48, 40);
+            string picked = Upload("publish/admin_img_picker.aspx?ac=upload&nodeid=" + node, false, "file", "a.png", png);
+            string file = Regex.Match(picked, @"parent\.returnImg\('([^']+)'\)").Groups[1].Value;
+            Assert.True(File.Exists(site.WebRoot + file), picked);
+
+            Get("publish/content_save.aspx?nodeid=" + node);   // the editor's upload settings go into the session
+            string number = Upload("publish/SwfUpload_Upload.aspx", false, "Filedata", "b.png", png, "input_width", "24", "input_height", "20");
+            string thumb = Get("publish/SwfUpload_Thumbnail.aspx?id=" + number.Trim());
+            Assert.EndsWith("_24×20.png", thumb);
+            using (Image image = Image.FromFile(site.WebRoot + thumb))
+                Assert.Equal(new Size(24, 20), image.Size);
+            File.Delete(site.WebRoot + file);
+            File.Delete(site.WebRoot + thumb);
+            File.Delete(site.WebRoot + thumb.Replace("_24×20", ""));
+        }
+
+        [Fact]
+        public void A10_TemplateFileIsEditedAndReadBack()
+        {
+            string name = Unique("part2_") + ".html";
+            Upload("FileSelect.aspx", true, "FileUpLoad", name, Encoding.UTF8.GetBytes("<p>old</p>"), "BtnUpload", "上传");
+            Assert.Contains("&lt;p&gt;old&lt;/p&gt;", Get("FileControl.aspx?file=templates/" + name));
+
+            Assert.Contains("模板已保存", Post("FileControl.aspx?file=templates/" + name, "btnSave", "ContentValue", "<p>new {$SITE_NAME}</p>"));
+            Assert.Contains("&lt;p&gt;new {$SITE_NAME}&lt;/p&gt;", Get("FileControl.aspx?file=templates/" + name));
+            Assert.Equal("<p>new {$SITE_NAME}</p>", File.ReadAllText(site.WebRoot + "/templates/" + name));
+
+            Assert.Contains("文件已删除", Post("FileSelect.aspx", null, "hideSelectName", name, "__EVENTTARGET", "btnDelFile"));
+            Assert.Contains("文件已删除", Post("FileSelect.aspx", null, "hidselpath", "DeletedFiles", "hideSelectName", name, "__EVENTTARGET", "btnDelFile"));
+            Assert.False(File.Exists(site.WebRoot + "/templates/" + name));
+        }
+
+        [Fact]
+        public void A11_PublishingTheNodeWritesItsHtmlFiles()
+        {
+            string title = Unique("发布");
+            int id = NewItem(title, "published body");
+            try
+            {
+                string runner = Get("publish/admin_publish.aspx?ac=nodepub&nodeid=" + node);
+                Assert.Matches("contents = '[^']*\\b" + id + "\\b", runner);
+                Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=content&contentids=" + id));
+                Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=node&nodeIds=" + node + "&index=1&countNum=1"));
+
+                string folder = site.WebRoot + "/html/part2/";
+                string page = File.ReadAllText(folder + id + ".html");
+                Assert.Contains("published body", page);
+                Assert.Contains("Powered by", page);
+                Assert.Contains(title, File.ReadAllText(folder + "index.html"));
+            }
+            finally { Destroy(id); }
+        }
+
+        [Fact]
+        public void A15_CommentIsApproved()
+        {
+            int id = NewItem(Unique("评论"), "body"), comment = 0;
+            try
+            {
+                string text = Unique("评论内容");
+                site.InProgram(() =>
+                {
+                    RecomInfo r = new RecomInfo { Name = "visitor", Detail = text };
+                    new RecomManage().Save(r);
+                    comment = r.RecommendId;
+                    new RecomContentManage().Save(new RecomContentInfo { RecomId = comment, ContentId = id, UserName = "visitor", AddTime = DateTime.Now, IP = "127.0.0.1" });
+                });
+                Assert.Contains("Recomment_save.aspx?id=" + comment, Get("recomment/Recomment_list.aspx?nodeid=" + node));
+                Assert.Contains(text, Get("recomment/Recomment_save.aspx?id=" + comment));
+
+                Assert.Contains("操作成功", Post("recomment/Recomment_save.aspx?id=" + comment, "btnSubmit"));
+                bool audited = false;
+                site.InProgram(() => audited = new RecomContentManage().GetInfoById(comment).IsAudit);
+                Assert.True(audited);
+
+                string list = Get("recomment/Recomment_list.aspx?nodeid=" + node);
+                Assert.Contains("删除成功", ClickDelete("recomment/Recomment_list.aspx?nodeid=" + node, list, "Recomment_save.aspx?id=" + comment + "\""));
+            }
+            finally { Destroy(id); }
+        }
+
+        [Fact]
+        public void A16_AdIsSavedWithItsJsFileAndAnEmptyNameIsRefused()
+        {
+            string page = Unique("part2_"), name = Unique("广告");
+            Assert.Contains("请输入广告名称", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", "", "txtDetail", "<b>ad</b>", "txtPageName", page));
+            Assert.Contains("操作成功", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", name, "txtDetail", "<b>ad part2</b>", "txtPageName", page, "rbtShowModel", "0"));
+
+            string js = site.WebRoot + "/ads/" + page + ".js";
+            Assert.Contains("<b>ad part2<\\/b>", File.ReadAllText(js));
+            string list = Get("advertisement/advertisement_list.aspx");
+            string id = Regex.Match(Row(list, name), @"advertisement_save\.aspx\?id=(\d+)").Groups[1].Value;
+            Assert.Contains("/ads/" + page + ".js", WebUtility.HtmlDecode(Row(list, name)));
+
+            Assert.Equal("OK", Get("advertisement/advertisement_update.aspx?AjaxPostBack=1&type=Del&ids=" + id));
+            Assert.False(File.Exists(js));
+            Assert.Equal("OK", Get("advertisement/advertisement_update.aspx?AjaxPostBack=1&type=Up&ids=" + id));
+            Assert.True(File.Exists(js));
+
+            Get("advertisement/advertisement_update.aspx?AjaxPostBack=1&type=Del&ids=" + id);
+            Assert.Contains("删除成功", ClickDelete("advertisement/advertisement_list.aspx", list, name));
+            Assert.DoesNotContain(name, Get("advertisement/advertisement_list.aspx"));
+        }
+
+        [Fact]
+        public void A17_ClicksOfTheNodesContentAreCounted()
+        {
+            string title = Unique("点击");
+            int id = NewItem(title, "body");
+            try
+            {
+                Get("../infoclick.aspx?id=" + id);
+                Get("../infoclick.aspx?id=" + id);
+                string row = Row(Get("contentclick/ContentClick_list.aspx?Nodeid=" + node), title);
+                Assert.Contains("<td>2</td>", row);
+            }
+            finally { Destroy(id); }
+        }
+
+        [Fact]
+        public void A18_ErrorLogListsAnErrorTheSiteRaised()
+        {
+            Assert.Equal(500, Status("publish/content_saveAdvance.aspx?ac=ajax_plan_doc&id=1&plandate=" + Unique("nodate")));
+            string list = Get("syserrorlog.aspx");
+            Match newest = Regex.Match(list, "name=\"delid\" value=\"(\\d+)\"(?:(?!</tr>).)*content_saveAdvance\\.AjaxMethod", RegexOptions.Singleline);
+            Assert.True(newest.Success, "the error is not listed");
+
+            Assert.Contains("信息删除成功", Post("syserrorlog.aspx", "btSubmit", "delid", newest.Groups[1].Value));
+            Assert.DoesNotContain("value=\"" + newest.Groups[1].Value + "\"", Get("syserrorlog.aspx"));
+        }
+
+        /// <summary>Saves a content item into the node through content_save and returns its id.</summary>
+        int NewItem(string title, string body)
+        {
+            string saved = Post("publish/content_save.aspx?nodeid=" + node, "btnSubmit", Field + "Title", title, Field + "Body", body, "txtName", title);
+            Assert.Contains("发布文档添加成功", saved);
+            return int.Parse(Regex.Match(saved, @"content_save\.aspx\?nodeid=\d+&id=(\d+)").Groups[1].Value);
+        }
+
+        /// <summary>Moves the item to the recycle bin and destroys it.</summary>
+        void Destroy(int id)
+        {
+            Get("publish/content_saveAdvance.aspx?ac=ajax_delete_doc&id=" + id);
+            Assert.Contains("\"result\":\"1\"", Get("publish/content_saveAdvance.aspx?ac=ajax_delete_destroy&delattr=1&delimg=1&id=" + id));
+        }
+
+        static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 6); }
+
+        static byte[] Png(int width, int height)
+        {
+            using (Bitmap b = new Bitmap(width, height))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.SteelBlue);
+                b.Save(ms, ImageFormat.Png);
+                return ms.ToArray();
+            }
+        }
+
+        static string Row(string html, string text)
+        {
+            Match m = Regex.Match(html, "<tr>((?:(?!</tr>).)*" + Regex.Escape(text) + "(?:(?!</tr>).)*)</tr>", RegexOptions.Singleline);
+            Assert.True(m.Success, "no row with " + text);
+            return m.Groups[1].Value;
+        }
+
+        /// <summary>Clicks the delete LinkButton of the list row that holds the text.</summary>
+        string ClickDelete(string path, string list, string text)
+        {
+            string target = Regex.Match(WebUtility.HtmlDecode(Row(list, text)), @"__doPostBack\('([^']*lbtnDelete)'").Groups[1].Value;
+            return Send(path, Encode(Fields(list, "__EVENTTARGET", target)), null);
+        }
+
+        string Get(string path) { return Send(path, null, null); }
+
+        /// <summary>Fetches the page and posts it back with its hidden fields, the button and the given fields.</summary>
+        string Post(string path, string button, params string[] fields)
+        {
+            var all = new List<string>(fields);
+            if (button != null) all.AddRange(new[] { button, "x" });
+            return Send(path, Encode(Fields(Get(path), all.ToArray())), null);
+        }
+
+        /// <summary>Posts a multipart form with one file (a postback of the page, or a plain form).</summary>
+        string Upload(string path, bool postBack, string field, string fileName, byte[] data, params string[] fields)
+        {
+            string boundary = Guid.NewGuid().ToString("N");
+            var body = new MemoryStream();
+            Action<string> write = s => { byte[] b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); };
+            foreach (var f in Fields(postBack ? Get(path) : "", fields))
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field + "\"; filename=\"" + fileName + "\"\r\nContent-Type: "
+                + (fileName.EndsWith(".png") ? "image/png" : "text/html") + "\r\n\r\n");
+            body.Write(data, 0, data.Length);
+            write("\r\n--" + boundary + "--\r\n");
+            return Send(path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
+        }
+
+        static Dictionary<string, string> Fields(string html, params string[] overrides)
+        {
+            var f = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*>"))
+            {
+                string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
+                if (name != "") f[name] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+            }
+            for (int i = 0; i < overrides.Length; i += 2) f[overrides[i]] = overrides[i + 1];
+            return f;
+        }
+
+        static byte[] Encode(Dictionary<string, string> fields)
+        {
+            return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value))));
+        }
+
+        int Status(string path)
+        {
+            try { Send(path, null, null); return 200; }
+            catch (WebException e) when (e.Response != null) { return (int)((HttpWebResponse)e.Response).StatusCode; }
+        }
+
+        string Send(string path, byte[] body, string contentType)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
+            request.CookieContainer = session;
+            request.AllowAutoRedirect = false;
+            request.Timeout = 300000;
+            if (body != null)
+            {
+                request.Method = "POST";
+                request.ContentType = contentType ?? "application/x-www-form-urlencoded";
+                using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+            }
+            using (var response = (HttpWebResponse)request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
+    }
+}
