@@ -111,9 +111,7 @@ namespace Qualatec.CMS.Web.Admin
                 }
             }
             
-            // waterImg is read from the node but never passed; the watermark argument given here
-            // is "".
-            AttachmentInfo attInfo = CMSImageHelper.CMSImageUpLoad(SYSConfig.UpImageSize, path, "", 
+            AttachmentInfo attInfo = CMSImageHelper.CMSImageUpLoad(SYSConfig.UpImageSize, path, waterImg, 
                 SYSConfig.UpImageType, CMSImageHelper.WaterPicLocation.center);
             if (attInfo.ErrorDescription == "")
             {
