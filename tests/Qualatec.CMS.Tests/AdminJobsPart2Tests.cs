@@ -13,6 +13,10 @@ using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
 using Xunit;
 
+// The site-driven test classes share one running site, its database and its settings files (saving a
+// setting rewrites a file that every page reads), so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Qualatec.CMS.Tests
 {
     /// <summary>
@@ -365,9 +369,18 @@ namespace Qualatec.CMS.Tests
                 request.ContentType = contentType ?? "application/x-www-form-urlencoded";
                 using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
             }
-            using (var response = (HttpWebResponse)request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                return reader.ReadToEnd();
+            try
+            {
+                using (var response = (HttpWebResponse)request.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                    return reader.ReadToEnd();
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                // The site's error page says what failed: keep its message in the test's.
+                string page = new StreamReader(e.Response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                throw new WebException(path + ": " + Regex.Match(page, "<h2[^>]*>(.*?)</h2>", RegexOptions.Singleline).Groups[1].Value.Trim(), e, e.Status, e.Response);
+            }
         }
     }
 }
