@@ -82,6 +82,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                         default:
                             var filled = new DataSet();
                             new NpgsqlDataAdapter(pg).Fill(filled);
+                            NameColumnsAsWritten(filled, command.CommandText);
                             return filled;
                     }
                 }
@@ -139,6 +140,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 transaction.Commit();
             }
             return dataSet;
+        }
+
+        // PostgreSQL folds unquoted names to lower case; SQL Server names a column as the SQL spells it.
+        private static void NameColumnsAsWritten(DataSet dataSet, string sql)
+        {
+            foreach (DataTable table in dataSet.Tables)
+                foreach (DataColumn column in table.Columns)
+                {
+                    Match written = Regex.Match(sql, @"\b" + Regex.Escape(column.ColumnName) + @"\b", RegexOptions.IgnoreCase);
+                    if (written.Success) column.ColumnName = written.Value;
+                }
         }
 
         // A command parameter written as a PostgreSQL literal (for a batch run as PL/pgSQL); null if there is none.

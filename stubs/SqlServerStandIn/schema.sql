@@ -169,31 +169,37 @@ end $$;
 -- Administrator "admin", password "admin123" (LogPWD as MD5.MD5Normal: lowercase hex MD5), all rights and nodes.
 insert into cms_user_AdminUsers (LogName, LogPWD, Name, Sex, LastLogTime, AddTime, PubCount, PermissionIds, NodeIds)
   values ('admin', md5('admin123'), 'admin', true, localtimestamp, localtimestamp, 0, 'all', 'all');
--- Rights: one row per PermissionKeys.PermissionEnum name but NullKey, under their area's "all" right (the
--- keys of single admin pages under the node, content or system one).
+-- Rights: one row per PermissionKeys.PermissionEnum name but NullKey, the three NodeContent_* rights that
+-- PermissionAdminManage.CheckIsHavePermission grants Node_* and Content_* rights by, and the plugin rights the
+-- plugin and template pages check by name. Ids 1, 4 and 8 head the system, plugin and node/content lists of
+-- UserBasePermission_save; every other right sits under one of them.
 insert into cms_user_UserPermission (ParentId, KeyWord, Description) values
-  (0, 'Node_AllControl', '结点操作权限'), (1, 'Node_Select', '结点查看权限'), (1, 'Node_Add', '结点添加权限'), (1, 'Node_Save', '结点管理权限'), (1, 'Node_Del', '结点删除权限'),
-  (0, 'Content_AllControl', '内容操作权限'), (6, 'Content_Select', '数据查看'), (6, 'Content_Add', '数据添加'), (6, 'Content_Save', '数据管理'), (6, 'Content_Del', '数据删除操作'),
-  (0, 'SystemManage_All', '系统管理所有权限'), (11, 'SystemManage_Cache', '系统管理缓存权限'), (11, 'SystemManage_SysParam', '系统管理参数权限'),
-  (11, 'SystemManage_User', '系统管理用户权限'), (11, 'SystemManage_ContentModel', '系统管理内容模型权限'), (11, 'SystemManage_PSN', '系统管理PSN伪静态权限'),
-  (11, 'SystemManage_Plugin', '系统管理插件权限'), (11, 'SystemManage_UploadFile', '系统管理上传文件权限'), (11, 'SystemManage_TemplateVars', '系统管理自定义模板变量权限'),
-  (11, 'SystemManage_KeysReplace', '系统管理关键字和相关词替换权限'), (11, 'SystemManage_Other', '系统管理其他权限'), (0, 'Plugin_All', '插件权限'),
-  (11, 'Edit', 'Edit'), (11, 'Add', 'Add'), (6, 'ModifyContent', 'ModifyContent'), (11, 'Catalog', 'Catalog'), (11, 'MCategoryAdd', 'MCategoryAdd'),
-  (6, 'CanContentChange', 'CanContentChange'), (6, 'ChangePublishStatus', 'ChangePublishStatus'), (11, '维护栏目发布类型', '维护栏目发布类型'),
-  (11, 'CanSysConfig', 'CanSysConfig'), (11, 'FormInputLimitType_List', 'FormInputLimitType_List'), (11, 'ModelFieldType', 'ModelFieldType'),
-  (11, 'ModifyFormInputType', 'ModifyFormInputType'), (11, '录入可选值管理', '录入可选值管理'), (11, 'Seting', 'Seting'), (11, 'ModelFieldSort', 'ModelFieldSort'),
-  (11, 'AddChangeDeleteContentCategory', 'AddChangeDeleteContentCategory'), (1, 'SaveNodeAddionalPub', 'SaveNodeAddionalPub'),
-  (1, 'CanNodeChange', 'CanNodeChange'), (1, 'Modify', 'Modify'), (1, 'Node_List', 'Node_List'), (1, 'NodeAdd', 'NodeAdd'),
-  (11, 'PSN_List_View', 'PSN_List_View'), (11, 'AddChangeDeletePSN', 'AddChangeDeletePSN'), (11, '参数类型管理', '参数类型管理'), (11, 'Del', 'Del'),
-  (11, 'Param_Manage_View', 'Param_Manage_View'), (11, 'SiteAdd', 'SiteAdd'), (11, 'TimeZone_List_View', 'TimeZone_List_View'),
-  (11, 'SiteManage', 'SiteManage'), (11, 'AdminMemberModel', 'AdminMemberModel'), (11, 'WordReplace_List_View', 'WordReplace_List_View'),
-  (11, 'ModifyWordReplace', 'ModifyWordReplace'), (6, '生成页面', '生成页面'), (6, 'Publish', 'Publish'), (6, 'NodeContentModel', 'NodeContentModel'),
-  (6, 'AddContent', 'AddContent'), (6, 'NodesPubStatusCtl', 'NodesPubStatusCtl'), (6, 'EditInfoData', 'EditInfoData'), (6, 'Query', 'Query'),
-  (11, 'CanOpenLog', 'CanOpenLog'),
-  -- and the three that PermissionAdminManage.CheckIsHavePermission grants Node_* and Content_* rights by
-  (0, 'NodeContent_all', '结点和内容所有权限'), (0, 'NodeContent_Node', '结点权限'), (0, 'NodeContent_Content', '内容权限');
--- The plugin rights that the plugin and template pages check by name (m_strPagePermissionExtraKey), under Plugin_All.
-insert into cms_user_UserPermission (ParentId, KeyWord, Description) values (22, 'Plugin_comment', '评论插件'), (22, 'Plugin_Advertisement', '广告插件'), (22, 'Plugin_contentclick', '点击统计插件'), (22, 'plugin_TemplateControl', '模板管理'), (22, 'Plugin_List', '插件管理');
+  (0, 'SystemManage_All', '系统管理所有权限'), (1, 'SystemManage_Cache', '系统管理缓存权限'), (1, 'SystemManage_SysParam', '系统管理参数权限'),
+  (0, 'Plugin_All', '插件权限'), (1, 'SystemManage_User', '系统管理用户权限'), (1, 'SystemManage_ContentModel', '系统管理内容模型权限'),
+  (1, 'SystemManage_PSN', '系统管理PSN伪静态权限'), (0, 'NodeContent_all', '结点和内容所有权限'), (8, 'Node_AllControl', '结点操作权限'),
+  (8, 'Node_Select', '结点查看权限'), (8, 'Node_Add', '结点添加权限'), (8, 'Node_Save', '结点管理权限'), (8, 'Node_Del', '结点删除权限'),
+  (8, 'Content_AllControl', '内容操作权限'), (8, 'Content_Select', '数据查看'), (8, 'Content_Add', '数据添加'),
+  (8, 'Content_Save', '数据管理'), (8, 'Content_Del', '数据删除操作'), (1, 'SystemManage_Plugin', '系统管理插件权限'),
+  (1, 'SystemManage_UploadFile', '系统管理上传文件权限'), (1, 'SystemManage_TemplateVars', '系统管理自定义模板变量权限'),
+  (1, 'SystemManage_KeysReplace', '系统管理关键字和相关词替换权限'), (1, 'SystemManage_Other', '系统管理其他权限'), (1, 'Edit', 'Edit'),
+  (1, 'Add', 'Add'), (8, 'ModifyContent', 'ModifyContent'), (1, 'Catalog', 'Catalog'),
+  (1, 'MCategoryAdd', 'MCategoryAdd'), (8, 'CanContentChange', 'CanContentChange'),
+  (8, 'ChangePublishStatus', 'ChangePublishStatus'), (1, '维护栏目发布类型', '维护栏目发布类型'), (1, 'CanSysConfig', 'CanSysConfig'),
+  (1, 'FormInputLimitType_List', 'FormInputLimitType_List'), (1, 'ModelFieldType', 'ModelFieldType'),
+  (1, 'ModifyFormInputType', 'ModifyFormInputType'), (1, '录入可选值管理', '录入可选值管理'), (1, 'Seting', 'Seting'),
+  (1, 'ModelFieldSort', 'ModelFieldSort'), (1, 'AddChangeDeleteContentCategory', 'AddChangeDeleteContentCategory'),
+  (8, 'SaveNodeAddionalPub', 'SaveNodeAddionalPub'), (8, 'CanNodeChange', 'CanNodeChange'), (8, 'Modify', 'Modify'),
+  (8, 'Node_List', 'Node_List'), (8, 'NodeAdd', 'NodeAdd'), (1, 'PSN_List_View', 'PSN_List_View'),
+  (1, 'AddChangeDeletePSN', 'AddChangeDeletePSN'), (1, '参数类型管理', '参数类型管理'), (1, 'Del', 'Del'),
+  (1, 'Param_Manage_View', 'Param_Manage_View'), (1, 'SiteAdd', 'SiteAdd'),
+  (1, 'TimeZone_List_View', 'TimeZone_List_View'), (1, 'SiteManage', 'SiteManage'),
+  (1, 'AdminMemberModel', 'AdminMemberModel'), (1, 'WordReplace_List_View', 'WordReplace_List_View'),
+  (1, 'ModifyWordReplace', 'ModifyWordReplace'), (8, '生成页面', '生成页面'), (8, 'Publish', 'Publish'),
+  (8, 'NodeContentModel', 'NodeContentModel'), (8, 'AddContent', 'AddContent'),
+  (8, 'NodesPubStatusCtl', 'NodesPubStatusCtl'), (8, 'EditInfoData', 'EditInfoData'), (8, 'Query', 'Query'),
+  (1, 'CanOpenLog', 'CanOpenLog'), (8, 'NodeContent_Node', '结点权限'), (8, 'NodeContent_Content', '内容权限'),
+  (4, 'Plugin_comment', '评论插件'), (4, 'Plugin_Advertisement', '广告插件'), (4, 'Plugin_contentclick', '点击统计插件'),
+  (4, 'plugin_TemplateControl', '模板管理'), (4, 'Plugin_List', '插件管理');
 -- The form input kinds that FormAssist.AddFormElement renders (content_save builds a model's form from them).
 insert into cms_model_FormInputType (Name, FormItem, Description, AddTime, AddUserId) values ('文本框', 'text', '', localtimestamp, 1),
   ('多行文本', 'textarea', '', localtimestamp, 1), ('单选', 'radio', '', localtimestamp, 1), ('下拉列表', 'select', '', localtimestamp, 1),
