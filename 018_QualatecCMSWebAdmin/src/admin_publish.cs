@@ -495,7 +495,7 @@ namespace Qualatec.CMS.Web.Admin
 					cntMdl = cntbll.GetInfoById(cntId);
 					if (cntMdl != null)
 					{
-						FileUtil.DeleteFile(cntMdl.Url, true, "_");
+						FileUtil.DeleteFile(cntbll.GetContentInfoPSNPath(cntMdl), true, "_");
 
 						//修改数据库
 						cntMdl.PubStatus = (int)EnumElement.未;
