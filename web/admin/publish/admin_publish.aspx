@@ -12,9 +12,10 @@
 <q:Literal ID="ltJS" runat="server"><script type="text/javascript">
 (function () {{
   var jobs = [], nodes = '{0}'.split(','), once = {1}, contents = '{2}' ? '{2}'.split(',') : [], i;
+  // Content first: index and extra pages list only what is already published.
+  if ({7}) for (i = 0; i < contents.length; i += once) jobs.push(['spaceusedContent', 'type=content&contentids=' + contents.slice(i, i + once).join(',')]);
   if ({6}) nodes.forEach(function (n) {{ if (n) jobs.push(['spaceusedNode', 'type=node&nodeIds=' + n + '&index=1&countNum={9}']); }});
   if ({8} && '{5}') jobs.push(['spaceusedExtraPub', 'type=Extra&Extras={5}&index=1&countNum=1']);
-  if ({7}) for (i = 0; i < contents.length; i += once) jobs.push(['spaceusedContent', 'type=content&contentids=' + contents.slice(i, i + once).join(',')]);
   function next() {{
     var j = jobs.shift(), x;
     if (!j) {{ document.getElementById('msg').innerHTML = '{3}: 完成'; return; }}
