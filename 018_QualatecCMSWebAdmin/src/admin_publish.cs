@@ -170,7 +170,7 @@ namespace Qualatec.CMS.Web.Admin
 						{
 							if (nodeId.Contains(",") == false)
 							{
-								string nodeids = "";
+								string nodeids = nodeId + ",";
 								List<NodeInfoWithLevel> list = new NodeManage().GetNodeListTree(TypeHelper.ParseInt(nodeId), 0, "");
 								foreach (NodeInfoWithLevel Nmdl in list)
 								{
@@ -203,7 +203,7 @@ namespace Qualatec.CMS.Web.Admin
 						{
 							if (nodeId.Contains(",") == false)
 							{
-								string nodeids = "";
+								string nodeids = nodeId + ",";
 								List<NodeInfoWithLevel> list = new NodeManage().GetNodeListTree(TypeHelper.ParseInt(nodeId), 0, "");
 								foreach (NodeInfoWithLevel Nmdl in list)
 								{
