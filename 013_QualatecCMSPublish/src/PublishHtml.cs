@@ -552,7 +552,7 @@ namespace Qualatec.CMS.Publish
                 strUrl = oNodeInfo.ContentPortalURL;
 
             Match oMatch = CommonRegex.MatchPubFile(oUrlMatch.Groups["root"].Value);
-            if (oMatch.Success == false)
+            if (oMatch.Success == false && oNodeInfo.ContentPubTypeId != 2)
                 return false;
             //"/folder/filename.ext"
             string strRootName = oMatch.Groups["root"].Value;
