@@ -180,7 +180,7 @@ namespace Qualatec.CMS.UserManage
             string strPermissionKeyName = PermissionKeys.GetPermissionKey(oPermissionKeys);
             //本权限
             UserPermissionInfo mCurrentUserPermissionInfo = oList.Find(delegate(UserPermissionInfo TempObj) { return TempObj.KeyWord == strPermissionKeyName; });
-            switch (strPermissionKeyName.Trim().Substring(0, strPermissionKeyName.Trim().IndexOf("_")))
+            switch (strPermissionKeyName.Trim().Split('_')[0])
             {
                 case "Node":
                     //权限的特殊性
@@ -251,7 +251,8 @@ namespace Qualatec.CMS.UserManage
                     }
                     return false;
                 default:
-                    return false;
+                    // A page's own key (no Node_/Content_/SystemManage_/Plugin_ prefix) is granted by its own right.
+                    return mCurrentUserPermissionInfo != null && oAdminUserInfo.PermissionIds.Contains("|" + mCurrentUserPermissionInfo.UserRightCodeId + "|");
             }
         }
 
