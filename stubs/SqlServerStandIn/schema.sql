@@ -206,7 +206,7 @@ insert into cms_model_FormInputType (Name, FormItem, Description, AddTime, AddUs
   ('编辑器', 'ckeditor', '', localtimestamp, 1), ('内容链接', 'contentlink', '', localtimestamp, 1);
 insert into cms_node_ContentPubType (Name, IsStatic, DisposeNum) values ('静态发布', true, 0), ('动态发布', false, 0), ('不对外发布', false, 0);
 insert into cms_node_NodeType (Name, KeyWord) values ('真实节点', 'TrueNode'), ('虚拟节点', 'VirualNode');
--- One row per settings file {AdminRoot}/config/<KeyWord>.config that SYSConfig reads.
-insert into cms_sys_ParamType (Name, KeyWord, IsSysParam) values ('系统参数', 'BaseParam', true), ('模板变量', 'TemplateVars', false),
-  ('字段设置', 'FieldSetting', true), ('缓存设置', 'CacheSetting', true), ('评论设置', 'Recomment', true), ('广告设置', 'Advertisement', true);
+-- One row per variable list {AdminRoot}/config/<KeyWord>.config (items of VarName, VarKey, VarValue) that
+-- admin_setting and Param_manage edit; FieldSetting, CacheSetting, Recomment and Advertisement have pages of their own.
+insert into cms_sys_ParamType (Name, KeyWord, IsSysParam) values ('系统参数', 'BaseParam', true), ('模板变量', 'TemplateVars', false);
 insert into cms_sys_TimeZone (Name, TimeLag) values ('(GMT+08:00) 北京', 8);
