@@ -3,7 +3,7 @@
 <%@ Register TagPrefix="c" Namespace="Qualatec.CMS.Controls" Assembly="Qualatec.Base.Control" %>
 <html>
 <head><title>结点</title><script src="../js/admin.js"></script>
-<script>function setTargetNodeID(id) { location.href = 'Node_save.aspx?nodeid=<%= m_id %>&newpid=' + id; }</script></head>
+<script>function setTargetNodeID(id) { location.href = location.pathname + '?nodeid=<%= m_id %>&newpid=' + id; }</script></head>
 <body>
 <form id="form1" runat="server">
 <div id="panel_main" runat="server">
