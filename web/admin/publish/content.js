@@ -18,7 +18,7 @@ function ajax(qs, done) {
   x.onload = function () { var r = {}; try { r = JSON.parse(x.responseText); } catch (e) { r.msg = x.responseText; } if (done) done(r); else { alert(r.msg); location.reload(); } };
   x.send();
 }
-function back(r) { alert(r.msg); history.back(); }
+function back(r) { alert(r.msg); if (document.referrer) location.replace(document.referrer); else history.back(); }
 function doing(ac, id, nid) {
   var t; nid = nid || q('nodeid'); id = id || ids();
   switch (ac) {
