@@ -18,7 +18,7 @@
     var j = jobs.shift(), x;
     if (!j) {{ document.getElementById('msg').innerHTML = '完成'; return; }}
     x = new XMLHttpRequest(); x.open('GET', 'advertisement_update.aspx?AjaxPostBack=1&' + j + '&r=' + Math.random());
-    x.onload = function () {{ document.getElementById('msg').innerHTML += j + ': ' + x.responseText + '<br />'; next(); }}; x.send();
+    x.onload = function () {{ document.getElementById(j.indexOf('type=Up') == 0 ? 'spaceusedAdUpdate' : 'spaceusedAdDel').innerHTML += j.replace(/.*ids=/, '') + ': ' + x.responseText + ' '; next(); }}; x.send();
   }}
   next();
 }})();
