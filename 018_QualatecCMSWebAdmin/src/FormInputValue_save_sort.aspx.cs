@@ -94,7 +94,7 @@ namespace Qualatec.CMS.Web.Admin
             // moved item is selected again at its new position.
             BindData();
 
-            lbfiled.Items[index - 1].Selected = true;
+            lbfiled.SelectedIndex = index - 1;
         }
      
 
@@ -108,7 +108,7 @@ namespace Qualatec.CMS.Web.Admin
 
             BindData();
 
-            lbfiled.Items[index + 1].Selected = true;
+            lbfiled.SelectedIndex = index + 1;
         }
 
 
