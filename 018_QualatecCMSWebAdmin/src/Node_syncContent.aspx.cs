@@ -46,14 +46,14 @@ namespace Qualatec.CMS.Web.Admin
             m_NodeInfo = m_NodeManage.GetInfoById(m_nodeid);
             if (m_NodeInfo == null || m_NodeInfo.NodeTypeId != 2)
             {
-                this.Alert("结点信息不正确");
+                this.ExecuteJsWidthEnd("alert('结点信息不正确');");
                 End();
             }
 
             NodeInfo parentNodeInfo = m_NodeManage.GetInfoById(m_NodeInfo.InheritNodeID);
             if (parentNodeInfo == null)
             {
-                this.Alert("父节点不存在");
+                this.ExecuteJsWidthEnd("alert('父节点不存在');");
                 End();
             }
             new ContentManage().UpdateAllSyncContent(m_NodeInfo, parentNodeInfo, (base.m_IAdminUser.getUserBaseInfo() as AdminUserInfo).UserBaseId);
