@@ -3,22 +3,15 @@
 // The admin is signed in by the SiteCMS cookie that PermissionAdminManage writes (seeded admin, id 1).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using Qualatec.Base.Common;
 using Xunit;
+using static Qualatec.CMS.Tests.Site;
 
 namespace Qualatec.CMS.Tests
 {
     public class AdminJobsPart1Tests
     {
-        static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/') + "/admin/";
-
-        static readonly string Cookie = "SiteCMS=" + MD5.MD5Normal("SiteCMSUserID") + "=1&" + MD5.MD5Normal("SiteCMSUserPassword") + "="
-            + Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(MD5.MD5Normal("admin123"), "YOUR_DES_KEY"));
-
         [Fact]
         public void A2_ShellMenusAndTreesAreServed()
         {
@@ -169,21 +162,10 @@ namespace Qualatec.CMS.Tests
             }
         }
 
-        static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 6); }
-
-        /// <summary>The table row of a list page that holds the given text.</summary>
-        static string Row(string html, string text)
-        {
-            Match m = Regex.Match(html, "<tr>((?:(?!</tr>).)*" + Regex.Escape(text) + "(?:(?!</tr>).)*)</tr>", RegexOptions.Singleline);
-            Assert.True(m.Success, "no row with " + text);
-            return m.Groups[1].Value;
-        }
-
         /// <summary>Clicks the row's delete LinkButton (a __doPostBack of rptList$ctlNN$lbtnDelete).</summary>
         static string Delete(string path, string listHtml, string text)
         {
-            string target = Regex.Match(WebUtility.HtmlDecode(Row(listHtml, text)), @"__doPostBack\('([^']*lbtnDelete)'").Groups[1].Value;
-            return Send(path, Form(listHtml, "__EVENTTARGET", target));
+            return Send(path, Form(listHtml, "__EVENTTARGET", DeleteTarget(listHtml, text)));
         }
 
         static string Get(string path) { return Send(path, null); }
@@ -218,9 +200,7 @@ namespace Qualatec.CMS.Tests
                 if (Attr(m.Groups[1].Value, "name") != null && sel.Success) f[Attr(m.Groups[1].Value, "name")] = WebUtility.HtmlDecode(sel.Groups[1].Value);
             }
             for (int i = 0; i < overrides.Length; i += 2) f[overrides[i]] = overrides[i + 1];
-            var pairs = new List<string>();
-            foreach (var kv in f) pairs.Add(Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value));
-            return string.Join("&", pairs);
+            return Encode(f);
         }
 
         static string Attr(string attrs, string name)
@@ -229,45 +209,7 @@ namespace Qualatec.CMS.Tests
             return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
-        static string Send(string path, string body)
-        {
-            var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
-            request.Headers[HttpRequestHeader.Cookie] = Cookie;
-            request.AllowAutoRedirect = false;
-            request.Timeout = 120000;
-            if (body != null)
-            {
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                byte[] bytes = Encoding.UTF8.GetBytes(body);
-                using (Stream s = request.GetRequestStream()) s.Write(bytes, 0, bytes.Length);
-            }
-            using (var response = (HttpWebResponse)request.GetResponse())
-            using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-                return reader.ReadToEnd();
-            }
-        }
-
-        /// <summary>Puts a settings file of the site back byte for byte (saving rewrites it), when the site is this checkout.</summary>
-        sealed class ConfigRestore : IDisposable
-        {
-            readonly string path;
-            readonly byte[] bytes;
-
-            public ConfigRestore(string file)
-            {
-                for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
-                    if (File.Exists(Path.Combine(d.FullName, "web", "admin", "config", file)))
-                    {
-                        path = Path.Combine(d.FullName, "web", "admin", "config", file);
-                        bytes = File.ReadAllBytes(path);
-                        return;
-                    }
-            }
-
-            public void Dispose() { if (path != null) File.WriteAllBytes(path, bytes); }
-        }
+        /// <summary>A page under /admin/, asked as the signed-in admin (no session kept between requests).</summary>
+        static string Send(string path, string body) { return Ok("/admin/" + path, body, AdminSession()).Body; }
     }
 }

@@ -7,11 +7,10 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
-using Qualatec.Base.Common;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
 using Xunit;
+using static Qualatec.CMS.Tests.Site;
 
 // The site-driven test classes share one running site, its database and its settings files (saving a
 // setting rewrites a file that every page reads), so the test classes run one after another.
@@ -26,33 +25,23 @@ namespace Qualatec.CMS.Tests
     /// </summary>
     public class AdminJobsPart2Tests : IClassFixture<AdminJobsPart2Tests.Data>
     {
-        static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/') + "/admin/";
-        static readonly string Cookie = MD5.MD5Normal("SiteCMSUserID") + "=1&" + MD5.MD5Normal("SiteCMSUserPassword") + "="
-            + Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(MD5.MD5Normal("admin123"), "YOUR_DES_KEY"));
         const string Field = Data.Table + "_";
-        readonly Data site;
         readonly int node;
-        readonly CookieContainer session = new CookieContainer();
+        readonly CookieContainer session = AdminSession();
 
         public AdminJobsPart2Tests(Data site)
         {
-            this.site = site;
             node = site.NodeId;
-            session.Add(new Uri(BaseUrl), new Cookie("SiteCMS", Cookie));
         }
 
-        /// <summary>The model and node the tests write into; web/ is the site of this checkout.</summary>
+        /// <summary>The model and node the tests write into.</summary>
         public class Data
         {
             public const string Table = "cms_content_part2";
-            public readonly string WebRoot;
             public readonly int NodeId;
 
             public Data()
             {
-                WebRoot = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(WebRoot, "web", "CMSConfig.config"))) WebRoot = Path.GetDirectoryName(WebRoot.TrimEnd('/'));
-                WebRoot = Path.Combine(WebRoot, "web");
                 int id = 0;
                 InProgram(() =>
                 {
@@ -73,7 +62,7 @@ namespace Qualatec.CMS.Tests
                     {
                         PSNManage psns = new PSNManage();
                         if (psns.GetListByCondition(0, "", "").Count == 0)
-                            psns.Save(new PSNInfo { Name = "本地站点", Type = 0, Root = "/", Url = BaseUrl.Replace("/admin/", ""), Description = "", Xml = "", AddTime = DateTime.Now, TimeZoneId = 1 });
+                            psns.Save(new PSNInfo { Name = "本地站点", Type = 0, Root = "/", Url = BaseUrl, Description = "", Xml = "", AddTime = DateTime.Now, TimeZoneId = 1 });
                         int psn = psns.GetListByCondition(0, "", " psnid ").First().psnid;
                         n = new NodeInfo
                         {
@@ -88,23 +77,6 @@ namespace Qualatec.CMS.Tests
                     id = n.NodeId;
                 });
                 NodeId = id;
-            }
-
-            /// <summary>Runs code of the program as inside the site: paths map into web/.</summary>
-            public void InProgram(Action action)
-            {
-                AppDomain.CurrentDomain.SetData(".appPath", WebRoot + "/");
-                AppDomain.CurrentDomain.SetData(".appVPath", "/");
-                HttpContext.Current = new HttpContext(new SiteRequest(WebRoot + "/"));
-                try { action(); }
-                finally { HttpContext.Current = null; }
-            }
-
-            class SiteRequest : System.Web.Hosting.SimpleWorkerRequest
-            {
-                readonly string root;
-                public SiteRequest(string root) : base("/", root, "", "", new StringWriter()) { this.root = root; }
-                public override string MapPath(string path) { return Path.Combine(root, path.TrimStart('/')); }
             }
         }
 
@@ -139,17 +111,17 @@ namespace Qualatec.CMS.Tests
             byte[] png = Png(48, 40);
             string picked = Upload("publish/admin_img_picker.aspx?ac=upload&nodeid=" + node, false, "file", "a.png", png);
             string file = Regex.Match(picked, @"parent\.returnImg\('([^']+)'\)").Groups[1].Value;
-            Assert.True(File.Exists(site.WebRoot + file), picked);
+            Assert.True(File.Exists(WebRoot + file), picked);
 
             Get("publish/content_save.aspx?nodeid=" + node);   // the editor's upload settings go into the session
             string number = Upload("publish/SwfUpload_Upload.aspx", false, "Filedata", "b.png", png, "input_width", "24", "input_height", "20");
             string thumb = Get("publish/SwfUpload_Thumbnail.aspx?id=" + number.Trim());
             Assert.EndsWith("_24×20.png", thumb);
-            using (Image image = Image.FromFile(site.WebRoot + thumb))
+            using (Image image = Image.FromFile(WebRoot + thumb))
                 Assert.Equal(new Size(24, 20), image.Size);
-            File.Delete(site.WebRoot + file);
-            File.Delete(site.WebRoot + thumb);
-            File.Delete(site.WebRoot + thumb.Replace("_24×20", ""));
+            File.Delete(WebRoot + file);
+            File.Delete(WebRoot + thumb);
+            File.Delete(WebRoot + thumb.Replace("_24×20", ""));
         }
 
         [Fact]
@@ -161,11 +133,11 @@ namespace Qualatec.CMS.Tests
 
             Assert.Contains("模板已保存", Post("FileControl.aspx?file=templates/" + name, "btnSave", "ContentValue", "<p>new {$SITE_NAME}</p>"));
             Assert.Contains("&lt;p&gt;new {$SITE_NAME}&lt;/p&gt;", Get("FileControl.aspx?file=templates/" + name));
-            Assert.Equal("<p>new {$SITE_NAME}</p>", File.ReadAllText(site.WebRoot + "/templates/" + name));
+            Assert.Equal("<p>new {$SITE_NAME}</p>", File.ReadAllText(WebRoot + "/templates/" + name));
 
             Assert.Contains("文件已删除", Post("FileSelect.aspx", null, "hideSelectName", name, "__EVENTTARGET", "btnDelFile"));
             Assert.Contains("文件已删除", Post("FileSelect.aspx", null, "hidselpath", "DeletedFiles", "hideSelectName", name, "__EVENTTARGET", "btnDelFile"));
-            Assert.False(File.Exists(site.WebRoot + "/templates/" + name));
+            Assert.False(File.Exists(WebRoot + "/templates/" + name));
         }
 
         [Fact]
@@ -180,7 +152,7 @@ namespace Qualatec.CMS.Tests
                 Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=content&contentids=" + id));
                 Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=node&nodeIds=" + node + "&index=1&countNum=1"));
 
-                string folder = site.WebRoot + "/html/part2/";
+                string folder = WebRoot + "/html/part2/";
                 string page = File.ReadAllText(folder + id + ".html");
                 Assert.Contains("published body", page);
                 Assert.Contains("Powered by", page);
@@ -196,7 +168,7 @@ namespace Qualatec.CMS.Tests
             try
             {
                 string text = Unique("评论内容");
-                site.InProgram(() =>
+                InProgram(() =>
                 {
                     RecomInfo r = new RecomInfo { Name = "visitor", Detail = text };
                     new RecomManage().Save(r);
@@ -208,7 +180,7 @@ namespace Qualatec.CMS.Tests
 
                 Assert.Contains("操作成功", Post("recomment/Recomment_save.aspx?id=" + comment, "btnSubmit"));
                 bool audited = false;
-                site.InProgram(() => audited = new RecomContentManage().GetInfoById(comment).IsAudit);
+                InProgram(() => audited = new RecomContentManage().GetInfoById(comment).IsAudit);
                 Assert.True(audited);
 
                 string list = Get("recomment/Recomment_list.aspx?nodeid=" + node);
@@ -224,7 +196,7 @@ namespace Qualatec.CMS.Tests
             Assert.Contains("请输入广告名称", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", "", "txtDetail", "<b>ad</b>", "txtPageName", page));
             Assert.Contains("操作成功", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", name, "txtDetail", "<b>ad part2</b>", "txtPageName", page, "rbtShowModel", "0"));
 
-            string js = site.WebRoot + "/ads/" + page + ".js";
+            string js = WebRoot + "/ads/" + page + ".js";
             Assert.Contains("<b>ad part2<\\/b>", File.ReadAllText(js));
             string list = Get("advertisement/advertisement_list.aspx");
             string id = Regex.Match(Row(list, name), @"advertisement_save\.aspx\?id=(\d+)").Groups[1].Value;
@@ -282,8 +254,6 @@ namespace Qualatec.CMS.Tests
             Assert.Contains("\"result\":\"1\"", Get("publish/content_saveAdvance.aspx?ac=ajax_delete_destroy&delattr=1&delimg=1&id=" + id));
         }
 
-        static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 6); }
-
         static byte[] Png(int width, int height)
         {
             using (Bitmap b = new Bitmap(width, height))
@@ -295,18 +265,10 @@ namespace Qualatec.CMS.Tests
             }
         }
 
-        static string Row(string html, string text)
-        {
-            Match m = Regex.Match(html, "<tr>((?:(?!</tr>).)*" + Regex.Escape(text) + "(?:(?!</tr>).)*)</tr>", RegexOptions.Singleline);
-            Assert.True(m.Success, "no row with " + text);
-            return m.Groups[1].Value;
-        }
-
         /// <summary>Clicks the delete LinkButton of the list row that holds the text.</summary>
         string ClickDelete(string path, string list, string text)
         {
-            string target = Regex.Match(WebUtility.HtmlDecode(Row(list, text)), @"__doPostBack\('([^']*lbtnDelete)'").Groups[1].Value;
-            return Send(path, Encode(Fields(list, "__EVENTTARGET", target)), null);
+            return Send(path, Encoding.UTF8.GetBytes(Encode(Fields(list, "__EVENTTARGET", DeleteTarget(list, text)))), null);
         }
 
         string Get(string path) { return Send(path, null, null); }
@@ -316,7 +278,7 @@ namespace Qualatec.CMS.Tests
         {
             var all = new List<string>(fields);
             if (button != null) all.AddRange(new[] { button, "x" });
-            return Send(path, Encode(Fields(Get(path), all.ToArray())), null);
+            return Send(path, Encoding.UTF8.GetBytes(Encode(Fields(Get(path), all.ToArray()))), null);
         }
 
         /// <summary>Posts a multipart form with one file (a postback of the page, or a plain form).</summary>
@@ -334,53 +296,15 @@ namespace Qualatec.CMS.Tests
             return Send(path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
         }
 
-        static Dictionary<string, string> Fields(string html, params string[] overrides)
-        {
-            var f = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*>"))
-            {
-                string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
-                if (name != "") f[name] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
-            }
-            for (int i = 0; i < overrides.Length; i += 2) f[overrides[i]] = overrides[i + 1];
-            return f;
-        }
-
-        static byte[] Encode(Dictionary<string, string> fields)
-        {
-            return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value))));
-        }
-
-        int Status(string path)
-        {
-            try { Send(path, null, null); return 200; }
-            catch (WebException e) when (e.Response != null) { return (int)((HttpWebResponse)e.Response).StatusCode; }
-        }
+        int Status(string path) { return Http("/admin/" + path, null, null, session).Status; }
 
         string Send(string path, byte[] body, string contentType)
         {
-            var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
-            request.CookieContainer = session;
-            request.AllowAutoRedirect = false;
-            request.Timeout = 300000;
-            if (body != null)
-            {
-                request.Method = "POST";
-                request.ContentType = contentType ?? "application/x-www-form-urlencoded";
-                using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
-            }
-            try
-            {
-                using (var response = (HttpWebResponse)request.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                    return reader.ReadToEnd();
-            }
-            catch (WebException e) when (e.Response != null)
-            {
-                // The site's error page says what failed: keep its message in the test's.
-                string page = new StreamReader(e.Response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                throw new WebException(path + ": " + Regex.Match(page, "<h2[^>]*>(.*?)</h2>", RegexOptions.Singleline).Groups[1].Value.Trim(), e, e.Status, e.Response);
-            }
+            Reply reply = Http("/admin/" + path, body, contentType, session);
+            // The site's error page says what failed: keep its message in the test's.
+            if (reply.Status >= 400)
+                throw new WebException(path + ": " + Regex.Match(reply.Body, "<h2[^>]*>(.*?)</h2>", RegexOptions.Singleline).Groups[1].Value.Trim());
+            return reply.Body;
         }
     }
 }

@@ -7,18 +7,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Qualatec.CMS.Business;
 using Qualatec.CMS.Model;
 using Xunit;
+using static Qualatec.CMS.Tests.Site;
 
 namespace Qualatec.CMS.Tests
 {
     public class FrontEndTests : IClassFixture<FrontEndTests.SiteData>
     {
-        public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
         readonly SiteData site;
 
         public FrontEndTests(SiteData site) { this.site = site; }
@@ -174,7 +172,7 @@ namespace Qualatec.CMS.Tests
         {
             string[] files = { "index.html", "index_1.html", site.First + ".html", site.Second + ".html" };
             foreach (string f in files) File.Delete(Path.Combine(site.NodeFolder, f));
-            File.Delete(Path.Combine(site.WebRoot, "index.html"));
+            File.Delete(Path.Combine(WebRoot, "index.html"));
 
             site.Publish();
 
@@ -207,42 +205,6 @@ namespace Qualatec.CMS.Tests
             return "indexid=" + site.First + "&recName=tester&recDetail=" + Uri.EscapeDataString(detail) + "&recvalidCode=" + code;
         }
 
-        public class Reply
-        {
-            public int Status;
-            public string Body = "", Location = "", ContentType = "";
-        }
-
-        /// <summary>One request, redirects not followed; a form body makes it a POST.</summary>
-        public static Reply Http(string path, string form = null, CookieContainer cookies = null)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
-            request.AllowAutoRedirect = false;
-            request.Timeout = 300000;
-            request.CookieContainer = cookies ?? new CookieContainer();
-            if (form != null)
-            {
-                byte[] data = Encoding.UTF8.GetBytes(form);
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
-            }
-            HttpWebResponse response;
-            try { response = (HttpWebResponse)request.GetResponse(); }
-            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-            using (response)
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                return new Reply
-                {
-                    Status = (int)response.StatusCode,
-                    Body = reader.ReadToEnd(),
-                    Location = WebUtility.UrlDecode(response.Headers["Location"] ?? ""),
-                    ContentType = response.ContentType ?? ""
-                };
-            }
-        }
-
         /// <summary>
         /// The entered data. Found again by name on later runs, so a run adds no second node, model or ad.
         /// </summary>
@@ -253,14 +215,10 @@ namespace Qualatec.CMS.Tests
             public const string SecondTitle = "Bananas arrive late", SecondBody = "The banana ship is a week behind.";
             public const string AdTarget = "http://127.0.0.1:8080/prompt.aspx?errorInfo=ad";
             public readonly int NodeId, First, Second, AdId, SiteIndex;
-            public readonly string WebRoot, NodePath, NodeFolder;
+            public readonly string NodePath, NodeFolder;
 
             public SiteData()
             {
-                WebRoot = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(WebRoot, "web", "CMSConfig.config"))) WebRoot = Path.GetDirectoryName(WebRoot.TrimEnd('/'));
-                WebRoot = Path.Combine(WebRoot, "web");
-
                 NodeInfo node = null;
                 int first = 0, second = 0, ad = 0, index = 0;
                 InProgram(() =>
@@ -309,24 +267,6 @@ namespace Qualatec.CMS.Tests
                 int hits = 0;
                 InProgram(() => hits = new AdvshitManage().GetListByCondition(0, " and AdID=" + AdId, "").Count);
                 return hits;
-            }
-
-            /// <summary>Runs code of the program as inside the site: paths map into web/.</summary>
-            public void InProgram(Action action)
-            {
-                AppDomain.CurrentDomain.SetData(".appPath", WebRoot + "/");
-                AppDomain.CurrentDomain.SetData(".appVPath", "/");
-                HttpContext.Current = new HttpContext(new SiteRequest(WebRoot + "/"));
-                try { action(); }
-                finally { HttpContext.Current = null; }
-            }
-
-            /// <summary>A request of the site, outside it: site paths map under web/.</summary>
-            class SiteRequest : System.Web.Hosting.SimpleWorkerRequest
-            {
-                readonly string root;
-                public SiteRequest(string root) : base("/", root, "", "", new StringWriter()) { this.root = root; }
-                public override string MapPath(string path) { return Path.Combine(root, path.TrimStart('/')); }
             }
 
             static int Psn()
