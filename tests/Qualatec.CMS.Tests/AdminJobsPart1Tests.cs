@@ -10,7 +10,8 @@ using static Qualatec.CMS.Tests.Site;
 
 namespace Qualatec.CMS.Tests
 {
-    public class AdminJobsPart1Tests
+    // The node lists, extra pages and model list need a node and a model: those of part 2.
+    public class AdminJobsPart1Tests : IClassFixture<AdminJobsPart2Tests.Data>
     {
         [Fact]
         public void A2_ShellMenusAndTreesAreServed()
