@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.AdminFileSelectWork" %>
 <html>
-<head><title></title>
+<head runat="server"><title></title>
 <script type="text/javascript">
 var sel, name;
 function divClick(d, n) { if (sel) sel.style.background = ''; sel = d; name = n; d.style.background = '#cde'; }

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <%@ Register TagPrefix="c" Namespace="Qualatec.CMS.Controls" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>选择目录</title>
+<head runat="server"><title>选择目录</title>
 <script type="text/javascript">
 function el(id) { return document.getElementById(id); }
 function root() { var v = el('ddlRoot').value, i = v.indexOf('|'); return i < 0 ? v : v.substring(i + 1); }

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Admin_Main" %>
 <%@ Register TagPrefix="uc" TagName="UC_AdminFoot" Src="controls/UC_AdminFoot.ascx" %>
 <html>
-<head><title>管理首页</title></head>
+<head runat="server"><title>管理首页</title></head>
 <body>
 <form id="form1" runat="server">
 <p>欢迎使用内容管理后台。</p>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Qualatec.CMS.Admin.FileControl" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>编辑模板</title>
+<head runat="server"><title>编辑模板</title>
 <script type="text/javascript">
 function IniteditArea() { document.getElementById('ContentValue').focus(); }
 </script></head>

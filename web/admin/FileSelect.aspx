@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <%@ Register TagPrefix="c" Namespace="Qualatec.CMS.Controls" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>模板文件</title>
+<head runat="server"><title>模板文件</title>
 <script type="text/javascript">
 function el(id) { return document.getElementById(id); }
 function work() { el('work').src = 'FileSelectWork.aspx?path=' + encodeURIComponent(el('ddlRoot').value) + '&selpath=' + encodeURIComponent(el('hidselpath').value); el('cur').innerHTML = el('hidselpath').value || '/'; }

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.FileSelectWork" %>
 <html>
-<head><title></title>
+<head runat="server"><title></title>
 <script type="text/javascript">
 var sel;
 function TaggleCSS(d, type, n) { if (sel) sel.style.background = ''; sel = d; d.style.background = '#cde'; parent.selectfile(type, n); }

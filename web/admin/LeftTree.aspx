@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.LeftTree" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>导航</title><style>ul{padding-left:14px;margin:0}</style><script src="js/admin.js"></script>
+<head runat="server"><title>导航</title><style>ul{padding-left:14px;margin:0}</style><script src="js/admin.js"></script></head>
 <body>
 <table id="setting_panel" runat="server" visible="false"><tr><td>
 <a href="Param/admin_setting.aspx?cid=1" target="mainwin">系统设置</a><br />

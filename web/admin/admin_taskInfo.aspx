@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.admin_taskInfo" %>
 <html>
-<head><title>任务信息</title></head>
+<head runat="server"><title>任务信息</title></head>
 <body><form id="form1" runat="server"></form></body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.error" %>
 <html>
-<head><title>出错了</title></head>
+<head runat="server"><title>出错了</title></head>
 <body>
 <form id="form1" runat="server">
 <p><%= Server.HtmlEncode(Request.QueryString["msg"] ?? "出错了") %></p>

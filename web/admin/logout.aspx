@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.logout" %>
 <!DOCTYPE html>
 <html>
-<head><title>退出登录</title></head>
+<head runat="server"><title>退出登录</title></head>
 <body>
     <form id="form1" runat="server"></form>
 </body>

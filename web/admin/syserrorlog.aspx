@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <%@ Register TagPrefix="uc" TagName="PagePost" Src="~/admin/controls/UC_Page_Post.ascx" %>
 <html>
-<head><title>系统错误日志</title></head>
+<head runat="server"><title>系统错误日志</title></head>
 <body>
 <form id="form1" runat="server">
 时间 <q:TextBox ID="txtBeginTime" runat="server" Width="90" /> - <q:TextBox ID="txtEndTime" runat="server" Width="90" />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.PSN_list" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>发布点</title></head>
+<head runat="server"><title>发布点</title></head>
 <body>
 <form id="form1" runat="server">
 <p>发布点(PSN) | <a href="PSN_save.aspx">添加</a> | 站点类型 <q:DropDownList ID="ddlType" runat="server" DataTextField="Value" DataValueField="Key" /></p>

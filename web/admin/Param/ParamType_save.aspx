@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.ParamType_save" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>参数类型</title><script src="../js/admin.js"></script></head>
+<head runat="server"><title>参数类型</title><script src="../js/admin.js"></script></head>
 <body>
 <form id="Form1" runat="server">
 <table>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Param_list" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>参数列表</title></head>
+<head runat="server"><title>参数列表</title></head>
 <body>
 <form id="form1" runat="server">
 <p><%= m_strTitle %> | <a href="Param_save.aspx?cid=<%= GetRequestViewState("cid") %>">添加参数</a> | <a href="Param_manage.aspx?cid=<%= GetRequestViewState("cid") %>">批量修改</a></p>

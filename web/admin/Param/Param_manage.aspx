@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Param_manage" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>参数管理</title><script src="../js/admin.js"></script></head>
+<head runat="server"><title>参数管理</title><script src="../js/admin.js"></script></head>
 <body>
 <form id="Form1" runat="server">
 <p><%= m_linkStr %></p>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_setting" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>系统设置</title><script src="../js/admin.js"></script></head>
+<head runat="server"><title>系统设置</title><script src="../js/admin.js"></script></head>
 <body>
 <form id="Form2" runat="server">
 <p><%= m_title %> <%= m_linkStr %> <a href="Param_save.aspx?cid=<%= GetRequestViewState("cid") %>">添加参数</a></p>

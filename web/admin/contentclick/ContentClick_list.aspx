@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <%@ Register TagPrefix="uc" TagName="Pager" Src="~/admin/controls/UC_Pager.ascx" %>
 <html>
-<head><title>点击统计</title></head>
+<head runat="server"><title>点击统计</title></head>
 <body>
 <form id="Form2" runat="server">
 <h3><%=m_title%></h3>

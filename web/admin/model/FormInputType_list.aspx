@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.FormInputType_list" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>录入类型</title><script src="../js/admin.js"></script></head>
+<head runat="server"><title>录入类型</title><script src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <p>录入类型</p>

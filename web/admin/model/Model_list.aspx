@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Model_list" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>内容模型</title></head>
+<head runat="server"><title>内容模型</title></head>
 <body>
 <form id="form1" runat="server">
 <p><%= m_strTitle %></p>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.ConfirmDestroyNode" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>彻底删除结点</title><script src="../js/admin.js"></script>
+<head runat="server"><title>彻底删除结点</title><script src="../js/admin.js"></script>
 <script>
 function destroy() {
   var id = <%= Qualatec.Base.Common.RequestHelper.RequestInt("nodeid") %>, q = '';

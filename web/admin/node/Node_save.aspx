@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <%@ Register TagPrefix="c" Namespace="Qualatec.CMS.Controls" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>结点</title><script src="../js/admin.js"></script>
+<head runat="server"><title>结点</title><script src="../js/admin.js"></script>
 <script>function setTargetNodeID(id) { location.href = location.pathname + '?nodeid=<%= m_id %>&newpid=' + id; }</script></head>
 <body>
 <form id="form1" runat="server">

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Node_syncContent" %>
 <html>
-<head><title>同步内容</title></head>
+<head runat="server"><title>同步内容</title></head>
 <body><form id="form1" runat="server"></form></body>
 </html>

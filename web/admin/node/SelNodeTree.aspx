@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.SelNodeTree" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>选择结点</title>
+<head runat="server"><title>选择结点</title>
 <script>
 var setid = '<%= Qualatec.Base.Common.RequestHelper.RequestString("setid").Replace("'", "") %>' || 'txtNodeids';
 function boxes() { return document.getElementsByName('nodeid'); }

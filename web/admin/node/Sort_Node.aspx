@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Sort_Node" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>结点排序</title><script src="../js/admin.js"></script></head>
+<head runat="server"><title>结点排序</title><script src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 排序值：<q:TextBox ID="SortWeight" runat="server" />

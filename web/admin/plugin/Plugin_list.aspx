@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Plugin_list" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>插件管理</title></head>
+<head runat="server"><title>插件管理</title></head>
 <body>
 <form id="Form2" runat="server">
 <p><%= m_title %></p>

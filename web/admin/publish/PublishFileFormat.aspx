@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.PublishFileFormat" %>
 <html>
-<head><title>命名规则</title></head>
+<head runat="server"><title>命名规则</title></head>
 <body>
 <form id="form1" runat="server">
 <p>文件名规则: {timestamp} 创建时间(yyyyMMddHHmmss), {nodeid} 结点ID, {contentid} / {indexid} 内容ID, {page} 分页号。</p>

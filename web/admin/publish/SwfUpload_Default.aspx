@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.UI.SwfUpload_Default" %>
 <html>
-<head><title>上传图片</title></head>
+<head runat="server"><title>上传图片</title></head>
 <body>
 <form method="post" enctype="multipart/form-data" action="SwfUpload_Upload.aspx" target="upframe">
 <input type="file" name="Filedata" /><br />

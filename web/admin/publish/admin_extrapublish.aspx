@@ -1,2 +1,2 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_extrapublish" %>
-<html><head><title></title></head><body><form id="form1" runat="server"></form></body></html>
+<html><head runat="server"><title></title></head><body><form id="form1" runat="server"></form></body></html>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_publish" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>发布</title></head>
+<head runat="server"><title>发布</title></head>
 <body>
 <form id="form1" runat="server">
 <p>结点页: <span id="spaceusedNode" runat="server"></span></p>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_publish_eidt" %>
 <html>
-<head><title>发布结点</title></head>
+<head runat="server"><title>发布结点</title></head>
 <body>
 <form id="form1" runat="server"></form>
 <form action="admin_publish.aspx" method="get">

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_publish_list" %>
 <html>
-<head><title>发布</title></head>
+<head runat="server"><title>发布</title></head>
 <body>
 <form action="admin_publish.aspx" method="get">
 <input type="hidden" name="nodeid" value="<%=Qualatec.Base.Common.RequestHelper.RequestInt("nodeid")%>" />

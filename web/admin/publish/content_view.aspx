@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.content_view" %>
 <html>
-<head><title>查看内容</title><script src="content.js"></script></head>
+<head runat="server"><title>查看内容</title><script src="content.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <%=strHtml%>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.content_viewLinkState" %>
 <html>
-<head><title>链接状态</title><script src="content.js"></script></head>
+<head runat="server"><title>链接状态</title><script src="content.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <p>当前: <%=strCurrentLinkType%></p>

@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <%@ Register TagPrefix="uc" TagName="PagePost" Src="~/admin/controls/UC_Page_Post.ascx" %>
 <html>
-<head><title>回收站</title><script src="content.js"></script></head>
+<head runat="server"><title>回收站</title><script src="content.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <table border="1" cellspacing="0">

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.admin_sitePublish" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>整站发布</title>
+<head runat="server"><title>整站发布</title>
 <script type="text/javascript">
 function get(u, f) { var x = new XMLHttpRequest(); x.open('GET', u + '&r=' + Math.random()); x.onload = function () { f(JSON.parse(x.responseText)); }; x.send(); }
 </script></head>

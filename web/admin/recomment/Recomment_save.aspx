@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Qualatec.CMS.Web.Admin.Recomment_save" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>审核评论</title></head>
+<head runat="server"><title>审核评论</title></head>
 <body>
 <form id="form1" runat="server">
 <h3><%=m_Title%></h3>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.Recomment_setting" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>评论设置</title></head>
+<head runat="server"><title>评论设置</title></head>
 <body>
 <form id="form1" runat="server">
 <h3><%=m_Title%></h3>

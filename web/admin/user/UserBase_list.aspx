@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.UserBase_list" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>管理员</title></head>
+<head runat="server"><title>管理员</title></head>
 <body>
 <form id="form1" runat="server">
 <p>管理员 | <a href="UserBase_save.aspx">添加</a></p>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Qualatec.CMS.Web.Admin.UserSelf_save" %>
 <%@ Register TagPrefix="q" Namespace="Qualatec.Base.Control" Assembly="Qualatec.Base.Control" %>
 <html>
-<head><title>个人信息</title><script src="../js/admin.js"></script></head>
+<head runat="server"><title>个人信息</title><script src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <table>
