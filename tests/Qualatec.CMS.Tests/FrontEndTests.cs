@@ -127,8 +127,8 @@ namespace Qualatec.CMS.Tests
             string body = Http("/GetBaseInfoJSON.ashx?jsoncallback=cb&nodeid=" + site.NodeId + "&columns=ContentId,Name&orderby=ContentId&topnum=5").Body;
             string none = Http("/GetBaseInfoJSON.ashx?jsoncallback=cb&nodeid=" + site.NodeId + "&columns=ContentId&where=ContentId%3D0").Body;
 
-            // Column names come back as the database spells them (lower case on the PostgreSQL stand-in).
-            Assert.StartsWith("cb({\"InfoList\":{\"1\":{\"ContentId\":\"" + site.First + "\",\"Name\":\"" + SiteData.FirstTitle + "\"},\"2\":{\"ContentId\":\"" + site.Second + "\"", body, StringComparison.OrdinalIgnoreCase);
+            // Column names come back as the request spells them, as SQL Server gives them.
+            Assert.StartsWith("cb({\"InfoList\":{\"1\":{\"ContentId\":\"" + site.First + "\",\"Name\":\"" + SiteData.FirstTitle + "\"},\"2\":{\"ContentId\":\"" + site.Second + "\"", body);
             Assert.Equal("cb({\"Status\":\"error\",\"ErrorInfo\":\"没有数据\"})", none);
         }
 
