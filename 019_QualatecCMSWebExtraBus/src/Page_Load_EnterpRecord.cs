@@ -75,6 +75,7 @@ namespace Qualatec.CMS.Web.ExtraBus
             ContentInfo modelContent = new ContentInfo();
             modelContent.Name = strEnterpriseName;
             modelContent.NodeId = 37;//37为指定的内容管理中的企业留言节点
+            modelContent.ExtendTableName = lListModelInfo[0].TableName;
             modelContent.AddTime = DateTime.Now;
             modelContent.UpdateTime = DateTime.Now;
             modelContent.PubTime = DateTime.Now;

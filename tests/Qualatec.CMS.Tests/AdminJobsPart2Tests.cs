@@ -20,8 +20,8 @@ namespace Qualatec.CMS.Tests
 {
     /// <summary>
     /// Admin jobs A8-A11 and A15-A18, driven through the running site (./start; CMS_SITE_URL, default
-    /// http://127.0.0.1:8080) signed in with the cookie that 017 PermissionAdminManage writes. The content
-    /// model "cms_content_part2" and the node "Admin Part2" are made once in the program and found again by name.
+    /// http://127.0.0.1:8080) signed in with the cookie that 017 PermissionAdminManage writes. The node
+    /// "Admin Part2" of the seeded model 文章 (cms_content_article) is made once and found again by name.
     /// </summary>
     public class AdminJobsPart2Tests : IClassFixture<AdminJobsPart2Tests.Data>
     {
@@ -37,7 +37,7 @@ namespace Qualatec.CMS.Tests
         /// <summary>The model and node the tests write into.</summary>
         public class Data
         {
-            public const string Table = "cms_content_part2";
+            public const string Table = "cms_content_article";
             public readonly int NodeId;
 
             public Data()
@@ -45,17 +45,7 @@ namespace Qualatec.CMS.Tests
                 int id = 0;
                 InProgram(() =>
                 {
-                    ModelManage models = new ModelManage();
-                    ModelInfo model = models.GetListByCondition(0, " and TableName='" + Table + "'", "").FirstOrDefault();
-                    if (model == null)
-                    {
-                        model = new ModelInfo { Name = "Part2", TableName = Table, Description = "", AddTime = DateTime.Now, UpdateTime = DateTime.Now };
-                        models.Save(model);
-                        int text = new FormInputTypeManage().GetListByCondition(0, " and FormItem='text'", "").First().FormInputTypeId;
-                        ModelFieldManage fields = new ModelFieldManage();
-                        fields.Save(new ModelFieldInfo { ModelId = model.ModelId, Name = "标题", FieldName = "Title", FieldTypeStr = "varchar", FieldLength = 200, DefaultValue = "", FieldInputPicker = "", IsTitleField = true, IsSearch = true, FieldListDisplay = true, FormInputTypeId = text });
-                        fields.Save(new ModelFieldInfo { ModelId = model.ModelId, Name = "正文", FieldName = "Body", FieldTypeStr = "text", DefaultValue = "", FieldInputPicker = "", IsMainField = true, FormInputTypeId = text, DisplayOrder = 1 });
-                    }
+                    ModelInfo model = new ModelManage().GetListByCondition(0, " and TableName='" + Table + "'", "").Single();
                     NodeManage nodes = new NodeManage();
                     NodeInfo n = nodes.GetNodeListTree(0, 1, " and Name='Admin Part2'", true).FirstOrDefault();
                     if (n == null)

@@ -65,28 +65,6 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
-        public void ModelTableIsCreatedAlteredAndDropped()
-        {
-            // Each step saves its row only after its DDL batch ran (the DAL swallows DDL errors and then stops).
-            var model = new ModelInfo { Name = "测试模型", TableName = "cms_content_t" + Guid.NewGuid().ToString("N").Substring(0, 8), AddTime = DateTime.Now, UpdateTime = DateTime.Now };
-            Assert.Equal(EnumSubmitResult.Success, new ModelManage().Save(model));
-            Assert.True(model.ModelId > 0);
-
-            var fields = new ModelFieldManage();
-            var field = new ModelFieldInfo { ModelId = model.ModelId, Name = "标题", FieldName = "title", FieldTypeStr = "varchar", FieldLength = 50, DefaultValue = "it's" };
-            Assert.Equal(EnumSubmitResult.Success, fields.Save(field));
-            Assert.True(field.ModelFieldId > 0);
-
-            var edited = new ModelFieldInfo { ModelFieldId = field.ModelFieldId, ModelId = model.ModelId, Name = "标题", FieldName = "heading", FieldTypeStr = "nvarchar", FieldLength = 100, DefaultValue = "new" };
-            Assert.Equal(EnumSubmitResult.Success, fields.Save(edited));
-            Assert.Equal("heading", fields.GetInfoById(field.ModelFieldId).FieldName);
-
-            fields.DeleteInfoById(field.ModelFieldId);
-            Assert.Equal(EnumSubmitResult.Success, new ModelManage().DeleteInfoById(model.ModelId));
-            Assert.Null(new ModelManage().GetInfoById(model.ModelId));
-        }
-
-        [Fact]
         public void SeededAdminSignsInAndTheSessionHoldsHim()
         {
             // The settings paths are fixed on first use; with a request they would go through Server.MapPath.

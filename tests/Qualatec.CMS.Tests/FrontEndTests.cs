@@ -1,6 +1,6 @@
 // Front-end jobs F1-F13 (019) and static publishing (A11), asked of the running site (./start; base URL
 // from CMS_SITE_URL, default http://127.0.0.1:8080). SiteData enters, once, what an editor enters in the
-// admin: a publishing point, a news model, a static node with its templates, two news items and an ad,
+// admin: a publishing point, a static node of the seeded model 文章 with its templates, two items and an ad,
 // through the program's Business classes; then the admin's publish runner (taskexec) publishes them.
 using System;
 using System.Collections.Generic;
@@ -139,12 +139,19 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
-        public void ContactFormNeedsItsFieldsAndSavesNothingWithoutModelFive()
+        public void ContactFormSavesACompleteRecordIntoNodeThirtySeven()
         {
-            // The form saves into model 5, node 37 (fixed in the code), which a trial install (3 models,
-            // 5 nodes) cannot have.
-            Assert.Equal("", Http("/enterprecord.aspx?EnterpriseName=Acme&LinkMan=Li").Body);
-            Assert.NotEqual("OK", Http("/enterprecord.aspx?EnterpriseName=Acme&LinkMan=Li&linkTel=123").Body);
+            // The form saves into the seeded model 5 and node 37, ids fixed in the code.
+            string name = "Acme" + Guid.NewGuid().ToString("N"), list = "/admin/publish/content_list.aspx?nodeid=37";
+            Assert.Equal("", Http("/enterprecord.aspx?EnterpriseName=" + name + "X&linkTel=123").Body);
+            Assert.Equal("OK", Http("/enterprecord.aspx?EnterpriseName=" + name + "&LinkMan=Li&linkTel=123").Body);
+
+            string records = Http(list, null, AdminSession()).Body;
+            Assert.DoesNotContain(name + "X", records);
+            string id = Regex.Match(Row(records, name), "value=\"(\\d+)\"").Groups[1].Value;
+            Assert.Contains("<td>Li</td>", Row(records, name));
+            Http("/admin/publish/content_saveAdvance.aspx?ac=ajax_delete_doc&id=" + id, null, AdminSession());
+            Assert.Contains("\"result\":\"1\"", Http("/admin/publish/content_saveAdvance.aspx?ac=ajax_delete_destroy&id=" + id, null, AdminSession()).Body);
         }
 
         [Fact]
@@ -206,11 +213,11 @@ namespace Qualatec.CMS.Tests
         }
 
         /// <summary>
-        /// The entered data. Found again by name on later runs, so a run adds no second node, model or ad.
+        /// The entered data. Found again by name on later runs, so a run adds no second node or ad.
         /// </summary>
         public class SiteData
         {
-            public const string NodeName = "FrontEnd News", ModelTable = "cms_content_news", AdName = "FrontEnd Ad";
+            public const string NodeName = "FrontEnd News", ModelTable = "cms_content_article", AdName = "FrontEnd Ad";
             public const string FirstTitle = "Apples ripen early", FirstBody = "The orchard picked its first apples today.";
             public const string SecondTitle = "Bananas arrive late", SecondBody = "The banana ship is a week behind.";
             public const string AdTarget = "http://127.0.0.1:8080/prompt.aspx?errorInfo=ad";
@@ -280,15 +287,7 @@ namespace Qualatec.CMS.Tests
 
             static int Model()
             {
-                ModelManage manage = new ModelManage();
-                ModelInfo model = manage.GetListByCondition(0, " and TableName='" + ModelTable + "'", "").FirstOrDefault();
-                if (model != null) return model.ModelId;
-                manage.Save(new ModelInfo { Name = "新闻", TableName = ModelTable, Description = "", AddTime = DateTime.Now, UpdateTime = DateTime.Now });
-                int id = manage.GetListByCondition(0, " and TableName='" + ModelTable + "'", "").First().ModelId;
-                ModelFieldManage fields = new ModelFieldManage();
-                fields.Save(new ModelFieldInfo { ModelId = id, Name = "标题", FieldName = "Title", FieldTypeStr = "varchar", FieldLength = 250, DefaultValue = "", FieldInputPicker = "", IsTitleField = true, IsSearch = true, FieldListDisplay = true, FormInputTypeId = 1 });
-                fields.Save(new ModelFieldInfo { ModelId = id, Name = "正文", FieldName = "Body", FieldTypeStr = "text", DefaultValue = "", FieldInputPicker = "", IsMainField = true, FormInputTypeId = 1, DisplayOrder = 1 });
-                return id;
+                return new ModelManage().GetListByCondition(0, " and TableName='" + ModelTable + "'", "").Single().ModelId;
             }
 
             static NodeInfo Node(int psn, int model)
