@@ -174,6 +174,8 @@ namespace Qualatec.CMS.Business
             AdvscontentInfo mAdvscontentInfo = GetInfoById(intId);
             if (mAdvscontentInfo == null)
                 return;
+            UpdateAfterSave(mAdvscontentInfo, false);
+            UpdateIMGUrl(mAdvscontentInfo);
             
             string strMatchFuncName = "Advertisement";   //匹配的参数名称
             string strMatchGroudName = "Advertisement";  //匹配的参数分组名称

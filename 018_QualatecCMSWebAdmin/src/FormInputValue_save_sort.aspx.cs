@@ -73,7 +73,7 @@ namespace Qualatec.CMS.Web.Admin
 
             string strWhere = string.Format(" AND FormInputValueTypeId={0} AND ParentId={1} ", m_FormInputValueInfo.FormInputValueTypeId, m_FormInputValueInfo.ParentId);
 
-            lbfiled.DataSource = m_FormInputValueManage.GetListByCondition(0, strWhere, " DisplayOrder ");
+            lbfiled.DataSource = m_FormInputValueManage.GetListByCondition(0, strWhere, " DisplayOrder,FormInputValueId ");
             lbfiled.DataTextField = "Name";
             lbfiled.DataValueField = "FormInputValueId";
             lbfiled.DataBind();
@@ -122,12 +122,14 @@ namespace Qualatec.CMS.Web.Admin
 
         /// <summary>
         /// Swaps the DisplayOrder values of two items and saves both. If either item is null,
-        /// nothing changes. If both already share the same order, the swap has no effect.
+        /// nothing changes. A DisplayOrder of 0 is first replaced by the item's id, as Model_field_sort does.
         /// </summary>
         public void SetOrder(FormInputValueInfo oinfo1, FormInputValueInfo oinfo2)
         {
             if (oinfo1 != null && oinfo2 != null)
             {
+                if (oinfo1.DisplayOrder == 0) oinfo1.DisplayOrder = oinfo1.FormInputValueId;
+                if (oinfo2.DisplayOrder == 0) oinfo2.DisplayOrder = oinfo2.FormInputValueId;
                 int order = oinfo1.DisplayOrder;
                 oinfo1.DisplayOrder = oinfo2.DisplayOrder;
                 oinfo2.DisplayOrder = order;

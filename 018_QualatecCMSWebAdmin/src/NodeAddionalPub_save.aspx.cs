@@ -184,6 +184,7 @@ namespace Qualatec.CMS.Web.Admin
                     txtPageName.Text = oNodeAddionalPubInfo.PageName;
                     txtSelfPSN.Text = oNodeAddionalPubInfo.SelfPSN;
                     txtSelfUrl.Text = oNodeAddionalPubInfo.SelfPSNURL;
+                    txtIntro.Text = oNodeAddionalPubInfo.Intro;
                     span_edit_content.Visible = true;
                     // Keeps the node id from the stored record for the rest of this request.
                     m_intNodeId = oNodeAddionalPubInfo.NodeId;

@@ -479,7 +479,7 @@ namespace Qualatec.CMS.Web.UI
             // before touching the upload list.
             if (Session["jsNode"] == null)
             {
-                Alert("请通过编辑器上传图片");
+                ExecuteJsWidthEnd("alert('请通过编辑器上传图片');");
                 Response.End();
             }
 
@@ -555,7 +555,7 @@ namespace Qualatec.CMS.Web.UI
         {
             if (Session["jsNode"] == null)
             {
-                Alert("请通过编辑器上传图片");
+                ExecuteJsWidthEnd("alert('请通过编辑器上传图片');");
                 Response.End();
             }
         }
@@ -572,7 +572,7 @@ namespace Qualatec.CMS.Web.UI
         {
             if (Session["jsNode"] == null)
             {
-                Alert("请通过编辑器上传图片");
+                ExecuteJsWidthEnd("alert('请通过编辑器上传图片');");
                 Response.End();
             }
 

@@ -114,6 +114,21 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
+        public void A7_ValueMovedDownComesAfterTheNextOne()
+        {
+            string type = Unique("可选值");
+            Post("model/FormInputValueType_save.aspx", "btnSubmit", "txtName", type, "txtKeyWord", type, "txtStep", "1");
+            string cid = Regex.Match(Get("model/FormInputValueType_list.aspx"), "<option value=\"(\\d+)\">" + type).Groups[1].Value;
+            foreach (string name in new[] { "first", "second" })
+                Post("model/FormInputValue_save.aspx?cid=" + cid + "&pid=0", "btnSubmit", "txtName", name);
+            string first = Regex.Match(Row(Get("model/FormInputValueType_list.aspx?cid=" + cid), "first"), @"<td>(\d+)</td>").Groups[1].Value;
+
+            Post("model/FormInputValue_save_sort.aspx?id=" + first, "btndown", "lbfiled", first);
+            string list = Get("model/FormInputValueType_list.aspx?cid=" + cid);
+            Assert.True(list.IndexOf("<td>second</td>") < list.IndexOf("<td>first</td>"), "the value moved down stays first");
+        }
+
+        [Fact]
         public void A12_SettingIsSavedIntoItsConfigFileAndReadBack()
         {
             using (new ConfigRestore("BaseParam.config"))
