@@ -592,9 +592,10 @@ namespace Qualatec.CMS.DALSQLServer
         /// </summary>
         public EnumSubmitResult DeleteInfoByExtendId(int ExtendId, string ExtendTableName)
         {
-            string strSQL = "DELETE FROM " + CMSConfig.prefixDB + "_content_Content WHERE ExtendId =" + ExtendId + "; DELETE FROM " + ExtendTableName + " WHERE " + ExtendTableName + "id=" + ExtendId ;
+            string strSQL = "DELETE FROM " + CMSConfig.prefixDB + "_content_Content WHERE ExtendId =" + ExtendId + " AND ExtendTableName=@ExtendTableName; DELETE FROM " + ExtendTableName + " WHERE " + ExtendTableName + "id=" + ExtendId ;
             SqlDatabase db = new SqlDatabase(DBConfig.CMSConnection);
             DbCommand dc = db.GetSqlStringCommand(strSQL);
+            db.AddInParameter(dc, "@ExtendTableName", DbType.String, ExtendTableName);
 
             EnumSubmitResult result = 0;
             try

@@ -96,6 +96,20 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
+        public void A8_DestroyingAnotherModelsItemKeepsTheItemOfTheSameExtendId()
+        {
+            string title = Unique("保留");
+            int id = NewItem(title, "kept body");
+            try
+            {
+                // What destroying a contact record (model 5) whose extension row has this item's id runs.
+                InProgram(() => new ContentManage().DeleteInfoByExtendId(new ContentManage().GetInfoById(id).ExtendId, "cms_content_enterprise"));
+                Assert.Contains(title, Get("publish/content_list.aspx?nodeid=" + node));
+            }
+            finally { Destroy(id); }
+        }
+
+        [Fact]
         public void A9_UploadedImagesAreStoredAndResizedWhenAsked()
         {
             byte[] png = Png(48, 40);
@@ -184,10 +198,10 @@ namespace Qualatec.CMS.Tests
         {
             string page = Unique("part2_"), name = Unique("广告");
             Assert.Contains("请输入广告名称", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", "", "txtDetail", "<b>ad</b>", "txtPageName", page));
-            Assert.Contains("操作成功", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", name, "txtDetail", "<b>ad part2</b>", "txtPageName", page, "rbtShowModel", "0"));
+            Assert.Contains("操作成功", Post("advertisement/advertisement_save.aspx", "btnSubmit", "txtName", name, "txtDetail", "<a href=\"[$AdvertisementSkip]\">ad part2</a>", "txtPageName", page, "rbtShowModel", "0"));
 
             string js = WebRoot + "/ads/" + page + ".js";
-            Assert.Contains("<b>ad part2<\\/b>", File.ReadAllText(js));
+            Assert.Contains("ad part2<\\/a>", File.ReadAllText(js));
             string list = Get("advertisement/advertisement_list.aspx");
             string id = Regex.Match(Row(list, name), @"advertisement_save\.aspx\?id=(\d+)").Groups[1].Value;
             Assert.Contains("/ads/" + page + ".js", WebUtility.HtmlDecode(Row(list, name)));
@@ -195,7 +209,7 @@ namespace Qualatec.CMS.Tests
             Assert.Equal("OK", Get("advertisement/advertisement_update.aspx?AjaxPostBack=1&type=Del&ids=" + id));
             Assert.False(File.Exists(js));
             Assert.Equal("OK", Get("advertisement/advertisement_update.aspx?AjaxPostBack=1&type=Up&ids=" + id));
-            Assert.True(File.Exists(js));
+            Assert.Contains("adclick.aspx?id=" + id + "\\\"", File.ReadAllText(js));
 
             Get("advertisement/advertisement_update.aspx?AjaxPostBack=1&type=Del&ids=" + id);
             Assert.Contains("删除成功", ClickDelete("advertisement/advertisement_list.aspx", list, name));
