@@ -166,6 +166,25 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
+        public void A12_WordReplacementChosenForTheNodeAppliesOnPublishing()
+        {
+            string word = Unique("旧词"), link = "<a href=\"/\">" + Unique("新词") + "</a>";
+            // txtNodeids as the page's node picker writes it.
+            Post("Param/WordReplace_save.aspx", "btnSubmit", "txtName", word, "rbtType", "0", "txtOldValue", word, "txtNewValue", link, "txtNodeids", "|" + node + "|");
+            int id = NewItem(Unique("替换"), "body " + word);
+            try
+            {
+                Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=content&contentids=" + id));
+                Assert.Contains("body " + link, File.ReadAllText(WebRoot + "/html/part2/" + id + ".html"));
+            }
+            finally
+            {
+                Destroy(id);
+                ClickDelete("Param/WordReplace_list.aspx", Get("Param/WordReplace_list.aspx"), word);
+            }
+        }
+
+        [Fact]
         public void A15_CommentIsApproved()
         {
             int id = NewItem(Unique("评论"), "body"), comment = 0;

@@ -72,10 +72,14 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
-        public void CommentIsCountedAfterTheCaptchaAndListedOnceApproved()
+        public void CommentTemplateIsSetOnTheNodeAndAnApprovedCommentIsListed()
         {
             string detail = "comment " + Guid.NewGuid().ToString("N");
             int before = Count(Http("/reccount.aspx?id=" + site.First).Body);
+            // The node's comment template (reclist.aspx) is chosen on its form: the folder by the picker, the file typed.
+            string form = Http("/admin/node/Node_save.aspx?nodeid=" + site.NodeId, null, AdminSession()).Body;
+            Assert.Contains("name=\"Recomment\"", form);
+            Http("/admin/node/Node_save.aspx?nodeid=" + site.NodeId, Site.Form(form, "RecommentRoot", "/templates/", "Recomment", "rec.html", "btnSubmit", "保存"), AdminSession());
 
             // The browser keeps the captcha cookie; the code is read from it as a visitor reads the image.
             CookieContainer browser = new CookieContainer();
@@ -308,9 +312,6 @@ namespace Qualatec.CMS.Tests
                     node.Url = new PSNManage().GetPSNURLByPSNUrl(node.HtmlUrl) + "/" + node.IndexName;
                     manage.Save(node);
                 }
-                RecomTemplateManage comments = new RecomTemplateManage();
-                if (comments.GetInfoById(node.NodeId) == null)
-                    comments.Save(new RecomTemplateInfo { NodeId = node.NodeId, TemplateRoot = "/templates/rec.html", AddTime = DateTime.Now, UpdateTime = DateTime.Now });
                 return node;
             }
 

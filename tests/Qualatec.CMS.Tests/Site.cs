@@ -101,6 +101,35 @@ namespace Qualatec.CMS.Tests
             return string.Join("&", fields.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value)));
         }
 
+        /// <summary>The form's fields as a browser sends them (hidden, text, checked boxes, selected options), with overrides.</summary>
+        public static string Form(string html, params string[] overrides)
+        {
+            var f = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(html, "<input([^>]*)>"))
+            {
+                string a = m.Groups[1].Value, name = Attr(a, "name"), type = Attr(a, "type") ?? "text";
+                if (name == null || a.Contains("disabled") || type == "submit" || type == "button") continue;
+                if ((type == "checkbox" || type == "radio") && !a.Contains("checked")) continue;
+                f[name] = Attr(a, "value") ?? "";
+            }
+            foreach (Match m in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+                f[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value).TrimStart('\r', '\n');
+            foreach (Match m in Regex.Matches(html, "<select([^>]*)>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match sel = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+                if (!sel.Success) sel = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
+                if (Attr(m.Groups[1].Value, "name") != null && sel.Success) f[Attr(m.Groups[1].Value, "name")] = WebUtility.HtmlDecode(sel.Groups[1].Value);
+            }
+            for (int i = 0; i < overrides.Length; i += 2) f[overrides[i]] = overrides[i + 1];
+            return Encode(f);
+        }
+
+        static string Attr(string attrs, string name)
+        {
+            Match m = Regex.Match(attrs, "\\b" + name + "=\"([^\"]*)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
         public static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 6); }
 
         /// <summary>The table row of a list page that holds the given text.</summary>

@@ -15,9 +15,9 @@ function destroy() {
 <form id="form" runat="server">
 <q:TextBox ID="content_num" runat="server" style="display:none" />
 <p>将彻底删除结点及其内容，不能恢复。</p>
-<label><input type="checkbox" id="delfile" />删除静态文件</label>
-<label><input type="checkbox" id="delattr" />删除附件</label>
-<label><input type="checkbox" id="delimg" />删除图片</label>
+<label><input type="checkbox" id="delfile" <%= Qualatec.CMS.Config.SYSConfig.DefaultDelPage ? "checked=\"checked\"" : "" %> />删除静态文件</label>
+<label><input type="checkbox" id="delattr" <%= Qualatec.CMS.Config.SYSConfig.DefaultDelAttr ? "checked=\"checked\"" : "" %> />删除附件</label>
+<label><input type="checkbox" id="delimg" <%= Qualatec.CMS.Config.SYSConfig.DefaultDelImg ? "checked=\"checked\"" : "" %> />删除图片</label>
 <p><input type="button" value="确定删除" onclick="destroy()" /></p>
 </form>
 </body>

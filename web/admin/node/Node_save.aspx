@@ -25,7 +25,8 @@
 <tr><td>水印图片</td><td><q:TextBox ID="TxtWaterpic" runat="server" /><c:HiddenField ID="TxtWaterpicroot" runat="server" /></td></tr>
 <tr><td>首页模板</td><td><c:HiddenField ID="txtIndexTemplateRoot" runat="server" /><q:TextBox ID="txtIndexTemplate" runat="server" /></td></tr>
 <tr><td>内容页模板</td><td><c:HiddenField ID="txtDetailTemplateRoot" runat="server" /><q:TextBox ID="txtDetailTemplate" runat="server" /></td></tr>
-<q:Literal ID="ltTemplate" runat="server" />
+<q:Literal ID="ltTemplate" runat="server"><tr><td>{0}</td><td><input type="hidden" id="{1}Root" name="{1}Root" value="$value2$" /><input type="text" id="{1}" name="{1}" value="$value1$" />
+ <a href="javascript:show_dialog('../AdminSelect.aspx?roottype=templete&setid={1}Root',400,260,'模板目录')">目录</a></td></tr></q:Literal>
 <tr><td>发布点(PSN)</td><td><q:TextBox ID="txtHtmlPSN" runat="server" /> URL <q:TextBox ID="txtHtmlUrl" runat="server" /></td></tr>
 <tr><td>首页文件名</td><td><q:TextBox ID="txtIndexName" runat="server" /></td></tr>
 <tr><td>目录规则</td><td><q:TextBox ID="txtHtmlRootReg" runat="server" /><q:DropDownList ID="ddlHtmlRootReg" runat="server" DataTextField="Key" DataValueField="Value" onchange="document.getElementById('txtHtmlRootReg').value=this.value" /></td></tr>

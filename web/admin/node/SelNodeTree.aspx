@@ -4,9 +4,11 @@
 <head runat="server"><title>选择结点</title>
 <script>
 var setid = '<%= Qualatec.Base.Common.RequestHelper.RequestString("setid").Replace("'", "") %>' || 'txtNodeids';
+// sep: the list's separator; other than ',' it also closes the list (|1|2|, as WordReplace's Nodeids).
+var sep = '<%= Qualatec.Base.Common.RequestHelper.RequestString("sep").Replace("'", "") %>' || ',';
 function boxes() { return document.getElementsByName('nodeid'); }
-window.onload = function () { var v = ',' + parent.document.getElementById(setid).value + ',', b = boxes(); for (var i = 0; i < b.length; i++) b[i].checked = v.indexOf(',' + b[i].value + ',') >= 0; };
-function ok() { var r = [], b = boxes(); for (var i = 0; i < b.length; i++) if (b[i].checked) r.push(b[i].value); parent.document.getElementById(setid).value = r.join(','); parent.close_dialog(); }
+window.onload = function () { var v = ',' + parent.document.getElementById(setid).value.split(sep).join(',') + ',', b = boxes(); for (var i = 0; i < b.length; i++) b[i].checked = v.indexOf(',' + b[i].value + ',') >= 0; };
+function ok() { var r = [], b = boxes(); for (var i = 0; i < b.length; i++) if (b[i].checked) r.push(b[i].value); parent.document.getElementById(setid).value = sep == ',' || !r.length ? r.join(sep) : sep + r.join(sep) + sep; parent.close_dialog(); }
 </script></head>
 <body>
 <form id="form1" runat="server">

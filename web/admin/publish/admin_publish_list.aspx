@@ -9,6 +9,7 @@
 更新: <label><input type="checkbox" name="refresh_index" value="1" checked="checked" />结点页</label> <label><input type="checkbox" name="refresh_content" value="1" checked="checked" />内容</label> <label><input type="checkbox" name="refresh_extra" value="1" />额外页</label>
 每次 <input name="onceOper" value="2" size="3" /> <input type="submit" value="开始" />
 </form>
-<a href="admin_publish_eidt.aspx?ac=edit&nodeid=<%=Qualatec.Base.Common.RequestHelper.RequestInt("nodeid")%>">选择结点</a> | <a href="sitePublish.aspx">整站发布</a> | <a href="admin_extrapublish.aspx?ac=viewindex&nodeid=<%=Qualatec.Base.Common.RequestHelper.RequestInt("nodeid")%>" target="_blank">浏览</a> | <a href="PublishFileFormat.aspx">命名规则</a>
+<a href="admin_publish_eidt.aspx?ac=edit&nodeid=<%=Qualatec.Base.Common.RequestHelper.RequestInt("nodeid")%>">选择结点</a> |
+<a href="content_search_result.aspx?nodeid=<%=Qualatec.Base.Common.RequestHelper.RequestInt("nodeid")%>">内容发布状态</a> | <a href="sitePublish.aspx">整站发布</a> | <a href="admin_extrapublish.aspx?ac=viewindex&nodeid=<%=Qualatec.Base.Common.RequestHelper.RequestInt("nodeid")%>" target="_blank">浏览</a> | <a href="PublishFileFormat.aspx">命名规则</a>
 </body>
 </html>
