@@ -47,14 +47,12 @@ namespace Qualatec.CMS.Web.Admin
             if (m_NodeInfo == null || m_NodeInfo.NodeTypeId != 2)
             {
                 this.ExecuteJsWidthEnd("alert('结点信息不正确');");
-                End();
             }
 
             NodeInfo parentNodeInfo = m_NodeManage.GetInfoById(m_NodeInfo.InheritNodeID);
             if (parentNodeInfo == null)
             {
                 this.ExecuteJsWidthEnd("alert('父节点不存在');");
-                End();
             }
             new ContentManage().UpdateAllSyncContent(m_NodeInfo, parentNodeInfo, (base.m_IAdminUser.getUserBaseInfo() as AdminUserInfo).UserBaseId);
             this.Redirect("../publish/content_list.aspx?nodeid=" + m_NodeInfo.NodeId);

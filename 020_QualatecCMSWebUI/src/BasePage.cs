@@ -480,7 +480,6 @@ namespace Qualatec.CMS.Web.UI
             if (Session["jsNode"] == null)
             {
                 ExecuteJsWidthEnd("alert('请通过编辑器上传图片');");
-                Response.End();
             }
 
             string id = Request.QueryString["id"];
@@ -556,7 +555,6 @@ namespace Qualatec.CMS.Web.UI
             if (Session["jsNode"] == null)
             {
                 ExecuteJsWidthEnd("alert('请通过编辑器上传图片');");
-                Response.End();
             }
         }
     }
@@ -573,7 +571,6 @@ namespace Qualatec.CMS.Web.UI
             if (Session["jsNode"] == null)
             {
                 ExecuteJsWidthEnd("alert('请通过编辑器上传图片');");
-                Response.End();
             }
 
             string folder = "/resource";
