@@ -134,7 +134,7 @@ namespace Qualatec.CMS.TemplateSQLServerDAL
         /// <returns></returns>
         public string GetSearchWhere(string strField, string strKeywords, string strSeparator, bool blnExact)
         {
-            StringBuilder sbSQL = new StringBuilder(" 1=1 ");
+            StringBuilder sbSQL = new StringBuilder(blnExact ? " 1=1 " : " 1=0 ");
             if (!strField.IsEmpty() && !strKeywords.IsEmpty() && !strSeparator.IsEmpty())
             {
                 string[] arrFild = strField.Split(strSeparator.Trim().ToCharArray()[0]);
@@ -1054,7 +1054,7 @@ namespace Qualatec.CMS.TemplateSQLServerDAL
             string strSQL = @"
                         select TableName from {0}_model_Model 
                         where ModelId in (
-                        select ModelId  from {0}_node_Node where 1=1 {1}
+                        select ModelId  from {0}_node_Node NodeTable where 1=1 {1}
                         )
                         ";
             cmd = database.GetSqlStringCommand(string.Format(strSQL, CMSConfig.prefixDB, strNodeWhere));
@@ -1885,7 +1885,7 @@ EXECUTE(
 
                 strSQL = string.Format("select  {0} ", strFunction);
                 strSQL += string.Format("from {0}_content_Content ,{1} ", CMSConfig.prefixDB, strExtendTableName);
-                strSQL += string.Format("where 1=1 {0}  {1}", strNodeidSQL, mSqlWhereForContent);
+                strSQL += string.Format("where 1=1 {0}  {1} and {2}_content_Content.ExtendId={3}.{3}id", strNodeidSQL, mSqlWhereForContent, CMSConfig.prefixDB, strExtendTableName);
             }
             else strSQL = strQuery;
 
@@ -2822,7 +2822,7 @@ EXECUTE(
             strSQL = @"       select {0} row_number() OVER ( {2}  ) AS IndexFlag  ,{1} 
       from                                                   
       (                                                      
-        select  NodeTable.name as nodename ,    {3}_content_Content.*                       
+        select  NodeTable.name as nodename ,    {3}_content_Content.*  ,                     
                 {4}.*      {6}                              
         from {3}_content_Content ,{3}_node_Node NodeTable, {4}                       
         where 1=1" + mSqlWhereForContent + @"          and  {3}_content_Content.nodeid=NodeTable.nodeid  and {3}_content_Content.ExtendId={4}.{4}id     {5} 

@@ -201,6 +201,33 @@ namespace Qualatec.CMS.Tests
             Assert.True(files.All(f => File.Exists(Path.Combine(site.NodeFolder, f))));
         }
 
+        [Fact]
+        public void CountListByNodeKeywordAndFuzzySearchTagsShowTheNodesItems()
+        {
+            // A template the test writes, published as an extra page of the node.
+            string template = Path.Combine(WebRoot, "templates", "tags.html");
+            File.WriteAllText(template, "<cms action=\"count\" return=\"n\" function=\"count(*)\" nodeid=\"" + site.NodeId + "\" />count:[$n];\n"
+                + "<cms action=\"list\" return=\"bykey\" nodeguid=\"" + SiteData.NodeKeyWord + "\" num=\"10\" /><loop name=\"bykey\" var=\"item\">key:[$item.Name];</loop>\n"
+                + "<cms action=\"search\" return=\"found\" nodeid=\"" + site.NodeId + "\" field=\"Title\" keywords=\"Apples\" separator=\",\" num=\"10\" />"
+                + "<loop name=\"found\" var=\"item\">found:[$item.Name];</loop>");
+            try
+            {
+                Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=Extra&Extras=" + site.TagsPage + "&index=1&countNum=1").Body);
+                string page = Http("/tags.html").Body;
+
+                Assert.Contains("count:2;", page);
+                Assert.Contains("key:" + SiteData.FirstTitle + ";", page);
+                Assert.Contains("key:" + SiteData.SecondTitle + ";", page);
+                Assert.Contains("found:" + SiteData.FirstTitle + ";", page);
+                Assert.DoesNotContain("found:" + SiteData.SecondTitle, page);
+            }
+            finally
+            {
+                File.Delete(template);
+                File.Delete(Path.Combine(WebRoot, "tags.html"));
+            }
+        }
+
         static void AssertPoweredBy(string html)
         {
             Assert.Matches(new Regex("Powered by[\\s\\S]*ExampleCMS V1.1 Released[\\s\\S]*</body>"), html);
@@ -221,17 +248,17 @@ namespace Qualatec.CMS.Tests
         /// </summary>
         public class SiteData
         {
-            public const string NodeName = "FrontEnd News", ModelTable = "cms_content_article", AdName = "FrontEnd Ad";
+            public const string NodeName = "FrontEnd News", NodeKeyWord = "frontendnews", ModelTable = "cms_content_article", AdName = "FrontEnd Ad";
             public const string FirstTitle = "Apples ripen early", FirstBody = "The orchard picked its first apples today.";
             public const string SecondTitle = "Bananas arrive late", SecondBody = "The banana ship is a week behind.";
             public const string AdTarget = "http://127.0.0.1:8080/prompt.aspx?errorInfo=ad";
-            public readonly int NodeId, First, Second, AdId, SiteIndex;
+            public readonly int NodeId, First, Second, AdId, SiteIndex, TagsPage;
             public readonly string NodePath, NodeFolder;
 
             public SiteData()
             {
                 NodeInfo node = null;
-                int first = 0, second = 0, ad = 0, index = 0;
+                int first = 0, second = 0, ad = 0, index = 0, tags = 0;
                 InProgram(() =>
                 {
                     int psn = Psn();
@@ -240,13 +267,15 @@ namespace Qualatec.CMS.Tests
                     first = Item(node, FirstTitle, FirstBody);
                     second = Item(node, SecondTitle, SecondBody);
                     ad = Ad();
-                    index = Index(node, psn);
+                    index = Extra(node, psn, "index.html");
+                    tags = Extra(node, psn, "tags.html");
                 });
                 NodeId = node.NodeId;
                 First = first;
                 Second = second;
                 AdId = ad;
                 SiteIndex = index;
+                TagsPage = tags;
                 NodePath = new Uri(node.Url).AbsolutePath.Replace("index.html", "");
                 NodeFolder = WebRoot + NodePath;
                 Publish();
@@ -302,7 +331,7 @@ namespace Qualatec.CMS.Tests
                 {
                     node = new NodeInfo
                     {
-                        Name = NodeName, ModelId = model, NodeTypeId = 1, ContentPubTypeId = 1, ContentWorkFlowId = 0,
+                        Name = NodeName, KeyWord = NodeKeyWord, ModelId = model, NodeTypeId = 1, ContentPubTypeId = 1, ContentWorkFlowId = 0,
                         IndexName = "index.html", IndexTemplate = "/templates/list.html", DetailTemplate = "/templates/content.html",
                         HtmlPSN = "{PSN:" + psn + "}/html/news", HtmlUrl = "{PSN-URL:" + psn + "}/html/news", HtmlNameReg = "{contentid}.html",
                         SourcePSN = "{PSN:" + psn + "}/upload", SourceUrl = "{PSN-URL:" + psn + "}/upload",
@@ -330,15 +359,15 @@ namespace Qualatec.CMS.Tests
                 return item.ContentId;
             }
 
-            /// <summary>The site index: an extra page of the node, published as index.html at the site root.</summary>
-            static int Index(NodeInfo node, int psn)
+            /// <summary>An extra page of the node (index.html: the site index), published at the site root.</summary>
+            static int Extra(NodeInfo node, int psn, string name)
             {
                 NodeAddionalPubManage manage = new NodeAddionalPubManage();
-                NodeAddionalPubInfo page = manage.GetListByCondition(0, " and NodeId=" + node.NodeId + " and PageName='index.html'", "").FirstOrDefault();
+                NodeAddionalPubInfo page = manage.GetListByCondition(0, " and NodeId=" + node.NodeId + " and PageName='" + name + "'", "").FirstOrDefault();
                 if (page != null) return page.NodeAddionalPubId;
                 page = new NodeAddionalPubInfo
                 {
-                    NodeId = node.NodeId, PubName = "首页", Template = "/templates/index.html", PageName = "index.html",
+                    NodeId = node.NodeId, PubName = name, Template = "/templates/" + name, PageName = name,
                     SelfPSN = "{PSN:" + psn + "}", SelfPSNURL = "{PSN-URL:" + psn + "}", AddTime = DateTime.Now, UpdateTime = DateTime.Now
                 };
                 page.Url = new PSNManage().GetPSNURLByPSNUrl(page.SelfPSNURL) + "/" + page.PageName;
