@@ -756,8 +756,7 @@ namespace Qualatec.CMS.Business
             return result;
         }
         /// <summary>
-        /// Same steps as the id overload, for an object already loaded. Uploaded-file records are
-        /// removed here only when isDelAttr is set.
+        /// Same steps as the id overload, for an object already loaded.
         /// </summary>
         public EnumSubmitResult DestroyDeleteInfoById(ContentInfo info, bool isDelFile, bool isDelAttr, bool isDelImg)
         {
@@ -773,10 +772,10 @@ namespace Qualatec.CMS.Business
                         Qualatec.CMS.Common.FileUtil.DeleteFile(filePath, true, "_");
                     }
                 }
-                if (isDelAttr)
+                if (isDelAttr || isDelImg)
                 {
                     ContentUpFileManage oContentUpFileManage = new ContentUpFileManage();
-                    oContentUpFileManage.DeleteInfoByContentId((info as ContentInfo).ContentId);
+                    oContentUpFileManage.DeleteInfoByContentId(info.ContentId.ToString(), isDelAttr, isDelImg);
                 }
                 if (info.Type == (int)EnumContentType.CommonContent || info.Type == (int)EnumContentType.OutUrlContent)//普通文档需删除扩展表数据，与删除虚拟文档的方法不一样
                 {

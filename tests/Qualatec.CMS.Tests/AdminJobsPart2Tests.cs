@@ -117,13 +117,20 @@ namespace Qualatec.CMS.Tests
             string file = Regex.Match(picked, @"parent\.returnImg\('([^']+)'\)").Groups[1].Value;
             Assert.True(File.Exists(WebRoot + file), picked);
 
+            // The picker of the model's image field; the picked path saved with a new item is recorded for it.
+            Assert.Contains("commonInputPicker(event,'img', 'document.form1', '" + Field + "Pic')", Get("publish/content_save.aspx?nodeid=" + node));
+            string saved = Post("publish/content_save.aspx?nodeid=" + node, "btnSubmit", Field + "Title", Unique("图"), Field + "Pic", file);
+            string id = Regex.Match(saved, @"content_save\.aspx\?nodeid=\d+&id=(\d+)").Groups[1].Value;
+            Get("publish/content_saveAdvance.aspx?ac=ajax_delete_doc&id=" + id);
+            Assert.Contains("\"result\":\"1\"", Get("publish/content_saveAdvance.aspx?ac=ajax_delete_destroy&delattr=0&delimg=1&id=" + id));
+            Assert.False(File.Exists(WebRoot + file));
+
             Get("publish/content_save.aspx?nodeid=" + node);   // the editor's upload settings go into the session
             string number = Upload("publish/SwfUpload_Upload.aspx", false, "Filedata", "b.png", png, "input_width", "24", "input_height", "20");
             string thumb = Get("publish/SwfUpload_Thumbnail.aspx?id=" + number.Trim());
             Assert.EndsWith("_24×20.png", thumb);
             using (Image image = Image.FromFile(WebRoot + thumb))
                 Assert.Equal(new Size(24, 20), image.Size);
-            File.Delete(WebRoot + file);
             File.Delete(WebRoot + thumb);
             File.Delete(WebRoot + thumb.Replace("_24×20", ""));
         }
