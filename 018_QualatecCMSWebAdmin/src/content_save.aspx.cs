@@ -320,7 +320,7 @@ namespace Qualatec.CMS.Web.Admin
             List<ModelFieldInfoWithTableName> list = (List<ModelFieldInfoWithTableName>)this.GetPageViewState("modelfieldlist");
             if (list == null)
             {
-                this.ExecuteJsWidthEnd("alert(请重新进入本页面);");
+                this.ExecuteJsWidthEnd("alert('请重新进入本页面');");
                 return;
             }
             //新增

@@ -58,6 +58,11 @@ namespace Qualatec.CMS.Web.Admin
         {
         }
 
+        protected void PageChanged(object sender, EventArgs e)
+        {
+            BindData();
+        }
+
         public void BindData()
         {
             if (m_intNId > 0)

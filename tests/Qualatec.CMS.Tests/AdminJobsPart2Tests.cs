@@ -96,6 +96,20 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
+        public void A8_TheBinsSecondPageListsTheTwentyFirstItem()
+        {
+            List<int> items = Enumerable.Range(0, 21).Select(i => NewItem(Unique("回收"), "binned")).ToList();
+            try
+            {
+                Get("publish/content_saveAdvance.aspx?ac=ajax_delete_doc&id=" + string.Join(",", items));
+                string bin = "publish/recycle_bin.aspx?nodeid=" + node, oldest = "value=\"" + items[0] + "\"";
+                Assert.DoesNotContain(oldest, Get(bin));
+                Assert.Contains(oldest, Post(bin, null, "__EVENTTARGET", "Page", "__EVENTARGUMENT", "2"));
+            }
+            finally { items.ForEach(Destroy); }
+        }
+
+        [Fact]
         public void A8_DestroyingAnotherModelsItemKeepsTheItemOfTheSameExtendId()
         {
             string title = Unique("保留");

@@ -21,17 +21,20 @@ function ajax(qs, done) {
 function back(r) { alert(r.msg); if (document.referrer) location.replace(document.referrer); else history.back(); }
 function doing(ac, id, nid) {
   var t; nid = nid || q('nodeid'); id = id || ids();
+  if (!id && ac != 'empty') return alert('请先选择内容');
   switch (ac) {
     case 'view': location.href = 'content_view.aspx?nodeid=' + nid + '&id=' + id; break;
     case 'edit': location.href = 'content_save.aspx?nodeid=' + nid + '&id=' + id; break;
     case 'links': location.href = 'content_viewLinkState.aspx?nodeid=' + nid + '&contentid=' + id; break;
     case 'topIt': case 'pinkIt': case 'sortIt': location.href = 'content_saveAdvance.aspx?ac=' + ac + '&nodeid=' + nid + '&id=' + id; break;
     case 'publish': location.href = 'admin_publish.aspx?ac=pubcontent&nodeid=' + nid + '&contentid=' + id; break;
+    case 'concelpub': location.href = 'admin_publish.aspx?ac=concelpubcontent&nodeid=' + nid + '&contentid=' + id; break;
     case 'del': if (confirm('删除到回收站?')) ajax('ac=ajax_delete_doc&id=' + id); break;
     case 'restore': ajax('ac=ajax_delete_restore&id=' + id); break;
     case 'destroy': location.href = 'ConfirmDestroyContent.aspx?nodeid=' + nid + '&id=' + id; break;
     case 'empty': location.href = 'ConfirmDestroyContent.aspx?nodeid=' + nid; break;
-    case 'cut': case 'copy': if (t = prompt('目标结点ID')) ajax('ac=ajax_' + ac + '_doc&nodeid=' + t + '&id=' + id); break;
+    // A copy into a node that publishes automatically answers with the copies' ids, to publish them.
+    case 'cut': case 'copy': if (t = prompt('目标结点ID')) ajax('ac=ajax_' + ac + '_doc&nodeid=' + t + '&id=' + id, function (r) { alert(r.msg); if (r.ids) doing('publish', r.ids, t); else location.reload(); }); break;
     case 'link': case 'indexlink': if (t = prompt('目标结点ID')) ajax('ac=ajax_create' + ac + '&nodeid=' + t + '&oldnodeid=' + nid + '&id=' + id); break;
     case 'plan': ajax('ac=ajax_plan_doc&id=' + id + '&plandate=' + el('txtDate').value + ' ' + el('ddlHour').value + ':' + el('ddlMinute').value + ':' + el('ddlSecond').value); break;
     case 'addContentLink': top.opener.addLink(id, el('Title_' + id).title); break;

@@ -18,7 +18,7 @@
 <td><a href="javascript:doing('edit','<%# Eval("ContentId") %>')">编辑</a> <a href="javascript:doing('view','<%# Eval("ContentId") %>')">查看</a> <a href="javascript:doing('links','<%# Eval("ContentId") %>')">链接</a> <a href="javascript:doing('del','<%# Eval("ContentId") %>')">删除</a></td></tr>
 </ItemTemplate></q:Repeater>
 </table>
-选中: <input type="button" value="发布" onclick="doing('publish')" /> <input type="button" value="删除" onclick="doing('del')" />
+选中: <input type="button" value="发布" onclick="doing('publish')" /> <input type="button" value="取消发布" onclick="doing('concelpub')" /> <input type="button" value="删除" onclick="doing('del')" />
 <input type="button" value="置顶" onclick="doing('topIt')" /> <input type="button" value="推荐" onclick="doing('pinkIt')" /> <input type="button" value="排序" onclick="doing('sortIt')" />
 <input type="button" value="移动" onclick="doing('cut')" /> <input type="button" value="复制" onclick="doing('copy')" /> <input type="button" value="链接" onclick="doing('link')" /> <input type="button" value="索引链接" onclick="doing('indexlink')" /><br />
 定时发布 <q:TextBox ID="txtDate" runat="server" Width="90" /><q:DropDownList ID="ddlHour" runat="server" />:<q:DropDownList ID="ddlMinute" runat="server" />:<q:DropDownList ID="ddlSecond" runat="server" /> <input type="button" value="设定" onclick="doing('plan')" />

@@ -14,7 +14,7 @@
 </table>
 选中: <input type="button" value="还原" onclick="doing('restore')" /> <input type="button" value="彻底删除" onclick="doing('destroy')" />
 <q:Button ID="Button1" runat="server" Text="清空回收站" OnClientClick="doing('empty');return false;" /><q:TextBox ID="TextBox1" runat="server" Visible="false" />
-<uc:PagePost ID="Pager1" runat="server" />
+<uc:PagePost ID="Pager1" runat="server" OnPageChanged="PageChanged" />
 </form>
 </body>
 </html>
