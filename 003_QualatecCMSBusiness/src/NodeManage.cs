@@ -269,17 +269,18 @@ namespace Qualatec.CMS.Business
             if (oNodeInfo != null)
             {
 
-                NodeInfo oCurParentNodeInfo = GetInfoById(oNodeInfo.ParentId);//原栏目的父栏目
-                while ((object)oCurParentNodeInfo != null)
-                {
-                    Save(oCurParentNodeInfo);//旧的父栏目统计
-                    oCurParentNodeInfo = GetInfoById(oCurParentNodeInfo.ParentId);
-                }
-
+                int oldParentId = oNodeInfo.ParentId;
                 oNodeInfo.ParentId = parentId;
 
                 if (this.Save(oNodeInfo) == EnumSubmitResult.Yes)
                 {
+
+                    NodeInfo oCurParentNodeInfo = GetInfoById(oldParentId);//原栏目的父栏目
+                    while ((object)oCurParentNodeInfo != null)
+                    {
+                        Save(oCurParentNodeInfo);//旧的父栏目统计
+                        oCurParentNodeInfo = GetInfoById(oCurParentNodeInfo.ParentId);
+                    }
 
                     oCurParentNodeInfo = GetInfoById(parentId);//目标栏目的父栏目
                     while ((object)oCurParentNodeInfo != null)
@@ -476,7 +477,7 @@ namespace Qualatec.CMS.Business
                     string strFile = GetIndexPSNPath(info);
                     strFile = strFile + "/" + info.IndexName;
                     strFile = strFile.Replace("//", "/");
-                    Qualatec.CMS.Common.FileUtil.DeleteFile(strFile, false, "");
+                    Qualatec.CMS.Common.FileUtil.DeleteFile(strFile, true, "_");
                 }
                 oResult = oContentManage.DeleteInfoByNodeId(Id, isDelFile, isDelAttr, isDelImg);
             }

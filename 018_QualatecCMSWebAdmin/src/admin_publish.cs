@@ -306,6 +306,12 @@ namespace Qualatec.CMS.Web.Admin
 
 						strContentids = GetContentIds("", nodeId, EnumElement.已 );
 						pubExtra = RequestHelper.RequestString("refresh_extra").Trim() == "1";
+						if (pubExtra)
+							foreach (string strNodeid in nodeId.Split(','))
+							{
+								string strIds = GetExtraids(strNodeid);
+								if (strIds != "") strExtrasids += (strExtrasids == "" ? "" : ",") + strIds;
+							}
 
 						break;
 				}

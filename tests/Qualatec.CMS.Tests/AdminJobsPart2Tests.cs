@@ -187,6 +187,50 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
+        public void A11_WholeSiteRefreshWritesExtraPagesAndAMovedOrDestroyedNodeLeavesNothingStale()
+        {
+            NodeInfo parent = null;
+            // Nodes whose child list (ArrChildId) holds the node; each condition read once, as reads are cached.
+            Func<int, string, IEnumerable<int>> holding = (id, and) => new NodeManage().GetNodeListTree(0, 1, " and ArrChildId like '%," + id + ",%'" + and, true).Select(n => n.NodeId);
+            InProgram(() => parent = new NodeManage().GetNodeListTree(0, 1, " and NodeId=" + node, true).Single());
+            string folder = WebRoot + "/html/part2/child/", extraName = Unique("extra") + ".html";
+            // A child of the part's node that starts from its settings (baseid), publishing into a folder of its own.
+            string path = "node/Node_save.aspx?baseid=" + node + "&pid=" + node;
+            string saved = Send(path, Encoding.UTF8.GetBytes(Site.Form(Get(path), "txtName", Unique("子结点"), "txtHtmlPSN", parent.HtmlPSN + "/child",
+                "txtHtmlUrl", parent.HtmlUrl + "/child", "btnSubmit", "保存")), null);
+            int child = int.Parse(Regex.Match(saved, @"admin_publish_list\.aspx\?nodeid=(\d+)").Groups[1].Value);
+            Post("node/NodeAddionalPub_save.aspx?nodeid=" + node, "btnSubmit", "txtPubName", extraName, "txtPageName", extraName, "txtTemplate", "list.html",
+                "txtSelfPSN", parent.HtmlPSN, "txtSelfUrl", parent.HtmlUrl);
+            string extra = Regex.Match(Row(Get("node/NodeAddionalPub_list.aspx?nodeid=" + node), extraName), @"<td>(\d+)</td>").Groups[1].Value;
+            try
+            {
+                // Whole-site refresh with 额外页: the runner's extra-page job holds the top-level node's page.
+                Assert.Matches("Extras=[\\d,]*\\b" + extra + "\\b", Get("publish/admin_publish.aspx?ac=allnoderefresh&refresh_extra=1"));
+                Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=Extra&Extras=" + extra + "&index=1&countNum=1"));
+                Assert.True(File.Exists(WebRoot + "/html/part2/" + extraName));
+
+                // Moved to the top level, the child leaves its old parent's child list.
+                InProgram(() => Assert.Contains(node, holding(child, "")));
+                Assert.Contains("移动成功", Get("node/Node_save.aspx?nodeid=" + child + "&newpid=0"));
+                InProgram(() => Assert.DoesNotContain(node, holding(child, " and NodeId=" + node)));
+
+                // Three items, one a page: index.html, index_1.html and index_2.html; destroyed with its files, none stays.
+                string items = string.Join(",", Enumerable.Range(0, 3).Select(i => NewItem(Unique("子"), "child body", child)));
+                Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=content&contentids=" + items));
+                Assert.Equal("OK", Get("publish/admin_publish.aspx?AjaxPostBack=1&type=node&nodeIds=" + child + "&index=1&countNum=5"));
+                Assert.True(File.Exists(folder + "index_2.html"));
+            }
+            finally
+            {
+                Get("node/Node_control.aspx?ac=ajax_del&id=" + child);
+                Get("node/Node_control.aspx?ac=ajax_destroy&delfile=1&delattr=1&delimg=1&nodeid=" + child);
+                ClickDelete("node/NodeAddionalPub_list.aspx?nodeid=" + node, Get("node/NodeAddionalPub_list.aspx?nodeid=" + node), extraName);
+                File.Delete(WebRoot + "/html/part2/" + extraName);
+            }
+            Assert.Empty(Directory.GetFiles(folder, "index*.html"));
+        }
+
+        [Fact]
         public void A12_WordReplacementChosenForTheNodeAppliesOnPublishing()
         {
             string word = Unique("旧词"), link = "<a href=\"/\">" + Unique("新词") + "</a>";
@@ -284,9 +328,9 @@ namespace Qualatec.CMS.Tests
         }
 
         /// <summary>Saves a content item into the node through content_save and returns its id.</summary>
-        int NewItem(string title, string body)
+        int NewItem(string title, string body, int into = 0)
         {
-            string saved = Post("publish/content_save.aspx?nodeid=" + node, "btnSubmit", Field + "Title", title, Field + "Body", body, "txtName", title);
+            string saved = Post("publish/content_save.aspx?nodeid=" + (into > 0 ? into : node), "btnSubmit", Field + "Title", title, Field + "Body", body, "txtName", title);
             Assert.Contains("发布文档添加成功", saved);
             return int.Parse(Regex.Match(saved, @"content_save\.aspx\?nodeid=\d+&id=(\d+)").Groups[1].Value);
         }

@@ -9,7 +9,7 @@
 <tr><th>ID</th><th>发布名</th><th>文件名</th><th>模板</th><th>URL</th><th>操作</th></tr>
 <q:Repeater ID="rptList" runat="server"><ItemTemplate>
 <tr><td><%# Eval("NodeAddionalPubId") %></td><td><%# Eval("PubName") %></td><td><%# Eval("PageName") %></td><td><%# Eval("Template") %></td><td><%# Eval("Url") %></td>
-<td><a href="NodeAddionalPub_save.aspx?id=<%# Eval("NodeAddionalPubId") %>">修改</a>
+<td><a href="NodeAddionalPub_save.aspx?id=<%# Eval("NodeAddionalPubId") %>">修改</a> <a href="../publish/admin_publish.aspx?ac=refreshextra&NodeAddionalPubId=<%# Eval("NodeAddionalPubId") %>">发布</a>
 <q:LinkButton ID="lbtnDelete" runat="server" CommandArgument='<%# Eval("NodeAddionalPubId") %>' OnClick="lbtnDelete_Click" OnClientClick="return confirm('确定删除吗？')">删除</q:LinkButton></td></tr>
 </ItemTemplate></q:Repeater>
 </table>

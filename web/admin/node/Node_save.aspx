@@ -39,7 +39,8 @@
 <q:Button ID="btnSubmit" runat="server" Text="保存" OnClick="btnSubmit_Click" />
 </div>
 <div id="panel_reset" runat="server" visible="false"><span id="tipmsg" runat="server"></span>，请重新发布本结点：
-<a href="../publish/admin_publish_list.aspx?nodeid=<%= m_NodeInfo.NodeId %>">发布</a></div>
+<a href="../publish/admin_publish_list.aspx?nodeid=<%= m_NodeInfo.NodeId %>">发布</a>
+<a href="javascript:get('../publish/content_saveAdvance.aspx?ac=ajax_resetnode_url&nodeid=<%= m_NodeInfo.NodeId %>',function(t){alert(JSON.parse(t).msg)})">更新内容URL</a></div>
 </form>
 </body>
 </html>
