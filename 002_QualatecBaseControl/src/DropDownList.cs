@@ -10,30 +10,27 @@ namespace Qualatec.Base.Control
     {
         public DropDownList()
         {
-            using ( DropDownList dropDownList = this)
+            string s;
+            // Keeps any existing onfocus handler by running the class switch before it.
+            if (this.Attributes["onfocus"] == null )
             {
-                string s;
-                // Keeps any existing onfocus handler by running the class switch before it.
-                if (this.Attributes["onfocus"] == null )
-                {
-                    this.Attributes.Add("onfocus", "this.className=\"control_select_focus\"");
-                }
-                else
-                {
-                    s =  this.Attributes["onfocus"];
-                    this.Attributes.Add("onfocus", "this.className=\"control_select_focus\" ;" + s);
-                }   
+                this.Attributes.Add("onfocus", "this.className=\"control_select_focus\"");
+            }
+            else
+            {
+                s =  this.Attributes["onfocus"];
+                this.Attributes.Add("onfocus", "this.className=\"control_select_focus\" ;" + s);
+            }   
 
-                // Blur handling mirrors focus: adds the blur class when no onblur is present.
-                if (this.Attributes["onblur"] == null)
-                {
-                    this.Attributes.Add("onblur", "this.className=\"control_select_blur\"");
-                }
-                else
-                {
-                    s = this.Attributes["onfocus"];
-                    this.Attributes.Add("onblur", "this.className=\"control_select_focus\" ;" + s);
-                }
+            // Blur handling mirrors focus: adds the blur class when no onblur is present.
+            if (this.Attributes["onblur"] == null)
+            {
+                this.Attributes.Add("onblur", "this.className=\"control_select_blur\"");
+            }
+            else
+            {
+                s = this.Attributes["onfocus"];
+                this.Attributes.Add("onblur", "this.className=\"control_select_focus\" ;" + s);
             }
         }
 
