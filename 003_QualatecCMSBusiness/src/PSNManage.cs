@@ -119,7 +119,7 @@ namespace Qualatec.CMS.Business
         {
             return CacheHelper.GetByICache(string.Format("PSN_GetInfoByPSN_{0}", strPSN), 600, ICacheAccess.GetInstance(), () =>
             {
-                Regex regex = new Regex("\\{PSN:(\\d)+\\}", RegexOptions.IgnoreCase);
+                Regex regex = new Regex("\\{PSN:(\\d+)\\}", RegexOptions.IgnoreCase);
                 Match match = regex.Match(strPSN);
                 if (match.Success)
                 {
@@ -140,7 +140,7 @@ namespace Qualatec.CMS.Business
             string strPathReturn = "";
             PSNInfo oPSNInfo = null;
             //取得存储池为内容索引配置的目录
-            Regex regex = new Regex("\\{PSN:(\\d)+\\}", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("\\{PSN:(\\d+)\\}", RegexOptions.IgnoreCase);
 
             try
             {
@@ -171,7 +171,7 @@ namespace Qualatec.CMS.Business
         {
             string strPathReturn = "";
             PSNInfo oPSNInfo = null;
-            Regex regex = new Regex("\\{PSN-URL:(\\d)+\\}", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("\\{PSN-URL:(\\d+)\\}", RegexOptions.IgnoreCase);
             try
             {
                 Match match = regex.Match(strPSNURL);
