@@ -214,7 +214,8 @@ namespace Qualatec.CMS.Common
                     {
                         if (isWaterImage)
                         {
-                            DrawWaterImage(postedFile.InputStream, svPath, WaterImage, enumLoaction);
+                            if (!DrawWaterImage(postedFile.InputStream, svPath, WaterImage, enumLoaction))
+                                result.ErrorDescription = "上传图片过程出现故障";
                         }
                         else
                         {
@@ -238,7 +239,8 @@ namespace Qualatec.CMS.Common
                 {
                     if (isWaterImage)
                     {
-                        DrawWaterImage(postedFile.InputStream, svPath, WaterImage, enumLoaction);
+                        if (!DrawWaterImage(postedFile.InputStream, svPath, WaterImage, enumLoaction))
+                            result.ErrorDescription = "上传图片过程出现故障";
                     }
                     else
                     {
@@ -362,7 +364,7 @@ namespace Qualatec.CMS.Common
             catch
             {
                 // Failures are swallowed and reported only through the false return; UploadImage
-                // ignores that result.
+                // turns that result into an error description.
                 DrawReslut = false;
             }
             return DrawReslut;
