@@ -93,7 +93,8 @@ namespace Qualatec.CMS.Common
 
             int intStrContentLen = RemoveHtml(strLastContent.ToString()).Length;
             int tmpLen = intPageSize + intPageSize / 5;
-            for (int i = 0; i < (intStrContentLen % tmpLen == 0 ? intStrContentLen / tmpLen : intStrContentLen / tmpLen + 1); i++)
+            int intPageCount = intStrContentLen % tmpLen == 0 ? intStrContentLen / tmpLen : intStrContentLen / tmpLen + 1;
+            for (int i = 0; i < intPageCount && strLastContent.Length > 0; i++)
             {
                 arl.Add(SubString(intPageSize, ref strLastContent));
                 intStrContentLen = RemoveHtml(strLastContent.ToString()).Length;
