@@ -87,31 +87,25 @@ namespace Qualatec.CMS.Common
                 return false;
             }
 
-            string[] strArray = strExpression.Split(new string[] { "&&", "||" }, StringSplitOptions.RemoveEmptyEntries);
-            //是一个&&
-            if (strExpression.Contains("&&"))
+            string[] strArray = strExpression.Split(new string[] { "||" }, StringSplitOptions.RemoveEmptyEntries);
+            //任意一个||分支成立即为真，分支内的&&需全部成立
+            foreach (string strOr in strArray)
             {
-                foreach (string str in strArray)
+                bool blnAnd = true;
+                foreach (string str in strOr.Split(new string[] { "&&" }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (!SingleBool(str))
                     {
-                        return false;
+                        blnAnd = false;
+                        break;
                     }
                 }
-                return true;
-            }
-            //是一个||
-            else
-            {
-                foreach (string str in strArray)
+                if (blnAnd)
                 {
-                    if (SingleBool(str))
-                    {
-                        return true;
-                    }
+                    return true;
                 }
-                return false;
             }
+            return false;
         }
 
         /// <summary>
