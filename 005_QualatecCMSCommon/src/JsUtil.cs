@@ -12,8 +12,8 @@ namespace Qualatec.CMS.Common
         #region JSDocWriteHTMLFormat 字符替换
         public static void JSDocWriteHTMLFormat(ref string strHTML)
         {
-            string[] aryOld = { "\t", "\r", "\n", "/", "\"" };
-            string[] aryNew = { "  ", "  ", "  ", "\\/", "\\\"" };
+            string[] aryOld = { "\\", "\t", "\r", "\n", "/", "\"" };
+            string[] aryNew = { "\\\\", "  ", "  ", "  ", "\\/", "\\\"" };
             if (aryOld.Length < aryNew.Length)
                 return;
             for (int i = 0; i < aryOld.Length; i++)
