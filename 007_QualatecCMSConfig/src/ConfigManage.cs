@@ -63,13 +63,14 @@ namespace Qualatec.CMS.Config
             XmlNodeList xn = root.GetElementsByTagName(Target);
             try
             {
-                // Only an existing element is updated; a missing one is never created and nothing
-                // is saved.
+                // Only an existing element is updated; a missing one is never created and the
+                // failure reaches the caller.
                 xn[0].InnerText = strInnertext;
                 xmldoc.Save(XmlPath);
             }
             catch
             {
+                throw;
             }
         }
 

@@ -20,8 +20,7 @@ namespace Qualatec.CMS.Config
             }
             set
             {
-                // The write is silently skipped if the element is absent, because
-                // SaveConfigOneValue swallows the failure.
+                // The write fails with an exception if the element is absent.
                 ConfigManage.SaveConfigOneValue("CMSConnection",value,m_strPath);
             }
         }
