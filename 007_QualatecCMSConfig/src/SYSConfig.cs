@@ -780,20 +780,44 @@ namespace Qualatec.CMS.Config
         /// <summary>
         /// 搜索URL
         /// </summary>
-        public static string PageSearchURL = GetVarValueForCMSVar("PageSearchURL");
+        public static string PageSearchURL
+        {
+            get
+            {
+                return GetVarValueForCMSVar("PageSearchURL");
+            }
+        }
         /// <summary>
         /// 搜索模板生成目录
         /// </summary>
-        public static string PageSearchTemplate = GetVarValueForCMSVar("PageSearchTemplate");
+        public static string PageSearchTemplate
+        {
+            get
+            {
+                return GetVarValueForCMSVar("PageSearchTemplate");
+            }
+        }
 
         /// <summary>
         /// 推荐页模板生成目录
         /// </summary>
-        public static string PagePromotTemplate = GetVarValueForCMSVar("PagePromotTemplate");
+        public static string PagePromotTemplate
+        {
+            get
+            {
+                return GetVarValueForCMSVar("PagePromotTemplate");
+            }
+        }
         /// <summary>
         /// 搜索表单入口参数名称
         /// </summary>
-        public static string SearchFormInputName = GetVarValueForCMSVar("SearchFormInputName");
+        public static string SearchFormInputName
+        {
+            get
+            {
+                return GetVarValueForCMSVar("SearchFormInputName");
+            }
+        }
 
         /// <summary>
         /// 缓存设置是否开启
