@@ -37,7 +37,7 @@ namespace Qualatec.CMS.DALSQLServer
                     }
                     if (oldInfo.FieldName != info.FieldName)
                     {
-                        oldDefaultValue += "sp_rename N'" + DBConfig.BaseDBOwner + "." + QuoteLiteral(table) + "." + QuoteLiteral(QuoteName(oldInfo.FieldName)) + "', N'" + QuoteLiteral(info.FieldName) + "', 'COLUMN' " + System.Environment.NewLine;
+                        oldDefaultValue += "EXEC sp_rename N'" + DBConfig.BaseDBOwner + "." + QuoteLiteral(table) + "." + QuoteLiteral(QuoteName(oldInfo.FieldName)) + "', N'" + QuoteLiteral(info.FieldName) + "', 'COLUMN' " + System.Environment.NewLine;
                     }
                     if (oldInfo.FieldTypeStr != info.FieldTypeStr || oldInfo.FieldLength != info.FieldLength)
                     {
