@@ -438,8 +438,7 @@ namespace Qualatec.CMS.Plugin
         /// <returns></returns>
         public static Dictionary<int, string> GetAllOperObject()
         {
-            // Only ids 1 to 7 are filled from Syslog.config. GetValueOperObject therefore returns
-            // "" for 8 to 11, even though the enum defines them.
+            // Ids 1 to 11 are filled from Syslog.config, matching the OperObject enum values.
             Dictionary<int, string> oDictionary = new Dictionary<int, string>();
            
             oDictionary.Add(1, GetOperObjectKeyName(1));
@@ -449,6 +448,10 @@ namespace Qualatec.CMS.Plugin
             oDictionary.Add(5, GetOperObjectKeyName(5));
             oDictionary.Add(6, GetOperObjectKeyName(6));
             oDictionary.Add(7, GetOperObjectKeyName(7));
+            oDictionary.Add(8, GetOperObjectKeyName(8));
+            oDictionary.Add(9, GetOperObjectKeyName(9));
+            oDictionary.Add(10, GetOperObjectKeyName(10));
+            oDictionary.Add(11, GetOperObjectKeyName(11));
             return oDictionary;
         }
 
@@ -472,7 +475,7 @@ namespace Qualatec.CMS.Plugin
         {
             Dictionary<int, string> oDictionary = new Dictionary<int, string>();
             // Names are read from config for each listed id, in the order shown. Codes missing
-            // from this list (52 and 61 to 64) are not in the dictionary.
+            // from this list are not in the dictionary.
             oDictionary.Add(0, OperResultKeyName(0));
             oDictionary.Add(1, OperResultKeyName(1));
             oDictionary.Add(11, OperResultKeyName(11));
@@ -496,6 +499,11 @@ namespace Qualatec.CMS.Plugin
             oDictionary.Add(47, OperResultKeyName(47));
             oDictionary.Add(43, OperResultKeyName(43));
             oDictionary.Add(41, OperResultKeyName(41));
+            oDictionary.Add(52, OperResultKeyName(52));
+            oDictionary.Add(61, OperResultKeyName(61));
+            oDictionary.Add(62, OperResultKeyName(62));
+            oDictionary.Add(63, OperResultKeyName(63));
+            oDictionary.Add(64, OperResultKeyName(64));
             return oDictionary;
         }
 
