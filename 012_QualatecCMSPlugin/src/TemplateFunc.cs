@@ -27,7 +27,7 @@ namespace Qualatec.CMS.Plugin
             // Order matters: the "Y-m-d" and "Y/m/d" patterns are rewritten before the shorter
             // "m-d" and "m/d" ones would match inside them. " H:i" is rewritten last so it does
             // not split "H:i:s".
-            strData.Append(datetime.ToString(strFormat.Replace("Y-m-d", "yyyy-MM-dd").Replace("y-m-d", "yyyy-MM-dd").Replace("Y/m/d", "yyyy/MM/dd").Replace("y/m/d", "yyyy/MM/dd").Replace("H:i:s","HH:mm:ss").Replace("m-d","MM-dd").Replace("m/d","MM/dd").Replace(" H:i"," HH:mm")));
+            strData.Append(datetime.ToString(Regex.Replace(strFormat.Replace("Y-m-d", "yyyy-MM-dd").Replace("y-m-d", "yyyy-MM-dd").Replace("Y/m/d", "yyyy/MM/dd").Replace("y/m/d", "yyyy/MM/dd").Replace("H:i:s","HH:mm:ss").Replace("m-d","MM-dd").Replace("m/d","MM/dd").Replace(" H:i"," HH:mm"), "(?<!m)m(?!m)", "M")));
             // Any tokens still present after ToString are replaced with plain numbers, so a lone
             // "m" for month 3 gives "3", not "03".
             strData.Replace("Y", datetime.Year.ToString());
