@@ -74,11 +74,10 @@ namespace Qualatec.CMS.Publish
                 if (oInfo == null)
                     continue;
 
-                // Each pass republishes the same intIndex page, so intCountNum only sets how many
-                // attempts are made.
-                for (int el = 1; el <= intCountNum; el++)
+                // Publishes intCountNum pages starting at intIndex, stopping at the first failure.
+                for (int el = intIndex; el < intIndex + intCountNum; el++)
                 {
-                    if (PublishAccess.PubOneNodeExtraPage(oInfo, intIndex, oExtra) == false)
+                    if (PublishAccess.PubOneNodeExtraPage(oInfo, el, oExtra) == false)
                     {
                         break;
                     }
@@ -551,7 +550,7 @@ namespace Qualatec.CMS.Publish
             else
                 strUrl = oNodeInfo.ContentPortalURL;
 
-            Match oMatch = CommonRegex.MatchPubFile(oUrlMatch.Groups["root"].Value);
+            Match oMatch = CommonRegex.MatchPubFile(oUrlMatch.Success ? oUrlMatch.Groups["root"].Value : oContentInfo.Url);
             if (oMatch.Success == false && oNodeInfo.ContentPubTypeId != 2)
                 return false;
             //"/folder/filename.ext"
