@@ -9,6 +9,8 @@ namespace Qualatec.CMS.Template
 {
     internal class ExecuteCsharpString
     {
+        private static readonly object ExecuteLock = new object();
+
         /// <summary>
         /// Results are memoized per trimmed expression text, so the same expression is evaluated
         /// once and later calls replay both the value and the success flag.
@@ -58,31 +60,34 @@ namespace Qualatec.CMS.Template
 
             #endregion
 
-            // A miss in either map forces a fresh evaluation; Add would throw if the key were
-            // already in only one of them.
-            if (!(CacheExecuteString as Dictionary<string, object>).ContainsKey(expression) ||
-                !(CacheExecuteBln as Dictionary<string, bool>).ContainsKey(expression))
+            lock (ExecuteLock)
             {
+                // A miss in either map forces a fresh evaluation; Add would throw if the key were
+                // already in only one of them.
+                if (!(CacheExecuteString as Dictionary<string, object>).ContainsKey(expression) ||
+                    !(CacheExecuteBln as Dictionary<string, bool>).ContainsKey(expression))
+                {
 
-                SerializableDictionary<string, object> dictionaryValue = CacheExecuteString as SerializableDictionary<string, object>;
-                SerializableDictionary<string, bool> dictionaryBln = CacheExecuteBln as SerializableDictionary<string, bool>;
-                dictionaryValue.Add(expression, Common.ExcuteCsharpString.Execute(expression, ref blnExcute));
-                dictionaryBln.Add(expression, blnExcute);
-                // Each new entry is written to the cache for 12 hours (43200 seconds) and to disk,
-                // so it survives cache expiry and restarts.
-                cachemaster.Save(cacheKey, dictionaryValue, cacheTime);
-                cachemaster.Save(cacheExcuteBlnKey, dictionaryBln, cacheTime);
-                FileUtil.WriteFile(strCachesExecuteCSharpString, Common.SerializationHelper.GetString(typeof(SerializableDictionary<string, object>), dictionaryValue));
-                FileUtil.WriteFile(strCachesExecuteCSharpExceuteBlnString, Common.SerializationHelper.GetString(typeof(SerializableDictionary<string, bool>), dictionaryBln));
+                    SerializableDictionary<string, object> dictionaryValue = CacheExecuteString as SerializableDictionary<string, object>;
+                    SerializableDictionary<string, bool> dictionaryBln = CacheExecuteBln as SerializableDictionary<string, bool>;
+                    dictionaryValue.Add(expression, Common.ExcuteCsharpString.Execute(expression, ref blnExcute));
+                    dictionaryBln.Add(expression, blnExcute);
+                    // Each new entry is written to the cache for 12 hours (43200 seconds) and to disk,
+                    // so it survives cache expiry and restarts.
+                    cachemaster.Save(cacheKey, dictionaryValue, cacheTime);
+                    cachemaster.Save(cacheExcuteBlnKey, dictionaryBln, cacheTime);
+                    FileUtil.WriteFile(strCachesExecuteCSharpString, Common.SerializationHelper.GetString(typeof(SerializableDictionary<string, object>), dictionaryValue));
+                    FileUtil.WriteFile(strCachesExecuteCSharpExceuteBlnString, Common.SerializationHelper.GetString(typeof(SerializableDictionary<string, bool>), dictionaryBln));
 
-                return dictionaryValue[expression];
-            }
-            else
-            {
-                // On a hit the caller's flag is overwritten with the stored one, as if the
-                // expression had just run.
-                blnExcute = (CacheExecuteBln as SerializableDictionary<string, bool>)[expression];
-                return (CacheExecuteString as SerializableDictionary<string, object>)[expression];
+                    return dictionaryValue[expression];
+                }
+                else
+                {
+                    // On a hit the caller's flag is overwritten with the stored one, as if the
+                    // expression had just run.
+                    blnExcute = (CacheExecuteBln as SerializableDictionary<string, bool>)[expression];
+                    return (CacheExecuteString as SerializableDictionary<string, object>)[expression];
+                }
             }
         }
     }
