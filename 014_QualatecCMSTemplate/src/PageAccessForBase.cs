@@ -11,19 +11,7 @@ namespace Qualatec.CMS.Template
         #region 基础操作对象
         public static object BaseOper(StringBuilder strBuilderHtml, PageInfo oCurrentPageInfo)
         {
-            if (TypeHelper.IsEmpty(oCurrentPageInfo.TemplateFileName))
-            {
-                strBuilderHtml = CacheHelper.GetByICache<StringBuilder>(string.Format("Template_TemplateFile_{0}", oCurrentPageInfo.TemplateFileName), 300, 
-                      ICacheAccess.GetInstance(),
-                      delegate()
-                      {
-                          TagNoteManage.RemoveNote(strBuilderHtml);
-                          return strBuilderHtml;
-                      }
-                    );
-
-            }
-            else TagNoteManage.RemoveNote(strBuilderHtml);
+            TagNoteManage.RemoveNote(strBuilderHtml);
 
             //设置NodeInfo
             TagUtil.SavemHashtable("NodeInfo", PageAccess.m_IDAL.GetNodeInfo(false, oCurrentPageInfo.NodeIdOut.ToString(), false, ""), oCurrentPageInfo);
