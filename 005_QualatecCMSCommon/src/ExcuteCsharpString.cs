@@ -136,7 +136,8 @@ namespace Qualatec.CMS.Common
             }
             else
             {
-                strArray = new string[] { "" };
+                //一元表达式：已求出的布尔值
+                return strExpression.Trim() == "true";
             }
 
             if (strArray.Length == 2)

@@ -129,6 +129,8 @@ namespace Qualatec.CMS.Template
                         return false;
                     }
                     //解析变量
+                    bool blnNot = strCal.Trim().StartsWith("!");
+                    if (blnNot) strCal = strCal.Trim().Substring(1);
                     if (strCal.Trim().StartsWith("$")) strCal = TagVarManage.SaveVarValueWithNoSign(strCal, m_PageInfo);
                     if (!ExecuteExp(ref strCal, m_PageInfo))
                     {
@@ -139,8 +141,8 @@ namespace Qualatec.CMS.Template
                     {
                         bool b = false;
                         bool.TryParse(strCal.Trim().ToLower(), out b);
-                        strValue = b.ToString().ToLower();
-                        break;
+                        TagUtil.TagsReplace(ref strValue, m, (blnNot ? !b : b).ToString().ToLower());
+                        continue;
                     }
                     decimal.TryParse(strCal.Replace("\"", ""), out number);
                     TagUtil.TagsReplace(ref strValue, m, number.ToString());
