@@ -128,7 +128,7 @@ namespace Qualatec.CMS.Template
                             if (strKey != "") strOldLoopContent = strOldLoopContent.Replace("[$" + strKey + "]", "[$Key$]").Replace("$" + strKey, "[$Key$]");
                             for (int i = 0; i < oDT.Rows.Count; i++)
                             {
-                                willReplaceHtml.Append(strOldLoopContent.Replace("$" + strVar, "$" + strVar + "."
+                                willReplaceHtml.Append(Regex.Replace(strOldLoopContent, @"\$" + Regex.Escape(strVar) + @"(?!\w)", m => "$" + strVar + "."
                                                                  + i.ToString()).Replace("[$Key$]", (i + 1).ToString()));
                             }
                             #endregion
