@@ -32,7 +32,7 @@ namespace Qualatec.CMS.Template
         /// <summary>
         /// 包含页标签
         /// </summary>
-        public const string m_Tags_Include = "<include(?<attribute>[^-\\/>].*)\\/>";
+        public const string m_Tags_Include = "<include(?<attribute>[^-\\/>].*?)\\/>";
 
         /// <summary>
         /// 循环体标签
@@ -54,7 +54,7 @@ namespace Qualatec.CMS.Template
         /// <summary>
         /// CMS标签
         /// </summary>
-        public const string m_Tags_CMS = "<cms(?<attribute>([^-\\/>]).*)\\/>";
+        public const string m_Tags_CMS = "<cms(?<attribute>([^-\\/>]).*?)\\/>";
 
         /// <summary>
         /// IF标签

@@ -80,7 +80,7 @@ namespace Qualatec.CMS.Template
         public static Match GetTopOneOpCMSTag(string strHtmlContent, Match oMatch)
         {
             // The attribute group must not start with '-', '/' or '>'.
-            return MatchUtil.GetMatchCommon(strHtmlContent, @"<op(?<attribute>([^-\/>]).*)\/>", oMatch);
+            return MatchUtil.GetMatchCommon(strHtmlContent, @"<op(?<attribute>([^-\/>]).*?)\/>", oMatch);
         }
 
     }
