@@ -136,7 +136,7 @@ namespace Qualatec.CMS.Template
             Dictionary<string, string> dicResult = new Dictionary<string, string>();
             // Only double-quoted attributes are read, and values need at least one character, so
             // name="" is skipped.
-            Regex grex = new Regex(@"(?<name>\w*)=""(?<value>[\s\S]+?)""", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex grex = new Regex(@"(?<name>\w*)=""(?<value>[^""]+?)""", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             MatchCollection matchList = grex.Matches(strHtmlContent);
             if (matchList.Count > 0)
             {
