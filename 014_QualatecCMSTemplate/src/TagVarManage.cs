@@ -342,16 +342,16 @@ namespace Qualatec.CMS.Template
             string strDataSet = oDataSetindexMatch.Groups["DataSet"].Value;
             string strField = oDataSetindexMatch.Groups["var"].Value;
             string strIndex = oDataSetindexMatch.Groups["index"].Value;
-            // Index 0 is tried first against the stored single row, then against row 0 of a stored
-            // table.
+            // Index 0 reads the stored single row when no table is stored under that name; a loop
+            // stores both, and its row is the last one.
             int index= TypeHelper.ParseInt(strIndex);
             //如果查找记录为0则直接取值。
             if (index==0)
-                if (oPageInfo.dbROWHashtable.ContainsKey(strDataSet))
+                if (oPageInfo.dbROWHashtable.ContainsKey(strDataSet) && !oPageInfo.dbHashtable.ContainsKey(strDataSet))
                 {
-                    if (oPageInfo.dbHashtable[strDataSet] is DataRow)
+                    if (oPageInfo.dbROWHashtable[strDataSet] is DataRow)
                     {
-                        DataRow dr = (DataRow)oPageInfo.dbHashtable[strDataSet];
+                        DataRow dr = (DataRow)oPageInfo.dbROWHashtable[strDataSet];
                         if (!dr.IsNull(strField))
                         {
                             return dr[strField].ToString();
@@ -552,9 +552,9 @@ namespace Qualatec.CMS.Template
 
         public static Match GetTopOneVarCMSTag(string strHtmlContent, Match oMatch)
         {
-            // The greedy ".*" runs to the last ">" on the line, so the attribute group can take in
-            // later tags on that same line.
-            return MatchUtil.GetMatchCommon(strHtmlContent, @"<Var(?<attribute>([^>]).*)>", oMatch);
+            // The lazy ".*?" stops at the first ">" after the tag name, so later tags on the same
+            // line stay outside the attribute group.
+            return MatchUtil.GetMatchCommon(strHtmlContent, @"<Var(?<attribute>([^>]).*?)>", oMatch);
         }
     }
 }
