@@ -27,7 +27,7 @@ namespace Qualatec.CMS.TemplateFunc
             StringBuilder strFormatBuilder = new StringBuilder();
             // The patterns are rewritten longest first, so "m-d" can't eat part of "Y-m-d". For
             // example, "Y-m-d H:i:s" becomes "yyyy-MM-dd HH:mm:ss" before formatting.
-            strFormatBuilder.Append(datetime.ToString(strFormat.Replace("Y-m-d", "yyyy-MM-dd").Replace("y-m-d", "yyyy-MM-dd").Replace("Y/m/d", "yyyy/MM/dd").Replace("y/m/d", "yyyy/MM/dd").Replace("H:i:s", "HH:mm:ss").Replace("m-d", "MM-dd").Replace("m/d", "MM/dd").Replace(" H:i", " HH:mm")));
+            strFormatBuilder.Append(datetime.ToString(strFormat.Replace("Y-m-d", "yyyy-MM-dd").Replace("y-m-d", "yyyy-MM-dd").Replace("Y/m/d", "yyyy/MM/dd").Replace("y/m/d", "yyyy/MM/dd").Replace("m-d", "MM-dd").Replace("m/d", "MM/dd").Replace("m", "M").Replace("H:i:s", "HH:mm:ss").Replace(" H:i", " HH:mm")));
 
             // Any of these single letters still left in the formatted text becomes an unpadded
             // number. For example, a month of 3 gives "3", not "03".
@@ -156,7 +156,8 @@ namespace Qualatec.CMS.TemplateFunc
             string strExtendPS = URL.Substring(URL.LastIndexOf("."));
             // Drops a page suffix so every page is built from the same base. For example,
             // "Index_3.html" gives base "Index" and extension ".html".
-            if (strBase.Contains("_"))
+            int pageSuffix;
+            if (strBase.Contains("_") && int.TryParse(strBase.Substring(strBase.LastIndexOf("_") + 1), out pageSuffix))
                 strBase = strBase.Remove(strBase.LastIndexOf("_"));
 
             string str = "";
@@ -277,6 +278,7 @@ namespace Qualatec.CMS.TemplateFunc
                 {
                     psnInfo = psnManage.GetInfoById(TypeHelper.ParseInt(matURL.Groups[1].Value));
                 }
+                if (psnInfo == null) return strSourceUrl;
                 PSNUrl = nodeInfo.SourceUrl.Replace(matURL.Value, psnInfo.Url);
 
             }
