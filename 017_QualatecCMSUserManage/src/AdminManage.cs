@@ -127,8 +127,9 @@ namespace Qualatec.CMS.UserManage
             System.Web.HttpCookie cookies = new System.Web.HttpCookie(strCookiesName);
             cookies.Values["userid"] = userid.ToString();
             cookies.Values["password"] = Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(paswd, strCookiesDecodePasswordKey));
-            string strDomain = System.Web.HttpContext.Current.Request.Url.Authority;
-            strDomain = strDomain.Substring(strDomain.IndexOf('.') + 1);
+            string strDomain = System.Web.HttpContext.Current.Request.Url.Host;
+            if (strDomain.IndexOf('.') != strDomain.LastIndexOf('.'))
+                strDomain = strDomain.Substring(strDomain.IndexOf('.') + 1);
             cookies.Domain = strDomain;
             System.Web.HttpContext.Current.Response.AppendCookie(cookies);
         }
@@ -138,8 +139,9 @@ namespace Qualatec.CMS.UserManage
             System.Web.HttpCookie cookies = new System.Web.HttpCookie(strCookiesName);
             cookies.Values["userid"] = userid.ToString();
             cookies.Values["password"] = Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(paswd, strCookiesDecodePasswordKey));
-            string strDomain = System.Web.HttpContext.Current.Request.Url.Authority;
-            strDomain = strDomain.Substring(strDomain.IndexOf('.') + 1);
+            string strDomain = System.Web.HttpContext.Current.Request.Url.Host;
+            if (strDomain.IndexOf('.') != strDomain.LastIndexOf('.'))
+                strDomain = strDomain.Substring(strDomain.IndexOf('.') + 1);
             cookies.Domain = strDomain;
             cookies.Expires = expires;
             System.Web.HttpContext.Current.Response.AppendCookie(cookies);
