@@ -105,8 +105,8 @@ namespace Qualatec.CMS.UserManage
         /// <returns></returns>
         public bool CheckUserPermission(PermissionEnum oPermissionKeys)
         {
-            
-            return true;
+            AdminUserInfo oInfo = GetCurrentInfo();
+            return oInfo != null && oInfo.UserBaseId > 0;
         }
 
         /// <summary>
@@ -116,7 +116,8 @@ namespace Qualatec.CMS.UserManage
         /// <returns></returns>
         public bool CheckUserPermission(string strPermissionKeywords)
         {
-            return true;
+            AdminUserInfo oInfo = GetCurrentInfo();
+            return oInfo != null && oInfo.UserBaseId > 0;
         }
 
         /// <summary>
