@@ -93,12 +93,12 @@ namespace Qualatec.CMS.Web.Admin
         protected string getForder(string name)
         {
             string str = "";
-            str += "<div class=\"work_forder\" title=\"" + name + "\"   ondblclick=\"opendir('" + name + "')\" onclick=\"divClick(this,'" + name + "')\" >\r\n";
+            str += "<div class=\"work_forder\" title=\"" + HttpUtility.HtmlAttributeEncode(name) + "\"   ondblclick=\"opendir('" + HttpUtility.HtmlAttributeEncode(JsString(name)) + "')\" onclick=\"divClick(this,'" + HttpUtility.HtmlAttributeEncode(JsString(name)) + "')\" >\r\n";
             str += "<TABLE border=\"0\" cellpadding=\"0\" cellspacing=\"2\">\r\n";
             str += "<TR>\r\n";
-            str += "<TD width=16 height=16><img src=\"" + CMSConfig.Root + "App_Themes/cmsyork/images/folder.gif\" alt=\"" + name + "\" width=\"16\" height=\"16\" ></TD>\r\n";
+            str += "<TD width=16 height=16><img src=\"" + CMSConfig.Root + "App_Themes/cmsyork/images/folder.gif\" alt=\"" + HttpUtility.HtmlAttributeEncode(name) + "\" width=\"16\" height=\"16\" ></TD>\r\n";
             str += "<TD>\r\n";
-            str += "<div   class=\"imageholder\" >" + name + "</div>\r\n";
+            str += "<div   class=\"imageholder\" >" + HttpUtility.HtmlEncode(name) + "</div>\r\n";
             str += "</TD>\r\n";
             str += "</TR>\r\n";
             str += "</TABLE>\r\n";
@@ -108,17 +108,21 @@ namespace Qualatec.CMS.Web.Admin
         private string getFile(string name , string extname)
         { 
             string str = "";
-            str += "<div class=\"work_forder\" title=\"" + name + "\"   onclick=\"divClick(this,'" + name + "')\" ondblclick=\"filedblclick();\" >\r\n";
+            str += "<div class=\"work_forder\" title=\"" + HttpUtility.HtmlAttributeEncode(name) + "\"   onclick=\"divClick(this,'" + HttpUtility.HtmlAttributeEncode(JsString(name)) + "')\" ondblclick=\"filedblclick();\" >\r\n";
             str += "<TABLE border=\"0\" cellpadding=\"0\" cellspacing=\"2\">\r\n";
             str += "<TR>\r\n";
-            str += "<TD width=16 height=16><img src=\"" + CMSConfig.Root + "App_Themes/cmsyork/images/" + getExtName(extname) + ".png\" alt=\"" + name + "\" width=\"16\" height=\"16\" ></TD>\r\n";
+            str += "<TD width=16 height=16><img src=\"" + CMSConfig.Root + "App_Themes/cmsyork/images/" + getExtName(extname) + ".png\" alt=\"" + HttpUtility.HtmlAttributeEncode(name) + "\" width=\"16\" height=\"16\" ></TD>\r\n";
               str += "<TD>\r\n";
-            str += "<div class=\"imageholder\" >" + name + "</div>\r\n";
+            str += "<div class=\"imageholder\" >" + HttpUtility.HtmlEncode(name) + "</div>\r\n";
             str += "</TD>\r\n";
             str += "</TR>\r\n";
             str += "</TABLE>\t\r\n";
             str += "</div>\r\n";
             return str;
+        }
+        private string JsString(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n");
         }
         private bool IsInSiteFolder(string physicalPath)
         {
