@@ -60,14 +60,14 @@ namespace Qualatec.CMS.Web.Admin
             {
                 if (dtl.NodeId == m_intNId)
                 {
-                    // Names are concatenated into markup without encoding.
+                    // Names are HTML-encoded before being concatenated into markup.
                     strOptions += "<option value=\"" + dtl.NodeId + "\" selected=\"selected\">" +
-                    PageAssist.AppendStr(dtl.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + dtl.Name + "</option>";
+                    PageAssist.AppendStr(dtl.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + HttpUtility.HtmlEncode(dtl.Name) + "</option>";
                 }
                 else
                 {
                     strOptions += "<option value=\"" + dtl.NodeId + "\">" +
-                    PageAssist.AppendStr(dtl.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + dtl.Name + "</option>";
+                    PageAssist.AppendStr(dtl.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + HttpUtility.HtmlEncode(dtl.Name) + "</option>";
                 }
             }
         }

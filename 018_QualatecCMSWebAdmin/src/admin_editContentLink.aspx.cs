@@ -55,9 +55,9 @@ namespace Qualatec.CMS.Web.Admin
             foreach (var v in list)
             {
                 if (v.NodeId == m_intNId)
-                    strOptions += "<option value=\"" + v.NodeId + "\" selected=\"selected\">" + PageAssist.AppendStr(v.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + v.Name + "</option>";
+                    strOptions += "<option value=\"" + v.NodeId + "\" selected=\"selected\">" + PageAssist.AppendStr(v.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + Server.HtmlEncode(v.Name) + "</option>";
                 else
-                    strOptions += "<option value=\"" + v.NodeId + "\">" + PageAssist.AppendStr(v.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + v.Name + "</option>";
+                    strOptions += "<option value=\"" + v.NodeId + "\">" + PageAssist.AppendStr(v.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + Server.HtmlEncode(v.Name) + "</option>";
             }
         }
         public void BindData()

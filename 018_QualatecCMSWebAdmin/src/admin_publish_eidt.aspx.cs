@@ -52,11 +52,11 @@ namespace Qualatec.CMS.Web.Admin
                 {
                     if (oNode.NodeId == m_intNId)
                     {
-                        strOptions += "<option value=\"" + oNode.NodeId + "\" selected=\"selected\">" + PageAssist.AppendStr(oNode.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + oNode.Name + "</option>";
+                        strOptions += "<option value=\"" + oNode.NodeId + "\" selected=\"selected\">" + PageAssist.AppendStr(oNode.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + Server.HtmlEncode(oNode.Name) + "</option>";
                     }
                     else
                     {
-                        strOptions += "<option value=\"" + oNode.NodeId + "\">" + PageAssist.AppendStr(oNode.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + oNode.Name + "</option>";
+                        strOptions += "<option value=\"" + oNode.NodeId + "\">" + PageAssist.AppendStr(oNode.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + Server.HtmlEncode(oNode.Name) + "</option>";
                     }
                 }
             }
