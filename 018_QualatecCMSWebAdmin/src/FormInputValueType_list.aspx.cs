@@ -112,7 +112,7 @@ namespace Qualatec.CMS.Web.Admin
             ddlFormInputValue.DataValueField = "FormInputValueId";
             ddlFormInputValue.DataBind();
             ddlFormInputValue.Items.Insert(0, new System.Web.UI.WebControls.ListItem("====" + ddlFormInputValueType.SelectedItem.Text + "====", "0"));
-                ddlFormInputValue.SelectedIndex = ValueIndex;
+                ddlFormInputValue.SelectedIndex = Math.Min(ValueIndex, ddlFormInputValue.Items.Count - 1);
             rptList.DataSource = m_listInfo;
             rptList.DataBind();
         }
