@@ -83,9 +83,9 @@ namespace Qualatec.CMS.Web.Admin
         #region 按钮处理
         protected void btnup_Click(object sender, EventArgs e)
         {
-            // The first item cannot move up. With no selection, SelectedIndex is -1, which passes
-            // this check.
-            if (lbfiled.SelectedIndex == 0) return;
+            // The first item cannot move up. With no selection, SelectedIndex is -1, which also
+            // returns here.
+            if (lbfiled.SelectedIndex <= 0) return;
             int index = lbfiled.SelectedIndex;
 
             SetOrder(m_FormInputValueManage.GetInfoById(TypeHelper.ParseInt(lbfiled.SelectedValue)), m_FormInputValueManage.GetInfoById(TypeHelper.ParseInt(lbfiled.Items[index - 1].Value)));
