@@ -139,6 +139,8 @@ namespace Qualatec.CMS.Web.Admin
                     foreach (NodeInfo _oNodeInfo in oCollNodes)
                     {
                         oNodeInfo = _oNodeInfo;
+                        if (oNodeInfo.NodeId == intMoveNodeId)
+                            continue;
                         // Selection items call back into the parent window rather than opening a
                         // page, so they get no target frame and no folder icon.
                         str.Append(GetTreeItemJs(getNodeChildren(oNodeInfo.NodeId) > 0, false, CheckIsHavePermission(oNodeInfo.NodeId), oNodeInfo.Name, "LeftTree.aspx?nodeid=" + oNodeInfo.NodeId + "&xml=node_select_xml&movenodeid=" + intMoveNodeId, oNodeInfo.NodeId.ToString(), "javascript:parent.setTargetNodeID('" + oNodeInfo.NodeId + "')", false));
