@@ -45,7 +45,9 @@ namespace Qualatec.CMS.Web.Admin
                     return;
                 }
                 // The captcha compare ignores case.
-                if (Session["CheckCode"].ToString().ToLower() != stSecode.ToLower())
+                string strCheckCode = Session["CheckCode"].ToString();
+                Session.Remove("CheckCode");
+                if (strCheckCode.ToLower() != stSecode.ToLower())
                 {
                     AlertDialog("验证码错误！");
                     return;
