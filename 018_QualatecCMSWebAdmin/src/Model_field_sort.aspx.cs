@@ -43,7 +43,7 @@ namespace Qualatec.CMS.Web.Admin
 
             m_Title = ((ModelInfo)this.GetPageViewState("modelinfo")).Name;
             // The first item has nothing above it to swap with.
-            if (lbfiled.SelectedIndex == 0)
+            if (lbfiled.SelectedIndex <= 0)
                 return;
             int index = lbfiled.SelectedIndex;
             SetOrder(m_ModelFieldManage.GetInfoById(TypeHelper.ParseInt(lbfiled.SelectedValue))
