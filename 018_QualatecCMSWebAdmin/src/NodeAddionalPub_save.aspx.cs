@@ -28,11 +28,19 @@ namespace Qualatec.CMS.Web.Admin
         }
         protected void Page_Load(object sender, EventArgs e)
         {
-            // A missing or non-numeric id reads as 0, which means a new record; only the nodeid
-            // parameter triggers the per-node permission check below.
+            // A missing or non-numeric id reads as 0, which means a new record; an existing record's
+            // own node id drives the per-node permission check below.
             m_Id = RequestHelper.RequestInt("id",0);
             m_intNodeId = RequestHelper.RequestInt("nodeid", 0);
-            // The node permission check runs only when nodeid is in the query string.
+            if (m_Id > 0)
+            {
+                NodeAddionalPubInfo oRecord = oNodeAddionalPubManage.GetInfoById(m_Id);
+                if (oRecord != null)
+                {
+                    m_intNodeId = oRecord.NodeId;
+                }
+            }
+            // The node permission check runs whenever a node id is known.
             if (m_intNodeId > 0)
             {
                 this.AlertForNoPermission(this.CheckIsHavePermission(m_intNodeId));
@@ -161,17 +169,21 @@ namespace Qualatec.CMS.Web.Admin
                     if (strTemp != "")
                     {
                         
-                        // Reverses the join done on save: the first non-empty segment is the
-                        // template root. For example, "/tpl/a.html" gives root "tpl" and leaves
-                        // "//a.html", which is collapsed to "/a.html".
+                        // Reverses the join done on save: the leading segment is the template
+                        // root. For example, "/tpl/a.html" gives root "tpl" and leaves "/a.html";
+                        // a value starting with "//" was saved with an empty root.
                         string[] arrTemp = strTemp.Split('/');
                         for (int i = 0; i < arrTemp.Length; i++)
                         {
                             if (arrTemp[i] != "")
                             {
-                                txtTemplateRoot.Value = arrTemp[i];
+                                if (i <= 1)
+                                {
+                                    txtTemplateRoot.Value = arrTemp[i];
+                                    strTemp = strTemp.Substring(i + arrTemp[i].Length);
+                                }
 
-                                 strTemp= strTemp.Replace(arrTemp[i], "").Replace("//", "/");
+                                 strTemp= strTemp.Replace("//", "/");
                                 break;
                             }
                         }
