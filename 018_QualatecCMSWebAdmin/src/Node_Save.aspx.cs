@@ -61,6 +61,11 @@ namespace Qualatec.CMS.Web.Admin
             {
                 //新建结点才检查是否超出最大结点数
                 AlertForNoPermissionAddNode(m_NodeManage.IsOverFlow());
+                //检验是否有访问父结点的权限
+                if (m_pid > 0)
+                {
+                    AlertForNoPermission(CheckIsHavePermission(m_pid));
+                }
             }
 
             LoadTree();//加载树
@@ -243,6 +248,12 @@ namespace Qualatec.CMS.Web.Admin
             if (blImsPubManageChanged || blIsPSNChange)
             {
                 m_NodeManage.Save(m_NodeInfo);
+                //执行模板文件其他插件保存逻辑
+                using (PluginAssistForTemplate ppt = new PluginAssistForTemplate())
+                {
+                    ppt.NodeTemplateSaveEvent += new PluginAssistForTemplate.delSaveNodeTemplate(RecomManage.NodeTemplateSave);
+                    ppt.SavePluginTemplate(m_NodeInfo.NodeId);
+                }
                 //发布方式修改后需重新发布
                 tipmsg.InnerHtml = "因为发布模式或PSN修改";
                 panel_main.Visible = false;
@@ -331,11 +342,11 @@ namespace Qualatec.CMS.Web.Admin
                 if (ninfo.NodeId == m_pid)
                 {
                     //子结点的父节点等于选择当前的结点的ID
-                    strOptions += "<option value=\"" + ninfo.NodeId + "\" selected=\"selected\">" + PageAssist.AppendStr(ninfo.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + ninfo.Name + "</option>";
+                    strOptions += "<option value=\"" + ninfo.NodeId + "\" selected=\"selected\">" + PageAssist.AppendStr(ninfo.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + Server.HtmlEncode(ninfo.Name) + "</option>";
                 }
                 else
                 {
-                    strOptions += "<option value=\"" + ninfo.NodeId + "\">" + PageAssist.AppendStr(ninfo.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + ninfo.Name + "</option>";
+                    strOptions += "<option value=\"" + ninfo.NodeId + "\">" + PageAssist.AppendStr(ninfo.Level, "&nbsp;&nbsp;&nbsp;&nbsp;") + " -" + Server.HtmlEncode(ninfo.Name) + "</option>";
                 }
             }
 
@@ -358,6 +369,10 @@ namespace Qualatec.CMS.Web.Admin
                 }
                 if (m_intNewPid >= 0)
                 {
+                    if (m_intNewPid > 0)
+                    {
+                        AlertForNoPermission(CheckIsHavePermission(m_intNewPid));
+                    }
                     m_NodeManage.MoveNodeToNewParentId(this.m_id, m_intNewPid);
                     ExecuteJsWidthEnd("alert('移动成功');window.location.href='Node_save.aspx?nodeid=" + m_id + "';");
                 }
