@@ -154,6 +154,10 @@ namespace Qualatec.CMS.Web.Admin
                     List<NodeInfo> m_listNodeInfo = m_NodeManage.GetListByCondition(0, " and IsHidde=1", " NodeId asc");
                     foreach (NodeInfo m_NodeInfo in m_listNodeInfo)
                     {
+                        AlertForNoPermission(CheckIsHavePermission(m_NodeInfo.NodeId));
+                    }
+                    foreach (NodeInfo m_NodeInfo in m_listNodeInfo)
+                    {
                         m_NodeManage.DestroyNodeAndContetnById(m_NodeInfo.NodeId, m_delFile, m_delAttr, m_delImg);
                     }
                     SaveLog(OperObject.Node, OperResult.Node_EmptyRecycleBin);
