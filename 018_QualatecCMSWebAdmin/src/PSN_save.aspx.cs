@@ -91,7 +91,7 @@ namespace Qualatec.CMS.Web.Admin
 
                 }
                 mPSNInfo.Description = txtDescription.Text;
-                mPSNInfo.Xml = "";
+                mPSNInfo.Xml = txtXML.Text;
                 //更新站点对应的栏目地址
                 if (oPSNInfoOld != null)
                 {
