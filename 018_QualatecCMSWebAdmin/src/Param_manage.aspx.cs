@@ -206,6 +206,7 @@ namespace Qualatec.CMS.Web.Admin
                 {
                     foreach (DataRow TempRow in dataTable.Rows)
                     {
+                        ovarType = "text";
                         try
                         {
                             if (TempRow["VarType"].ToString() != "")
