@@ -59,7 +59,7 @@ namespace Qualatec.CMS.Web.Admin
                         else
                         {
                             jsObj.Add("result", "-1");
-                            jsObj.Add("msg", "没有获取到信息" + strKey);
+                            jsObj.Add("msg", "没有获取到信息" + HttpUtility.HtmlEncode(strKey));
                         }
                        
                     }
