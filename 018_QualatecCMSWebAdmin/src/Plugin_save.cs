@@ -81,6 +81,13 @@ namespace Qualatec.CMS.Web.Admin
             {
                 if (txtKey != "")
                 {
+                    mVarArray = new ArrayList();
+                    mVarArray.Add(txtKey.Trim());
+                    mVarArray.Add(this.txtPluginName.Text.Trim());
+                    mVarArray.Add(this.rbtPluginEnable.SelectedValue);
+                    mVarArray.Add("");//PluginControlURL
+                    mVarArray.Add("");//PluginControlAction
+                    SubmitAlertAndThisNewLocation(SYSConfig.SaveVarValue(VarAray.GetPluginAttribute(), mVarArray, m_ConfigTypeKey), m_strRefer);
                     return;
                 }
                 ExecuteJs("window.location.href='" + m_strRefer + "'");
