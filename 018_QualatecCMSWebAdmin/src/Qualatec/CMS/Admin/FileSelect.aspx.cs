@@ -99,7 +99,9 @@ namespace Qualatec.CMS.Admin
                     if (FileUpLoad.HasFile)
                     {
                         string strTypeList = "text/html|text/css|text/plain|application/x-javascript|image/|text/xml|application/xml";
-                        if ((strTypeList.IndexOf(FileUpLoad.PostedFile.ContentType)) >= 0 || FileUpLoad.PostedFile.ContentType.IndexOf("image/") >= 0 || (FileUpLoad.PostedFile.ContentType == "application/octet-stream" && FileUpLoad.PostedFile.FileName.EndsWith(".js")))
+                        string strExtList = "|.html|.htm|.css|.txt|.js|.xml|.jpg|.jpeg|.gif|.png|.bmp|.ico|";
+                        string strExt = System.IO.Path.GetExtension(FileUpLoad.FileName).ToLower();
+                        if (strExt.Length > 0 && strExtList.IndexOf("|" + strExt + "|") >= 0 && (Array.IndexOf(strTypeList.Split('|'), FileUpLoad.PostedFile.ContentType) >= 0 || FileUpLoad.PostedFile.ContentType.StartsWith("image/") || (FileUpLoad.PostedFile.ContentType == "application/octet-stream" && strExt == ".js")))
                         {
                             FileUpLoad.SaveAs(Server.MapPath(strPath) + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(FileUpLoad.FileName));
                         }
