@@ -13,7 +13,7 @@ namespace Qualatec.CMS.Web.Admin
         protected int m_id = 0;
         protected string m_title = "添加";
         protected AdminUserInfo mAdminUserBaseInfo = new AdminUserInfo();
-        protected string strpwdInfo = "新增用户需指定密码，否则密码默认为123456";
+        protected string strpwdInfo = "新增用户需指定密码";
 
         protected override void SubPageInit()
         {
@@ -76,6 +76,12 @@ namespace Qualatec.CMS.Web.Admin
             mAdminUserBaseInfo.LogName = txtLogName.Text;
             mAdminUserBaseInfo.Name = txtName.Text;
             mAdminUserBaseInfo.Sex = (rbtSex.SelectedIndex <= 0);
+
+            if (TypeHelper.IsEmpty(mAdminUserBaseInfo.LogPWD) && TypeHelper.IsEmpty(txtPWD1.Text.Trim()))
+            {
+                Alert("新增用户需指定密码");
+                return;
+            }
 
             mAdminUserBaseInfo.LogPWD = (TypeHelper.IsEmpty(mAdminUserBaseInfo.LogPWD) ? MD5.MD5Normal("123456") : mAdminUserBaseInfo.LogPWD);
             if (!TypeHelper.IsEmpty(txtPWD1.Text.Trim())) mAdminUserBaseInfo.LogPWD = MD5.MD5Normal(txtPWD1.Text.Trim());
