@@ -331,7 +331,7 @@ namespace Qualatec.CMS.Web.Admin
 					roundNum = m_ContentManage.GetContentCount(nodeId, string.Format("{0},{1}", (int)(Qualatec.CMS.Model.EnumIsAbleType.可用), (int)(Qualatec.CMS.Model.EnumIsAbleType.仅前台可用)));
 				}
 
-				ltJS.Text = string.Format(ltJS.Text, nodeId, onceOperNum, strContentids, strSybOper, roundNum, strExtrasids, pubPage.ToString().ToLower(), pubContent.ToString().ToLower(), pubExtra.ToString().ToLower(), SYSConfig.listPageCount);
+				ltJS.Text = string.Format(ltJS.Text, HttpUtility.JavaScriptStringEncode(nodeId), onceOperNum, HttpUtility.JavaScriptStringEncode(strContentids), HttpUtility.JavaScriptStringEncode(strSybOper), roundNum, HttpUtility.JavaScriptStringEncode(strExtrasids), pubPage.ToString().ToLower(), pubContent.ToString().ToLower(), pubExtra.ToString().ToLower(), SYSConfig.listPageCount);
 				 
 			}
 			else if (!TypeHelper.IsEmpty(RequestHelper.RequestString("AjaxPostBack")))
