@@ -134,6 +134,7 @@ namespace Qualatec.CMS.Web.Admin
                 {
                     foreach (DataRow TempRow in itemSource.Rows)
                     {
+                        LoadFormItemType = "text";
 
                         //修改表单的加载模式，确认是否有这个键
                         try
