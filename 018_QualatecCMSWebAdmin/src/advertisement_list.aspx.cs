@@ -81,7 +81,7 @@ namespace Qualatec.CMS.Web.Admin
         }
         protected string BindRefCode(object id,object pagename,object model) {
             string objValue = "";
-            string siteURL = "";
+            string siteURL = SYSConfig.SiteURL;
 
             if (SYSConfig.SiteURL.EndsWith("/"))
             {
