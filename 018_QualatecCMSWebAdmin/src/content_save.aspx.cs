@@ -181,8 +181,8 @@ namespace Qualatec.CMS.Web.Admin
                 
                 if (oTempInfo.IsTitleField)
                 {
-                    m_ContentInfo.Name = Request[strFieldName];
-                    m_strContentTitle = Request[strFieldName];
+                    m_ContentInfo.Name = Utils.RemoveHtml(oTempInfo.DefaultValue);
+                    m_strContentTitle = m_ContentInfo.Name;
                 }
 
                 if (oTempInfo.IsMainField && Request["chkPicLocating"] != null && TypeHelper.ParseBool(Request["chkPicLocating"].ToString()))
@@ -410,7 +410,7 @@ namespace Qualatec.CMS.Web.Admin
                                 if (!oDatatable.Tables[0].Columns.Contains(mi.FieldName))
                                     continue;
                                 if (mi.FieldTypeStr == "bit")
-                                    mi.DefaultValue = Convert.ToBoolean(dr[mi.FieldName]) ? "1" : "0";
+                                    mi.DefaultValue = !dr.IsNull(mi.FieldName) && Convert.ToBoolean(dr[mi.FieldName]) ? "1" : "0";
                                 else
                                     mi.DefaultValue = dr[mi.FieldName].ToString();
                             }
