@@ -45,12 +45,24 @@ namespace Qualatec.CMS.Web.Admin
                 LoadBase();
                 BindData();
             }
+            else
+            {
+                TitleList = new CMS.Business.ModelFieldManage().GetTableFieldListDisplayListByNodeId(m_intNodeId);
+                for (int i = 0; i < TitleList.Count; i++)
+                {
+                    strListFields = strListFields + "," + TitleList[i].FieldName;
+                }
+            }
         }
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
         }
         protected void ddlPublishStatus_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (!int.TryParse(ddlPublishStatus.SelectedValue, out m_intPubStatus))
+            {
+                m_intPubStatus = 100;
+            }
             BindData();
         }
         public void LoadBase()
@@ -141,6 +153,10 @@ namespace Qualatec.CMS.Web.Admin
                         if (strInIDs != "")
                         {
                             strInIDs = " and ExtendId in (" + strInIDs + ")";
+                        }
+                        else
+                        {
+                            strInIDs = " and 1=0";
                         }
                         strKeyWords = strInIDs;
                     }
