@@ -7,6 +7,7 @@ namespace Qualatec.CMS.Config
     {
         public const string radio = "radio";
         public const string select = "select";
+        public const string checkbox = "checkbox";
         public const string ckeditor = "ckeditor";
     }
 }

@@ -87,7 +87,7 @@ namespace Qualatec.CMS.Web.Admin
                                     {
                                         case Qualatec.CMS.Config.FormItemConfig.radio:
                                         case Qualatec.CMS.Config.FormItemConfig.select:
-                                        case Qualatec.CMS.Config.FormItemConfig.ckeditor:
+                                        case Qualatec.CMS.Config.FormItemConfig.checkbox:
                                             {
                                                 Model.FormInputValueTypeInfo oFormInputValueType = new FormInputValueTypeManage().GetInfoById(_oModelMappingExtendInfo.FormInputValueTypeId);
                                                 if (oFormInputValueType != null)
