@@ -222,14 +222,14 @@ namespace Qualatec.CMS.Web.Admin
                             }
                             strValue = strValue + "<a  href=\"javascript:void(0);\" onclick=\"doing('view','" + ContentId + "')\" ";
                             strValue = strValue + "  oncontextmenu=\"rightMenu('" + ContentId + "', '" + PubStatus + "','" + Type + "','" + TopWeight + "','" + EliteWeight + "','0',event);return false;\" ";
-                            strValue = strValue + " title=\"" + strCellValue + "\">";
+                            strValue = strValue + " title=\"" + HttpUtility.HtmlEncode(strCellValue) + "\">";
                             strValue = strValue + "<span  class=\"linktype" + Type.ToString() + "\">";
-                            strValue = strValue + Qualatec.Base.Common.StringHelper.CutStringWithByte(strCellValue, Qualatec.CMS.Config.SYSConfig.ListTitleLength) + "</span></a>";
+                            strValue = strValue + HttpUtility.HtmlEncode(Qualatec.Base.Common.StringHelper.CutStringWithByte(strCellValue, Qualatec.CMS.Config.SYSConfig.ListTitleLength)) + "</span></a>";
                             strValue = strValue + "</td>";
                         }
                         else
                         {
-                            strValue = strValue + "<td>" + strCellValue + "</td>";
+                            strValue = strValue + "<td>" + HttpUtility.HtmlEncode(strCellValue) + "</td>";
                         }
                     }
                 }

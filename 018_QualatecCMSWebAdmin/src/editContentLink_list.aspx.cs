@@ -185,13 +185,13 @@ namespace Qualatec.CMS.Web.Admin
                         {
                             pstr += "<td>";
                             pstr += "<a id=\"Title_" + ContentId.ToString() + "\"  href=\"javascript:void(0);\" onclick=\"doing('addContentLink','" + ContentId.ToString() + "')\" ";
-                            pstr += " title=\"" + fildTtr + "\">";
-                            pstr += StringHelper.CutStringWithByte(fildTtr,SYSConfig.ListTitleLength) + "</a>";
+                            pstr += " title=\"" + System.Web.HttpUtility.HtmlEncode(fildTtr) + "\">";
+                            pstr += System.Web.HttpUtility.HtmlEncode(StringHelper.CutStringWithByte(fildTtr,SYSConfig.ListTitleLength)) + "</a>";
                             pstr += "</td>";
                         }
                         else
                         {
-                            pstr += "<td>" + fildTtr + "</td>";
+                            pstr += "<td>" + System.Web.HttpUtility.HtmlEncode(fildTtr) + "</td>";
                         }
                     }
                 }
