@@ -90,44 +90,51 @@ namespace Qualatec.CMS.Web.Admin
 
         public  void ExecMethord(object oOBj)
         {
-            string[] sendDatas = oOBj as string[];
-            string nodeid = sendDatas[0];
-            string contentid = sendDatas[1];
-            string ac = sendDatas[2];
-            string extra = sendDatas[3];
-            int indexCurrentDoing = int.Parse(sendDatas[4]);
-            int putMessageCount = int.Parse(sendDatas[5]);
-
-            int intNodeId = 0;
-            int.TryParse(nodeid, out intNodeId);
-            NodeInfo NodeInfo = mNodeManage.GetInfoById(intNodeId);
-            if (NodeInfo == null)
-                NodeInfo = new NodeInfo();
-            Newtonsoft.Json.JavaScriptObject p = new Newtonsoft.Json.JavaScriptObject();
-            bool result = true;
-            switch (ac) //执行结点生成
+            try
             {
-                case "node":
-                    result = PublishHtml.PubNode(nodeid,
-                        indexCurrentDoing, putMessageCount);
-                    p.Add("msg", nodeid);
-                    p.Add("index", indexCurrentDoing);
-                    break;
-                case "content": //执行内容生成
-                    result = PublishHtml.PubContent(contentid);
-                    p.Add("msg", contentid);
-                    break;
-                case "Extra":
-                    result = PublishHtml.PubExtra(extra,
-                        indexCurrentDoing, putMessageCount);
-                    p.Add("msg", extra);
-                    break;
-                default:
-                    result = false;
-                    p.Add("msg", "没有操作");
-                    break;
+                string[] sendDatas = oOBj as string[];
+                string nodeid = sendDatas[0];
+                string contentid = sendDatas[1];
+                string ac = sendDatas[2];
+                string extra = sendDatas[3];
+                int indexCurrentDoing = int.Parse(sendDatas[4]);
+                int putMessageCount = int.Parse(sendDatas[5]);
+
+                int intNodeId = 0;
+                int.TryParse(nodeid, out intNodeId);
+                NodeInfo NodeInfo = mNodeManage.GetInfoById(intNodeId);
+                if (NodeInfo == null)
+                    NodeInfo = new NodeInfo();
+                Newtonsoft.Json.JavaScriptObject p = new Newtonsoft.Json.JavaScriptObject();
+                bool result = true;
+                switch (ac) //执行结点生成
+                {
+                    case "node":
+                        result = PublishHtml.PubNode(nodeid,
+                            indexCurrentDoing, putMessageCount);
+                        p.Add("msg", nodeid);
+                        p.Add("index", indexCurrentDoing);
+                        break;
+                    case "content": //执行内容生成
+                        result = PublishHtml.PubContent(contentid);
+                        p.Add("msg", contentid);
+                        break;
+                    case "Extra":
+                        result = PublishHtml.PubExtra(extra,
+                            indexCurrentDoing, putMessageCount);
+                        p.Add("msg", extra);
+                        break;
+                    default:
+                        result = false;
+                        p.Add("msg", "没有操作");
+                        break;
+                }
+                p.Add("result", result ? 1 : 0);
             }
-            p.Add("result", result ? 1 : 0);
+            catch (Exception)
+            {
+                // 后台线程中的异常不再向外抛出
+            }
         }
 
     }
