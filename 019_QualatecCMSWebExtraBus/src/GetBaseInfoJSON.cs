@@ -19,7 +19,10 @@ namespace Qualatec.CMS.Web.ExtraBus
         {
             context.Response.ContentType = "text/plain";
 
-            context.Response.Write(RequestHelper.RequestString("jsoncallback") + "(" + GetJSON(context) + ")");
+            string strCallback = RequestHelper.RequestString("jsoncallback");
+            if (!Regex.IsMatch(strCallback ?? string.Empty, @"^[A-Za-z_$][\w$.]*$"))
+                strCallback = string.Empty;
+            context.Response.Write(strCallback + "(" + GetJSON(context) + ")");
         }
         public string GetJSON(HttpContext context)
         {

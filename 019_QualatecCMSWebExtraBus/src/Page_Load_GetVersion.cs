@@ -1,4 +1,5 @@
 using System.Web;
+using System.Text.RegularExpressions;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Plugin;
@@ -16,7 +17,10 @@ namespace Qualatec.CMS.Web.ExtraBus
 
              js.Add("VersionLevel", VersionLimit.VersionLevel);
 
-             context.Response.Write(RequestHelper.RequestString("jsoncallback") + "(" + JavaScriptConvert.SerializeObject(js)+ ")");
+             string strCallback = RequestHelper.RequestString("jsoncallback");
+             if (!Regex.IsMatch(strCallback ?? string.Empty, @"^[A-Za-z_$][\w$.]*$"))
+                 strCallback = string.Empty;
+             context.Response.Write(strCallback + "(" + JavaScriptConvert.SerializeObject(js)+ ")");
         }
 
         public bool IsReusable
