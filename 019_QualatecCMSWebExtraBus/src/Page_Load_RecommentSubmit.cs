@@ -35,7 +35,7 @@ namespace Qualatec.CMS.Web.ExtraBus
 
             if (!CheckDrawImageCookie("RecommentCookie", strCheckInput))
             {
-                Response.Write(string.Format("<script>alert('{0}');window.location.href='{1}';</script>", "验证码不正确", RequestHelper.GetUrlReferrer()));
+                Response.Write(string.Format("<script>alert('{0}');window.location.href='{1}';</script>", "验证码不正确", System.Web.HttpUtility.JavaScriptStringEncode(RequestHelper.GetUrlReferrer())));
             }
             else
             {
