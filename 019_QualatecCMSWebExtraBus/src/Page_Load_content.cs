@@ -25,7 +25,8 @@ namespace Qualatec.CMS.Web.ExtraBus
         }
         protected override void OnInit(EventArgs e)
         {
-            string strlistAutoPage = Qualatec.CMS.Config.SYSConfig.ContentAutoPage.Remove(Qualatec.CMS.Config.SYSConfig.ContentAutoPage.IndexOf("?"));
+            int intQueryIndex = Qualatec.CMS.Config.SYSConfig.ContentAutoPage.IndexOf("?");
+            string strlistAutoPage = intQueryIndex >= 0 ? Qualatec.CMS.Config.SYSConfig.ContentAutoPage.Remove(intQueryIndex) : Qualatec.CMS.Config.SYSConfig.ContentAutoPage;
             string strTypeUrl = mCurrentUrl.ToLower().Contains(strlistAutoPage.ToLower().Trim()) ? "Page_Load_content" : "";
             if (strTypeUrl == "Page_Load_content")
                 Load_content();
