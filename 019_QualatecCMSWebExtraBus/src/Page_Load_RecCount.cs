@@ -12,7 +12,8 @@ namespace Qualatec.CMS.Web.ExtraBus
     {
         protected override void OnInit(EventArgs e)
         {
-            string strRecCountPage = Qualatec.CMS.Config.SYSConfig.RecCountPage.Remove(Qualatec.CMS.Config.SYSConfig.RecCountPage.IndexOf("?"));
+            int intQueryIndex = Qualatec.CMS.Config.SYSConfig.RecCountPage.IndexOf("?");
+            string strRecCountPage = intQueryIndex >= 0 ? Qualatec.CMS.Config.SYSConfig.RecCountPage.Remove(intQueryIndex) : Qualatec.CMS.Config.SYSConfig.RecCountPage;
             string strTypeUrl = mCurrentUrl.ToLower().Contains(strRecCountPage.ToLower().Trim()) ? "RecCountPage" : "";
             if (strTypeUrl == "RecCountPage")
                 Rec_GetRecCount();

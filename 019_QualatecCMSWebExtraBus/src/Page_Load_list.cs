@@ -24,7 +24,8 @@ namespace Qualatec.CMS.Web.ExtraBus
         }
         protected override void OnInit(EventArgs e)
         {
-            string strlistAutoPage = Qualatec.CMS.Config.SYSConfig.listAutoPage.Remove(Qualatec.CMS.Config.SYSConfig.listAutoPage.IndexOf("?"));
+            int intQueryIndex = Qualatec.CMS.Config.SYSConfig.listAutoPage.IndexOf("?");
+            string strlistAutoPage = intQueryIndex >= 0 ? Qualatec.CMS.Config.SYSConfig.listAutoPage.Remove(intQueryIndex) : Qualatec.CMS.Config.SYSConfig.listAutoPage;
             string strTypeUrl = mCurrentUrl.ToLower().Contains(strlistAutoPage.ToLower().Trim()) ? "Page_Load_list" : "";
             if (strTypeUrl == "Page_Load_list")
                 Load_list();
