@@ -225,9 +225,9 @@ namespace Qualatec.CMS.Web.UI
         protected void CheckUserRight()
         {
             // The login page itself is excluded from the check, or every visit to it would
-            // redirect to itself. The check is a plain substring test on the current URL.
+            // redirect to itself. The check looks only at the end of the requested file path.
             if (!m_IAdminUser.CheckLogin()
-                && !(RequestHelper.GetCurrentUrl().Contains("login.aspx")))
+                && !(Request.FilePath.EndsWith("login.aspx", StringComparison.OrdinalIgnoreCase)))
                 Response.Redirect(SYSConfig.AdminIndexPage + (SYSConfig.AdminIndexPage.EndsWith("/") ? "" : "/") + "login.aspx", true);
         }
 
