@@ -165,10 +165,12 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
-        public void A14_PluginIsRenamedInPluginConfig()
+        public void A14_PluginIsAddedAndRenamedInPluginConfig()
         {
             using (new ConfigRestore("Plugin.config"))
             {
+                Post("plugin/Plugin_save.aspx", "btnSubmit", "txtPluginKey", "Vote", "txtPluginName", "投票");
+                Assert.Contains("<td>投票</td>", Get("plugin/Plugin_list.aspx"));
                 Assert.Contains("<td>Recomment</td>", Get("plugin/Plugin_list.aspx"));
                 Assert.Contains("不能为空", Post("plugin/Plugin_save.aspx?PluginKey=Recomment", "btnSubmit", "txtPluginName", ""));
                 Post("plugin/Plugin_save.aspx?PluginKey=Recomment", "btnSubmit", "txtPluginName", "评论X");

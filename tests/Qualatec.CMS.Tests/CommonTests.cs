@@ -65,6 +65,23 @@ namespace Qualatec.CMS.Tests
                 "<h1>[$title]</h1><loop name=\"items\" var=\"row\">[$row.name];</loop><if test=\"$count > 1\">many<else>one</if>", info);
 
             Assert.Equal("<h1>News</h1>a;b;many", html);
+
+            // A negated variable no longer recurses without end (like every operand it is read as
+            // a number, so false here); && binds before ||; a Var tag ends at its own '>', so the
+            // markup after it on the line stays.
+            info.TemplateVars.Add("flag", "false");
+            html = new TemplateAccess().PageAccess(
+                "<if test=\"!$flag\">on<else>off</if><if test=\"$count > 5 && $count > 6 || $count > 1\">or</if><Var name=\"v\" value=\"x\"/><b>[$v]</b>", info);
+            Assert.Equal("offor<b>x</b>", html);
+        }
+
+        [Fact]
+        public void LongArticleIsCutIntoPagesOfThePageSize()
+        {
+            // 1000 characters at 100 a page: ten pages, none of them much longer than the size.
+            var pages = CutHtml.GetPageContent(new string('a', 1000), 100, false);
+            Assert.Equal(10, pages.Count);
+            Assert.All(pages.ToArray(), page => Assert.InRange(((string)page).Length, 1, 120));
         }
     }
 }
