@@ -61,17 +61,10 @@ namespace Qualatec.CMS.Config
             XmlElement root = xmldoc.DocumentElement;
             //获取节点列表
             XmlNodeList xn = root.GetElementsByTagName(Target);
-            try
-            {
-                // Only an existing element is updated; a missing one is never created and the
-                // failure reaches the caller.
-                xn[0].InnerText = strInnertext;
-                xmldoc.Save(XmlPath);
-            }
-            catch
-            {
-                throw;
-            }
+            // Only an existing element is updated; a missing one is never created and the
+            // failure reaches the caller.
+            xn[0].InnerText = strInnertext;
+            xmldoc.Save(XmlPath);
         }
 
         public static ArrayList GetValue(string Key, string XmlPath)

@@ -522,7 +522,7 @@ namespace Qualatec.CMS.Config
             {
                 // Index 5 is RecommentEnableTextReplace in VarAray.GetRecommentAttribute order;
                 // the match is case-sensitive on "true", unlike the plugin flags.
-                return GetVarValue(RecVar, RecParamTypeKey)[5].ToString().ToString().Trim() == "true";
+                return GetVarValue(RecVar, RecParamTypeKey)[5].ToString().Trim() == "true";
             }
         }
 
