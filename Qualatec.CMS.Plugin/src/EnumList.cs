@@ -30,7 +30,8 @@ namespace Qualatec.CMS.Plugin
             /// 自定义模板文件类型
             /// </summary>
             NormalPage = 5,
-            // Names the publisher (013), the tag engine (014) and the template functions (015)
+            // Names the publisher (Qualatec.CMS.Publish), the tag engine (Qualatec.CMS.Template) and the template
+            // functions (Qualatec.CMS.TemplateFunc)
             // use for the same five page types.
             /// <summary>内容页</summary>
             PageDetail_3 = ContentPage,

@@ -1,5 +1,5 @@
 // Stands in for the Discuz forum toolkit's Discuz.Toolkit.DiscuzSession (a client of the forum's sign-in API),
-// used only by 017 DiscuszAdminManage: a plain stand-in of the sign-in service that knows no user.
+// used only by DiscuszAdminManage (Qualatec.CMS.UserManage): a plain stand-in of the sign-in service that knows no user.
 namespace Discuz.Toolkit
 {
     public class DiscuzSession

@@ -1,5 +1,5 @@
 // Stands in for Enterprise Library's Microsoft.Practices.EnterpriseLibrary.Caching.CacheManager:
-// the members 004 CacheManage calls, handed on to the framework's cache (System.Web HttpRuntime.Cache).
+// the members CacheManage (Qualatec.CMS.Cache) calls, handed on to the framework's cache (System.Web HttpRuntime.Cache).
 using System.Collections;
 using System.Collections.Generic;
 using System.Web;

@@ -20,7 +20,7 @@ namespace Qualatec.CMS.Tests
 {
     /// <summary>
     /// Admin jobs A8-A11 and A15-A18, driven through the running site (./start; CMS_SITE_URL, default
-    /// http://127.0.0.1:8080) signed in with the cookie that 017 PermissionAdminManage writes. The node
+    /// http://127.0.0.1:8080) signed in with the cookie that PermissionAdminManage writes. The node
     /// "Admin Part2" of the seeded model 文章 (cms_content_article) is made once and found again by name.
     /// </summary>
     public class AdminJobsPart2Tests : IClassFixture<AdminJobsPart2Tests.Data>

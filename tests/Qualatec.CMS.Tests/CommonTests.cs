@@ -1,5 +1,5 @@
-// 005's file helpers (FileUtil) that the licence check, publishing and the admin file pages rest on,
-// and the template engine of 014 through its entry point TemplateAccess.PageAccess.
+// Qualatec.CMS.Common's file helpers (FileUtil) that the licence check, publishing and the admin file pages rest on,
+// and the template engine (Qualatec.CMS.Template) through its entry point TemplateAccess.PageAccess.
 using System;
 using System.Data;
 using System.IO;

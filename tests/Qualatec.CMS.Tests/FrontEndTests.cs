@@ -1,4 +1,4 @@
-// Front-end jobs F1-F13 (019) and static publishing (A11), asked of the running site (./start; base URL
+// Front-end jobs F1-F13 (Qualatec.CMS.Web.ExtraBus) and static publishing (A11), asked of the running site (./start; base URL
 // from CMS_SITE_URL, default http://127.0.0.1:8080). SiteData enters, once, what an editor enters in the
 // admin: a publishing point, a static node of the seeded model 文章 with its templates, two items, two extra pages and an ad,
 // through the program's Business classes; then the admin's publish runner (taskexec) publishes them.

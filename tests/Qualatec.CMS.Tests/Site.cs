@@ -17,7 +17,7 @@ namespace Qualatec.CMS.Tests
     {
         public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
 
-        /// <summary>The SiteCMS cookie that 017 PermissionAdminManage writes for the seeded admin (id 1).</summary>
+        /// <summary>The SiteCMS cookie that PermissionAdminManage writes for the seeded admin (id 1).</summary>
         static readonly string AdminCookie = MD5.MD5Normal("SiteCMSUserID") + "=1&" + MD5.MD5Normal("SiteCMSUserPassword") + "="
             + Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(MD5.MD5Normal("admin123"), "YOUR_DES_KEY"));
 

@@ -1,5 +1,5 @@
-// Jobs of the program that rest on the stand-ins in stubs/: 004's cache (through 012's ICacheAccess,
-// over the Enterprise Library caching stand-in) and the admin cookie of 017 PermissionAdminManage (over VS.Tools DES).
+// Jobs of the program that rest on the stand-ins in stubs/: the cache (CacheManage through ICacheAccess,
+// over the Enterprise Library caching stand-in) and the admin cookie of PermissionAdminManage (over VS.Tools DES).
 using System;
 using System.IO;
 using System.Threading;

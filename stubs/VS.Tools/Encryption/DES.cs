@@ -1,5 +1,5 @@
 // Stands in for the VS.Tools library's VS.Tools.Encryption.DES helper (Encode/Decode with a text key),
-// used by 017 for the admin password cookie. Real DES (CBC, PKCS7) from System.Security.Cryptography:
+// used by Qualatec.CMS.UserManage for the admin password cookie. Real DES (CBC, PKCS7) from System.Security.Cryptography:
 // the key and IV are the first 8 bytes of the key's UTF-8 text (zero-padded); the output is hex text.
 using System;
 using System.Security.Cryptography;
