@@ -248,12 +248,6 @@ namespace Qualatec.CMS.Web.Admin
             if (blImsPubManageChanged || blIsPSNChange)
             {
                 m_NodeManage.Save(m_NodeInfo);
-                //执行模板文件其他插件保存逻辑
-                using (PluginAssistForTemplate ppt = new PluginAssistForTemplate())
-                {
-                    ppt.NodeTemplateSaveEvent += new PluginAssistForTemplate.delSaveNodeTemplate(RecomManage.NodeTemplateSave);
-                    ppt.SavePluginTemplate(m_NodeInfo.NodeId);
-                }
                 //发布方式修改后需重新发布
                 tipmsg.InnerHtml = "因为发布模式或PSN修改";
                 panel_main.Visible = false;
@@ -262,13 +256,12 @@ namespace Qualatec.CMS.Web.Admin
             else
             {
                 SubmitAlert(m_NodeManage.Save(m_NodeInfo));
-                //执行模板文件其他插件保存逻辑
-                using (PluginAssistForTemplate ppt = new PluginAssistForTemplate())
-                {
-                    ppt.NodeTemplateSaveEvent += new PluginAssistForTemplate.delSaveNodeTemplate(RecomManage.NodeTemplateSave);
-                    ppt.SavePluginTemplate(m_NodeInfo.NodeId);
-                   
-                }
+            }
+            //执行模板文件其他插件保存逻辑
+            using (PluginAssistForTemplate ppt = new PluginAssistForTemplate())
+            {
+                ppt.NodeTemplateSaveEvent += new PluginAssistForTemplate.delSaveNodeTemplate(RecomManage.NodeTemplateSave);
+                ppt.SavePluginTemplate(m_NodeInfo.NodeId);
             }
             if (blIsResourceChange)
             {
