@@ -40,18 +40,15 @@ namespace Qualatec.CMS.Web.Admin
             m_intPubStatus = Qualatec.Base.Common.RequestHelper.RequestInt("state", 100);
             m_strSearchDate = Qualatec.Base.Common.RequestHelper.RequestString("Date");
             m_strSearchKey = Qualatec.Base.Common.RequestHelper.RequestString("Keywords").Replace("'", "");
+            TitleList = new CMS.Business.ModelFieldManage().GetTableFieldListDisplayListByNodeId(m_intNodeId);
+            for (int i = 0; i < TitleList.Count; i++)
+            {
+                strListFields = strListFields + "," + TitleList[i].FieldName;
+            }
             if (!IsPostBack)
             {
                 LoadBase();
                 BindData();
-            }
-            else
-            {
-                TitleList = new CMS.Business.ModelFieldManage().GetTableFieldListDisplayListByNodeId(m_intNodeId);
-                for (int i = 0; i < TitleList.Count; i++)
-                {
-                    strListFields = strListFields + "," + TitleList[i].FieldName;
-                }
             }
         }
         protected void btnSubmit_Click(object sender, EventArgs e)
@@ -97,15 +94,8 @@ namespace Qualatec.CMS.Web.Admin
             }
             ddlSecond.SelectedValue = dtToday.Second.ToString();
 
-            CMS.Business.ModelFieldManage modelManage = new CMS.Business.ModelFieldManage();
-            TitleList = modelManage.GetTableFieldListDisplayListByNodeId(m_intNodeId);
             repTitleList.DataSource = TitleList;
             repTitleList.DataBind();
-
-            for (int i = 0; i < TitleList.Count; i++)
-            {
-                strListFields = strListFields + "," + TitleList[i].FieldName;
-            }
         }
         public void BindData()
         {
