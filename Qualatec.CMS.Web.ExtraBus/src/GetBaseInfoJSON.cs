@@ -19,10 +19,15 @@ namespace Qualatec.CMS.Web.ExtraBus
         {
             context.Response.ContentType = "text/plain";
 
+            context.Response.Write(RequestCallback() + "(" + GetJSON(context) + ")");
+        }
+        /// <summary>
+        /// jsoncallback参数,不是脚本函数名时为空
+        /// </summary>
+        internal static string RequestCallback()
+        {
             string strCallback = RequestHelper.RequestString("jsoncallback");
-            if (!Regex.IsMatch(strCallback ?? string.Empty, @"^[A-Za-z_$][\w$.]*$"))
-                strCallback = string.Empty;
-            context.Response.Write(strCallback + "(" + GetJSON(context) + ")");
+            return Regex.IsMatch(strCallback ?? string.Empty, @"^[A-Za-z_$][\w$.]*$") ? strCallback : string.Empty;
         }
         public string GetJSON(HttpContext context)
         {

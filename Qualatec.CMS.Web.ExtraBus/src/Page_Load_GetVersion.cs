@@ -1,5 +1,4 @@
 using System.Web;
-using System.Text.RegularExpressions;
 using Qualatec.Base.Common;
 using Qualatec.CMS.Config;
 using Qualatec.CMS.Plugin;
@@ -17,10 +16,7 @@ namespace Qualatec.CMS.Web.ExtraBus
 
              js.Add("VersionLevel", VersionLimit.VersionLevel);
 
-             string strCallback = RequestHelper.RequestString("jsoncallback");
-             if (!Regex.IsMatch(strCallback ?? string.Empty, @"^[A-Za-z_$][\w$.]*$"))
-                 strCallback = string.Empty;
-             context.Response.Write(strCallback + "(" + JavaScriptConvert.SerializeObject(js)+ ")");
+             context.Response.Write(GetBaseInfoJSON.RequestCallback() + "(" + JavaScriptConvert.SerializeObject(js)+ ")");
         }
 
         public bool IsReusable
