@@ -107,14 +107,14 @@ namespace Qualatec.CMS.Plugin
             Plugin_All = 22,
             // Keys of the admin pages (the page that asks for each is named after it). Each value
             // is distinct, so GetPermissionKey gives back the name that is stored as KeyWord.
-            Edit = 23, // NodeType_list, NodeType_save, ContentPubType_list, FormInputLimitType_save, Model_field, CacheSetting
+            Edit = 23, // NodeType_list, NodeType_save, FormInputLimitType_save, Model_field, CacheSetting
             Add = 24, // ContentWorkFlow_save, FormInputLimitType_save, Model_field, NodeAddionalPub_list, NodeContentSort_list/_save
             ModifyContent = 25, // ConfirmDestroyContent, editContentLink_list, sitePublish
             Catalog = 26, // ContentWorkFlow_list, NodeGroup_list, Sort_Node
             MCategoryAdd = 27, // FormInputValue_save, Model_list
             CanContentChange = 28, // admin_editContentLink, content_header
             ChangePublishStatus = 29, // admin_publish_list, content_search_result
-            维护栏目发布类型 = 30, // ContentPubType_save
+            维护栏目发布类型 = 30, // ContentPubType_list, ContentPubType_save
             CanSysConfig = 31, // FieldSetting
             FormInputLimitType_List = 32, // FormInputLimitType_list
             ModelFieldType = 33, // FormInputType_list

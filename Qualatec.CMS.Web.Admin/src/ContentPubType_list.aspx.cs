@@ -22,7 +22,7 @@ namespace Qualatec.CMS.Web.Admin
        ContentPubTypeManage oContentPubTypeManage = new ContentPubTypeManage();
 		protected override void SubPageInit()
 		{
-			m_SubPagePermission = PermissionKeys.PermissionEnum.Edit;
+			m_SubPagePermission = PermissionKeys.PermissionEnum.维护栏目发布类型;
 		}
         protected void Page_Load(object sender, System.EventArgs e)
         {

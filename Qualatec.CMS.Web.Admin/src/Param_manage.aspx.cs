@@ -236,7 +236,7 @@ namespace Qualatec.CMS.Web.Admin
             switch (ovarType)
             {
                 case "textarea":
-                    strtmp = string.Format(ltFormItem.Text, TempRow["VarName"].ToString() + FormAssist.Addhidden(TempRow["VarKey"].ToString() + "_VarName", TempRow["VarKey"].ToString() + "_VarName", TempRow["VarName"].ToString()), FormAssist.Addtextarea(TempRow["VarKey"].ToString() + "_VarValue", TempRow["VarKey"].ToString() + "_Id", 4, 20, TempRow["VarValue"].ToString(), null), varTemp, "<a  href=\"javascript:show_dialog('Param_save.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString() + "',500,280);\">高级</a>&nbsp;|&nbsp;<a  href=\"Param_manage.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString().Trim() + " &action=del\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>");
+                    strtmp = string.Format(ltFormItem.Text, TempRow["VarName"].ToString() + FormAssist.Addhidden(TempRow["VarKey"].ToString() + "_VarName", TempRow["VarKey"].ToString() + "_VarName", TempRow["VarName"].ToString()), FormAssist.Addtextarea(TempRow["VarKey"].ToString() + "_VarValue", TempRow["VarKey"].ToString() + "_Id", 4, 20, TempRow["VarValue"].ToString(), null), varTemp, "<a  href=\"javascript:show_dialog('Param_save.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString() + "',500,280);\">高级</a>&nbsp;|&nbsp;<a  href=\"Param_manage.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString().Trim() + " &action=del&token=" + DeleteToken + "\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>");
                     break;
                 case "radio":
                     List<JavaScriptObject> ridioList = new List<JavaScriptObject>();
@@ -260,10 +260,10 @@ namespace Qualatec.CMS.Web.Admin
                     ridioList.Add(jpTrue);
                     ridioList.Add(jpFalse);
 
-                    strtmp = string.Format(ltFormItem.Text, TempRow["VarName"].ToString() + FormAssist.Addhidden(TempRow["VarKey"].ToString() + "_VarName", TempRow["VarKey"].ToString() + "_VarName", TempRow["VarName"].ToString()), FormAssist.Addradion(TempRow["VarKey"].ToString() + "_VarValue", ridioList), varTemp, "<a  href=\"javascript:show_dialog('Param_save.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString() + "',500,280);\">高级</a>&nbsp;|&nbsp;<a  href=\"Param_manage.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString().Trim() + " &action=del\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>");
+                    strtmp = string.Format(ltFormItem.Text, TempRow["VarName"].ToString() + FormAssist.Addhidden(TempRow["VarKey"].ToString() + "_VarName", TempRow["VarKey"].ToString() + "_VarName", TempRow["VarName"].ToString()), FormAssist.Addradion(TempRow["VarKey"].ToString() + "_VarValue", ridioList), varTemp, "<a  href=\"javascript:show_dialog('Param_save.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString() + "',500,280);\">高级</a>&nbsp;|&nbsp;<a  href=\"Param_manage.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString().Trim() + " &action=del&token=" + DeleteToken + "\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>");
                     break;
                 default:
-                    strtmp = string.Format(ltFormItem.Text, TempRow["VarName"].ToString() + FormAssist.Addhidden(TempRow["VarKey"].ToString() + "_VarName", TempRow["VarKey"].ToString() + "_VarName", TempRow["VarName"].ToString()), FormAssist.Addtext(TempRow["VarKey"].ToString() + "_VarValue", TempRow["VarKey"].ToString() + "_Id", TempRow["VarValue"].ToString(), null), varTemp, "<a  href=\"javascript:show_dialog('Param_save.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString() + "',500,280);\">高级</a>&nbsp;|&nbsp;<a  href=\"Param_manage.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString().Trim() + " &action=del\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>");
+                    strtmp = string.Format(ltFormItem.Text, TempRow["VarName"].ToString() + FormAssist.Addhidden(TempRow["VarKey"].ToString() + "_VarName", TempRow["VarKey"].ToString() + "_VarName", TempRow["VarName"].ToString()), FormAssist.Addtext(TempRow["VarKey"].ToString() + "_VarValue", TempRow["VarKey"].ToString() + "_Id", TempRow["VarValue"].ToString(), null), varTemp, "<a  href=\"javascript:show_dialog('Param_save.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString() + "',500,280);\">高级</a>&nbsp;|&nbsp;<a  href=\"Param_manage.aspx?cid=" + oParamTypeInfo.ParamTypeId.ToString() + "&VarKey=" + TempRow["VarKey"].ToString().Trim() + " &action=del&token=" + DeleteToken + "\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>");
                     break;
             }
 
@@ -297,6 +297,7 @@ namespace Qualatec.CMS.Web.Admin
             switch (type)
             {
                 case "del":
+                    AlertForNoPermission(Qualatec.Base.Common.RequestHelper.RequestString("token") == DeleteToken && m_IAdminUser.CheckUserPermission(PermissionEnum.Del));
                     ArrayList varAttribute = new ArrayList();
                     varAttribute.Add(Qualatec.Base.Common.RequestHelper.RequestString("VarKey"));
                     ParamTypeInfo opt = new ParamTypeInfo();

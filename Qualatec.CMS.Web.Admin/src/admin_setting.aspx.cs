@@ -227,6 +227,7 @@ namespace Qualatec.CMS.Web.Admin
             switch (strTemp)
             {
                 case "del":
+                    AlertForNoPermission(RequestHelper.RequestString("token") == DeleteToken);
                     ArrayList arry = new ArrayList();
                     arry.Add(RequestHelper.RequestString("VarKey"));
                     ParamTypeInfo oParamTypeInfo = new ParamTypeInfo();
@@ -251,7 +252,7 @@ namespace Qualatec.CMS.Web.Admin
             if (strdelType.ToLower().Trim() == "false")
                 return "";
             else
-                return "|&nbsp;<a  href=\"admin_setting.aspx?cid=" + ParamTypeId + "&VarKey=" + strkey + " &action=del\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>";
+                return "|&nbsp;<a  href=\"admin_setting.aspx?cid=" + ParamTypeId + "&VarKey=" + strkey + " &action=del&token=" + DeleteToken + "\" onclick=\"return confirm('你确定要删除变量吗？');\">删除</a>";
         }
         #endregion
 

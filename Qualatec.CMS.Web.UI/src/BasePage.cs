@@ -391,6 +391,19 @@ namespace Qualatec.CMS.Web.UI
             }
         }
 
+        /// <summary>
+        /// 删除链接所带的本会话令牌，其他网站发来的删除请求没有它
+        /// </summary>
+        protected string DeleteToken
+        {
+            get
+            {
+                if (Session["DeleteToken"] == null)
+                    Session["DeleteToken"] = Guid.NewGuid().ToString("N");
+                return Session["DeleteToken"].ToString();
+            }
+        }
+
         protected bool AlertForNoPermission(bool IsHavePermission)
         {
             if (IsHavePermission)

@@ -156,9 +156,26 @@ namespace Qualatec.CMS.Tests
             string id = Regex.Match(Row(list, login), @"<td>(\d+)</td>").Groups[1].Value;
 
             string rights = Get("user/UserBasePermission_save.aspx?id=" + id);
-            Match box = Regex.Match(rights, "name=\"(chkSysManageList\\$\\d+)\" value=\"(\\d+)\"");
-            Post("user/UserBasePermission_save.aspx?id=" + id, "btnSubmit", box.Groups[1].Value, box.Groups[2].Value, "txtNodeids", "all");
+            Func<string, Match> box = label => Regex.Match(rights, "name=\"(chkSysManageList\\$\\d+)\" value=\"(\\d+)\" /><label[^>]*>" + label + "<");
+            Post("user/UserBasePermission_save.aspx?id=" + id, "btnSubmit", box("Edit").Groups[1].Value, box("Edit").Groups[2].Value,
+                box("Param_Manage_View").Groups[1].Value, box("Param_Manage_View").Groups[2].Value, "txtNodeids", "all");
             Assert.Contains("checked=\"checked\"", Get("user/UserBasePermission_save.aspx?id=" + id));
+
+            // The user has just these rights: the publish types, which their list page adds and deletes,
+            // ask for their own right, and the settings' view right deletes none; the admin's delete link does.
+            CookieContainer user = AdminSession(id, "pw"), admin = AdminSession();
+            Assert.Contains("您没有权限进入该页面", Ok("/admin/node/ContentPubType_list.aspx", null, user).Body);
+            using (new ConfigRestore("TemplateVars.config"))
+            {
+                string key = "K" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                Post("Param/Param_save.aspx?cid=2", "btnSubmit", "txtVarName", key, "txtVarKey", key, "txtVarValue", "v");
+                Func<CookieContainer, string> delete = who => "/admin/Param/" + Regex.Match(Ok("/admin/Param/Param_manage.aspx?cid=2", null, who).Body,
+                    "Param_manage\\.aspx\\?cid=2&VarKey=" + key + "[^\"]*action=del[^\"]*").Value;
+                Assert.Contains("您没有权限进入该页面", Ok(delete(user), null, user).Body);
+                Assert.Contains(key, Get("Param/Param_manage.aspx?cid=2"));
+                Assert.Contains("操作成功", Ok(delete(admin), null, admin).Body);
+                Assert.DoesNotContain(key, Get("Param/Param_manage.aspx?cid=2"));
+            }
 
             Assert.Contains("操作成功", Delete("user/UserBase_list.aspx", list, login));
             Assert.DoesNotContain(login, Get("user/UserBase_list.aspx"));

@@ -17,15 +17,13 @@ namespace Qualatec.CMS.Tests
     {
         public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("CMS_SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
 
-        /// <summary>The SiteCMS cookie that PermissionAdminManage writes for the seeded admin (id 1).</summary>
-        static readonly string AdminCookie = MD5.MD5Normal("SiteCMSUserID") + "=1&" + MD5.MD5Normal("SiteCMSUserPassword") + "="
-            + Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(MD5.MD5Normal("admin123"), "YOUR_DES_KEY"));
-
-        /// <summary>A browser's cookies, signed in as the seeded admin for the pages under /admin/.</summary>
-        public static CookieContainer AdminSession()
+        /// <summary>A browser's cookies, signed in for the pages under /admin/ by the SiteCMS cookie that
+        /// PermissionAdminManage writes: the seeded admin (id 1) unless another user is given.</summary>
+        public static CookieContainer AdminSession(string id = "1", string password = "admin123")
         {
             CookieContainer cookies = new CookieContainer();
-            cookies.Add(new Uri(BaseUrl + "/admin/"), new Cookie("SiteCMS", AdminCookie));
+            cookies.Add(new Uri(BaseUrl + "/admin/"), new Cookie("SiteCMS", MD5.MD5Normal("SiteCMSUserID") + "=" + id + "&" + MD5.MD5Normal("SiteCMSUserPassword") + "="
+                + Utils.UrlEncode(VS.Tools.Encryption.DES.Encode(MD5.MD5Normal(password), "YOUR_DES_KEY"))));
             return cookies;
         }
 
