@@ -159,6 +159,10 @@ namespace Qualatec.CMS.Tests
             Assert.Contains("模板已保存", Post("FileControl.aspx?file=templates/" + name, "btnSave", "ContentValue", "<p>new {$SITE_NAME}</p>"));
             Assert.Contains("&lt;p&gt;new {$SITE_NAME}&lt;/p&gt;", Get("FileControl.aspx?file=templates/" + name));
             Assert.Equal("<p>new {$SITE_NAME}</p>", File.ReadAllText(WebRoot + "/templates/" + name));
+            // The site's settings are no template: the editor neither shows them nor saves over them.
+            string settings = Get("FileControl.aspx?file=CMSConfig.config");
+            Assert.Contains("文件不存在", settings);
+            Assert.DoesNotContain("AdminRoot", settings);
 
             Assert.Contains("文件已删除", Post("FileSelect.aspx", null, "hideSelectName", name, "__EVENTTARGET", "btnDelFile"));
             Assert.Contains("文件已删除", Post("FileSelect.aspx", null, "hidselpath", "DeletedFiles", "hideSelectName", name, "__EVENTTARGET", "btnDelFile"));

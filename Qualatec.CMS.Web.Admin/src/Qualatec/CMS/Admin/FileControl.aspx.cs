@@ -30,7 +30,7 @@ namespace Qualatec.CMS.Admin
 				base.ExecuteJs("IniteditArea();alert('Demo版不支持编辑的功能');");
 				return;
 			}
-			if (this.ViewState["file"] != null && FileUtil.IsExist(base.Server.MapPath(this.ViewState["file"].ToString())))
+			if (this.ViewState["file"] != null && IsInTemplateRoot(this.ViewState["file"].ToString()) && FileUtil.IsExist(base.Server.MapPath(this.ViewState["file"].ToString())))
 			{
 				FileUtil.WriteFile(base.Server.MapPath(this.ViewState["file"].ToString()), ContentValue.Text);
                 // 删除所有模板缓存
@@ -55,7 +55,7 @@ namespace Qualatec.CMS.Admin
 				base.Alert("请通过正常途径进入本页面");
                 return;
             }
-            if (!FileUtil.IsExist(Server.MapPath(file)))
+            if (!IsInTemplateRoot(file) || !FileUtil.IsExist(Server.MapPath(file)))
             {
 				base.Alert("文件不存在!");
                 return;
@@ -85,6 +85,19 @@ namespace Qualatec.CMS.Admin
             }
             m_strsyntax = syntax;
 
+        }
+        /// <summary>
+        /// 文件是否在模板目录内
+        /// </summary>
+        private bool IsInTemplateRoot(string file)
+        {
+            string strFull = System.IO.Path.GetFullPath(Server.MapPath(file));
+            foreach (string strRoot in Qualatec.CMS.Config.TempleteConfig.GetTempelteRoot.Values)
+            {
+                string strRootPath = System.IO.Path.GetFullPath(Server.MapPath(("/" + strRoot).Replace("//", "/"))).TrimEnd(System.IO.Path.DirectorySeparatorChar);
+                if (strFull.StartsWith(strRootPath + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)) return true;
+            }
+            return false;
         }
     }
 }
