@@ -40,6 +40,11 @@ namespace Qualatec.CMS.Web.ExtraBus
                 return string.Empty;
             if (!Regex.IsMatch(strNodeID, @"^\s*\d+(\s*,\s*\d+)*\s*$"))
                 return string.Empty;
+            // 字段只能是字段名，排序是字段名加asc/desc，条件是字段与数字的比较，用and/or连接
+            if (!Regex.IsMatch(strColumns, @"^\s*(\*|\w+)(\s*,\s*(\*|\w+))*\s*$")
+                || !Regex.IsMatch(strOrderby, @"^(\s*\w+(\s+(asc|desc))?(\s*,\s*\w+(\s+(asc|desc))?)*)?\s*$", RegexOptions.IgnoreCase)
+                || !Regex.IsMatch(strWhere, @"^(\s*\w+\s*(=|<>|!=|<=|>=|<|>)\s*-?\d+(\.\d+)?(\s+(and|or)\s+\w+\s*(=|<>|!=|<=|>=|<|>)\s*-?\d+(\.\d+)?)*)?\s*$", RegexOptions.IgnoreCase))
+                return string.Empty;
             string strSQL =string.Format(" SELECT {0} {1} FROM  {2}  ",intTopNum>0?" TOP  "+intTopNum.ToString():" ",strColumns,CMSConfig.prefixDB + "_content_Content");
             strSQL=strSQL+" WHERE 1=1 AND PubStatus=1  AND NodeID in ("+strNodeID +") ";
             if(!string.IsNullOrEmpty(strWhere))
