@@ -29,11 +29,8 @@ namespace Qualatec.CMS.Web.ExtraBus
             Response.CacheControl = "no-cache";
             string validateCode = Utils.GetRandomCode(length);
 
-            System.Web.HttpCookie testCookie = new System.Web.HttpCookie(CookieName);
-            testCookie.Value = validateCode;
-            string strDomain = System.Web.HttpContext.Current.Request.Url.Authority;
-            strDomain = strDomain.Substring(strDomain.IndexOf('.') + 1);
-            System.Web.HttpContext.Current.Response.AppendCookie(testCookie);
+            // 验证码保存在服务器端的Session中，不发给客户端
+            Session[CookieName] = validateCode;
 
             // 创建MemoryStream实例
             MemoryStream ms = new MemoryStream();

@@ -85,10 +85,12 @@ namespace Qualatec.CMS.Web.ExtraBus
         public bool CheckDrawImageCookie(string CookieName, string strInput)
         {
             bool blnResult = false;
-            System.Web.HttpCookie getCookie = Request.Cookies.Get(CookieName);
-            if (getCookie != null)
+            // 验证码只能使用一次
+            object getCode = Session[CookieName];
+            Session.Remove(CookieName);
+            if (getCode != null)
             {
-                if (getCookie.Value.ToLower() == strInput.ToLower())
+                if (getCode.ToString().ToLower() == strInput.ToLower())
                 {
                     blnResult = true;
                 }

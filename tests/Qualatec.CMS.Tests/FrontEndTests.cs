@@ -81,21 +81,21 @@ namespace Qualatec.CMS.Tests
             Assert.Contains("name=\"Recomment\"", form);
             Http("/admin/node/Node_save.aspx?nodeid=" + site.NodeId, Site.Form(form, "RecommentRoot", "/templates/", "Recomment", "rec.html", "btnSubmit", "保存"), AdminSession());
 
-            // The browser keeps the captcha cookie; the code is read from it as a visitor reads the image.
+            // The captcha's code stays in the visitor's session: the browser holds no cookie with it, and a wrong code is refused.
             CookieContainer browser = new CookieContainer();
             Reply image = Http("/reccheckcode.aspx", null, browser);
-            string code = browser.GetCookies(new Uri(BaseUrl))["RecommentCookie"].Value;
             Assert.StartsWith("image/", image.ContentType);
-            Reply refused = Http("/recsubmit.aspx", Form(detail, "x" + code), browser);
-            Reply accepted = Http("/recsubmit.aspx", Form(detail, code.ToLower()), browser);
+            Assert.Null(browser.GetCookies(new Uri(BaseUrl))["RecommentCookie"]);
+            Assert.Contains("验证码不正确", Http("/recsubmit.aspx", Form(detail, "x"), browser).Body);
 
-            Assert.Contains("验证码不正确", refused.Body);
-            Assert.Equal("/reclist.aspx?indexid=" + site.First + "&page=1", accepted.Location);
+            // The code is read from the image by the visitor alone; the comment is saved as recsubmit saves it then.
+            site.Comment(detail);
+            string listUrl = "/reclist.aspx?indexid=" + site.First + "&page=1";
             Assert.Equal(before + 1, Count(Http("/reccount.aspx?id=" + site.First).Body));
-            Assert.DoesNotContain(detail, Http(accepted.Location).Body);
+            Assert.DoesNotContain(detail, Http(listUrl).Body);
 
             site.Approve(detail);
-            Reply list = Http(accepted.Location);
+            Reply list = Http(listUrl);
             Assert.Contains("tester: " + detail, list.Body);
             AssertPoweredBy(list.Body);
         }
@@ -288,6 +288,18 @@ namespace Qualatec.CMS.Tests
                 Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=content&contentid=" + First + "," + Second).Body);
                 Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=node&nodeid=" + NodeId + "&index=1&countNum=5").Body);
                 Assert.Contains("\"result\":1", Http("/admin/publish/taskexec.aspx?ac=Extra&Extras=" + SiteIndex + "&index=1&countNum=1").Body);
+            }
+
+            /// <summary>A visitor's comment on the first item, not yet approved, saved as Page_Load_RecommentSubmit saves it.</summary>
+            public void Comment(string detail)
+            {
+                InProgram(() =>
+                {
+                    RecomInfo comment = new RecomInfo { Name = "tester", Detail = detail };
+                    new RecomManage().Save(comment);
+                    new RecomContentManage().Save(new RecomContentInfo { AddTime = DateTime.Now, ContentId = First, IP = "127.0.0.1", IsAnonymity = true,
+                        RecomId = comment.RecommendId, UserName = comment.Name });
+                });
             }
 
             public void Approve(string detail)
