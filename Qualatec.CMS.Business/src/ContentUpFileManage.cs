@@ -170,17 +170,17 @@ namespace Qualatec.CMS.Business
                     if (info.AttributeID == 2)
                     {
                         FileUtil.DeleteFile(info.FileRoot, false, "");
-                        // This deletes by the file's ContentId, so every row for that content
-                        // goes, including rows of the other kind whose files stay on disk; the
-                        // result of the last matching file is what gets returned.
-                        trueInt = this.Idal.DeleteInfoByContentIds(info.ContentId.ToString());
+                        // Only the row of the file deleted goes, so rows of the other kind stay
+                        // with their files; the result of the last matching file is what gets
+                        // returned.
+                        trueInt = this.Idal.DeleteInfoByIds(info.ContentUpFileId.ToString());
                     }
                 }
                 if (delImg) {
                     if (info.AttributeID == 1)
                     {
                         FileUtil.DeleteFile(info.FileRoot, false, "");
-                        trueInt = this.Idal.DeleteInfoByContentIds(info.ContentId.ToString());
+                        trueInt = this.Idal.DeleteInfoByIds(info.ContentUpFileId.ToString());
                     }
                 }
             }

@@ -65,6 +65,23 @@ namespace Qualatec.CMS.Tests
         }
 
         [Fact]
+        public void DeletingTheAttachmentsOfAnItemKeepsTheRowOfItsImage()
+        {
+            // An item's uploaded image (1) and attachment (2), recorded as content_save records them; the files are not on disk.
+            int content = int.MaxValue - new Random().Next(1000000);
+            var files = new ContentUpFileManage();
+            Site.InProgram(() =>
+            {
+                files.Save(new ContentUpFileInfo { ContentId = content, AttributeID = 1, FileRoot = "/upload/none.png", AddTime = DateTime.Now });
+                files.Save(new ContentUpFileInfo { ContentId = content, AttributeID = 2, FileRoot = "/upload/none.txt", AddTime = DateTime.Now });
+                files.DeleteInfoByContentId(content.ToString(), true, false);
+                List<ContentUpFileInfo> left = files.GetListByCondition(0, " and ContentId=" + content, "");
+                files.DeleteInfoByContentId(content);
+                Assert.Equal(1, Assert.Single(left).AttributeID);
+            });
+        }
+
+        [Fact]
         public void SeededAdminSignsInAndTheSessionHoldsHim()
         {
             // The settings paths are fixed on first use; with a request they would go through Server.MapPath.
