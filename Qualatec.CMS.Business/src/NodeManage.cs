@@ -517,7 +517,7 @@ namespace Qualatec.CMS.Business
                 oFatherInfo = GetInfoById(oFatherInfo.ParentId);
             }
             oChildPath.Insert(0, "0");
-            if (oBottomInfo.ParentPath.Trim() == oChildPath.ToString().Trim())
+            if (oBottomInfo.ParentPath.Trim() != oChildPath.ToString().Trim())
             {
                 ResetUnlinkedParentInfo(oBottomInfo);
             }
