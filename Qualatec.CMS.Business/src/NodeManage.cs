@@ -369,7 +369,7 @@ namespace Qualatec.CMS.Business
         /// <returns></returns>
         public List<NodeInfo> GetVirualNode(int TrueNodeID)
         {
-            return CacheHelper.GetByICache(string.Format("Node_GetVirualNode_{0}",TrueNodeID), 600, ICacheAccess.GetInstance(), () =>
+            return CacheHelper.GetByICache(string.Format("Node_GetVirualNode_{0}_{1}", TrueNodeID, GetNodeCondation()), 600, ICacheAccess.GetInstance(), () =>
             {
                 List<NodeInfo> virualInfo = new List<NodeInfo>();
                 string sqlWhere = " AND IsHidde=0 AND InheritNodeID=" + TrueNodeID + " AND NodeTypeId=" + 2;
