@@ -119,6 +119,8 @@ namespace Qualatec.CMS.Business
 
                     SetParentAndChild(info);
                     Idal.Save(info);
+                    // The parents' child lists are read again from the database: the cached ones lack the new node.
+                    RemoveCacheWhenEdit(result);
                     NodeInfo oParentNodeInfo = GetInfoById(info.ParentId);
                     while ((object)oParentNodeInfo != null)
                     {

@@ -200,6 +200,7 @@ namespace Qualatec.CMS.Tests
             string folder = WebRoot + "/html/part2/child/", extraName = Unique("extra") + ".html";
             // A child of the part's node that starts from its settings (baseid), publishing into a folder of its own.
             string path = "node/Node_save.aspx?baseid=" + node + "&pid=" + node;
+            Get("contentclick/ContentClick_list.aspx?Nodeid=" + node);   // reads the node's child list into the cache
             string saved = Send(path, Encoding.UTF8.GetBytes(Site.Form(Get(path), "txtName", Unique("子结点"), "txtHtmlPSN", parent.HtmlPSN + "/child",
                 "txtHtmlUrl", parent.HtmlUrl + "/child", "btnSubmit", "保存")), null);
             int child = int.Parse(Regex.Match(saved, @"admin_publish_list\.aspx\?nodeid=(\d+)").Groups[1].Value);
