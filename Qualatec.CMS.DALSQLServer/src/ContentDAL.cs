@@ -176,6 +176,16 @@ namespace Qualatec.CMS.DALSQLServer
         public EnumSubmitResult DestroyDeleteInfoByIds(string ids)
         {
             ids = SafeIds(ids);
+            // The extension table is read from one item, so items of several models are destroyed one by one.
+            if (ids.Contains(","))
+            {
+                EnumSubmitResult listResult = 0;
+                foreach (string id in ids.Split(','))
+                {
+                    listResult = DestroyDeleteInfoByIds(id);
+                }
+                return listResult;
+            }
             string strSQL = "DELETE FROM    " + CMSConfig.prefixDB + "_content_Content  WHERE ContentId in("+ids+")";
 
 

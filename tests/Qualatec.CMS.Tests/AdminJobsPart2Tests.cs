@@ -112,15 +112,21 @@ namespace Qualatec.CMS.Tests
         [Fact]
         public void A8_DestroyingAnotherModelsItemKeepsTheItemOfTheSameExtendId()
         {
-            string title = Unique("保留");
+            string title = Unique("保留"), name = Unique("Acme");
             int id = NewItem(title, "kept body");
-            try
+            // What destroying a contact record (model 5) whose extension row has this item's id runs.
+            InProgram(() => new ContentManage().DeleteInfoByExtendId(new ContentManage().GetInfoById(id).ExtendId, "cms_content_enterprise"));
+            Assert.Contains(title, Get("publish/content_list.aspx?nodeid=" + node));
+
+            // Destroyed in one call with a contact record, each item's extension row goes from its own model's table.
+            Http("/enterprecord.aspx?EnterpriseName=" + name + "&LinkMan=Li&linkTel=123");
+            string record = Regex.Match(Row(Get("publish/content_list.aspx?nodeid=37"), name), "value=\"(\\d+)\"").Groups[1].Value;
+            InProgram(() =>
             {
-                // What destroying a contact record (model 5) whose extension row has this item's id runs.
-                InProgram(() => new ContentManage().DeleteInfoByExtendId(new ContentManage().GetInfoById(id).ExtendId, "cms_content_enterprise"));
-                Assert.Contains(title, Get("publish/content_list.aspx?nodeid=" + node));
-            }
-            finally { Destroy(id); }
+                new ContentManage().DestroyDeleteInfoByIds(id + "," + record);
+                Assert.Empty(Qualatec.CMS.Plugin.ICommonDALAccess.GetInstance().GetDataSet("select Title from cms_content_article where Title='" + title
+                    + "' union all select EnterpriseName from cms_content_enterprise where EnterpriseName='" + name + "'").Tables[0].Rows);
+            });
         }
 
         [Fact]
