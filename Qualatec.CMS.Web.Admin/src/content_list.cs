@@ -167,8 +167,9 @@ namespace Qualatec.CMS.Web.Admin {
                 }
                 if (!TypeHelper.IsEmpty(m_strKeyWords)) {
                     strKeyWords = m_ContentManage.GetExtendIdBySearchKeySQL(m_strKeyWords, m_intNodeId);
-                    // An empty id list adds no condition, so keywords that match nothing leave the
-                    // list unfiltered.
+                    // A subquery of the matching ExtendIds, so keywords that match nothing list
+                    // nothing; it is empty, and adds no condition, only when the node's model has
+                    // no searchable text field.
                     if (!TypeHelper.IsEmpty(strKeyWords)) {
                         strKeyWords = " and ExtendId in (" + strKeyWords + ")";
                     }
